@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
+using KGh1BaPHExljaKZDpNQ;
+using WelviVio.Revit;
+using Jfl6XjmpOhsFvcamcJ;
+
+namespace Jfl6XjmpOhsFvcamcJ
+{
+    internal partial class bou3RteayhJMe5JoKY
+    {
+        #region 创建材料统计
+        /// <summary>
+        /// Yields exactly one row per element, with Instance set to the element as a
+        /// FamilyInstance, or null when it is not one.
+        /// </summary>
+        public IEnumerable<HXBWpwncSxi717egiD> SizedInstanceStats(Element element, HXBWpwncSxi717egiD stat)
+        {
+            stat = vyqBHRS0a5(element, stat);
+            stat.Instance = element as FamilyInstance;
+
+            // The Size override applies only to this one kind of row; any other row keeps the size
+            // set by vyqBHRS0a5.
+            if (stat.HW0owJFPxk() == Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13940))
+            {
+                Parameter Diameter = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13950));
+                Parameter Flow = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4444));
+                Parameter velocity = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13958));
+
+                stat.Size = string.Format(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13966), sw6BYWldN9(Diameter), sw6BYWldN9(Flow), sw6BYWldN9(velocity));
+            }
+
+            yield return stat;
+        }
+
+        public IEnumerable<HXBWpwncSxi717egiD> InstanceStats(Element element, HXBWpwncSxi717egiD stat)
+        {
+            stat = vyqBHRS0a5(element, stat);
+            stat.Instance = element as FamilyInstance;
+            yield return stat;
+        }
+
+        public IEnumerable<HXBWpwncSxi717egiD> CurveStats(Element element, HXBWpwncSxi717egiD stat)
+        {
+            stat = vyqBHRS0a5(element, stat);
+            // Rows flagged by so5ogcT3q5 yield nothing, so that element adds no length to the
+            // totals.
+            if (stat.so5ogcT3q5()) yield break;
+            double len = RevitElementExtension.GetCurveLength(element, BuiltInParameter.CURVE_ELEM_LENGTH); //管长
+
+            stat.Quantity = len;
+            stat.Unit = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13812);
+
+            yield return stat;
+        }
+
+        public IEnumerable<HXBWpwncSxi717egiD> PipeStats(Element element, HXBWpwncSxi717egiD stat)
+        {
+            // Elements whose id is listed in GYOBpJnyRo are skipped entirely, with no pipe row and
+            // no insulation row.
+            if (GYOBpJnyRo.Any(i => i == element.Id.IntegerValue))
+                yield break;
+            stat = QInBvibooS(element, stat);
+            if (stat.so5ogcT3q5())
+                yield break;
+            Parameter IsHangerNesess = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
+            double value = RevitElementExtension.GetCurveLength(element, BuiltInParameter.CURVE_ELEM_LENGTH); //管长
+
+            Parameter IsPipeSupportExist = RevitElementExtension.GetParameter(element, (BuiltInParameter)(-1114120));
+            double b = sw6BYWldN9(IsPipeSupportExist);
+            // An insulation row is yielded first, built separately from stat, and its quantity is
+            // the value read from the built-in parameter in b.
+            if (D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeInsulations))
+            {
+                HXBWpwncSxi717egiD stat_add = CLnB6I38x5(element);
+                stat_add = K5wBAN9Cve(element, stat_add);
+                stat_add.Quantity = b;
+                yield return stat_add;
+            }
+            // With pipe insulation selected but pipes not selected, only the insulation row comes
+            // out.
+            if (!D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeCurves))
+                yield break;
+            stat.Thickness = sw6BYWldN9(IsHangerNesess);
+            stat.Quantity = value;
+            stat.Unit = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13812);
+
+            // The pipe row receives the same b value as the insulation row, so both rows rest on
+            // one reading.
+            stat.uQrorili1J(b);
+            yield return stat;
+        }
+
+        public IEnumerable<HXBWpwncSxi717egiD> PipeFittingStats(Element element, HXBWpwncSxi717egiD stat)
+        {
+            // Fittings yield nothing unless the pipe-fitting category is selected.
+            if (!D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeFitting))
+                yield break;
+
+            yield return QInBvibooS(element, stat);
+        }
+
+        public IEnumerable<HXBWpwncSxi717egiD> PipeInstanceStats(Element element, HXBWpwncSxi717egiD stat)
+        {
+            stat = QInBvibooS(element, stat);
+            stat.Instance = element as FamilyInstance;
+            yield return stat;
+        }
+        #endregion
+    }
+}

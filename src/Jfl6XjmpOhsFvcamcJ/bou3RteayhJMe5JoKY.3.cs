@@ -1,0 +1,781 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Electrical;
+using WelviVio.Revit;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Jfl6XjmpOhsFvcamcJ
+{
+    internal partial class bou3RteayhJMe5JoKY
+    {
+        private sealed partial class q : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        {
+            [System.Diagnostics.DebuggerHidden]
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                // The non-generic enumeration forwards to the generic one, so both receive the
+                // same thread and state handling.
+                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+            }
+        }
+
+        /// <summary>
+        /// Single-entry sequence that fills the entry's Size from the calculated size parameter
+        /// plus a second named parameter.
+        /// </summary>
+        private sealed class r : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        {
+            private int state;
+
+            private HXBWpwncSxi717egiD current;
+
+            private int initialThreadId;
+
+            private HXBWpwncSxi717egiD stat;
+
+            public HXBWpwncSxi717egiD fa;
+
+            public bou3RteayhJMe5JoKY fb;
+
+            private Autodesk.Revit.DB.Element element;
+
+            public Autodesk.Revit.DB.Element fc;
+
+            [System.Diagnostics.DebuggerHidden]
+            public r(int i)
+            {
+                // Called before the state is set, in every constructor of these sequences.
+                v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
+                state = i;
+                // Records the creating thread, so GetEnumerator can tell whether this instance may
+                // be reused as its own enumerator.
+                initialThreadId = Environment.CurrentManagedThreadId;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void IDisposable.Dispose()
+            {
+            }
+
+            bool IEnumerator.MoveNext()
+            {
+                int i = state;
+                bou3RteayhJMe5JoKY owner = fb;
+                Parameter first;
+                Parameter second;
+                switch (i)
+                {
+                    case 0:
+                        // State is set to -1 before any work starts. If reading a parameter
+                        // throws, a later MoveNext falls through to false instead of running the
+                        // same step again.
+                        state = -1;
+                        // G3ZBQ4CLXI takes the incoming entry and returns the one that is used
+                        // from here on. The Size text below is written to the returned entry, not
+                        // to the entry that was passed in.
+                        stat = owner.G3ZBQ4CLXI(element, stat);
+                        // The first size part comes from the element's calculated size. It is read
+                        // with AsString, so it is the stored text and not a unit-formatted value.
+                        first = element.GetParameter(BuiltInParameter.RBS_CALCULATED_SIZE);
+                        second = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14028));
+                        // Each part is a fixed prefix followed by the parameter text. A missing
+                        // parameter adds only its prefix, never a null, so d2JB7MhlE6 always
+                        // receives two non-null strings.
+                        stat.Size = owner.d2JB7MhlE6(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14040) + (first?.AsString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14054) + (second?.AsValueString() ?? string.Empty) });
+                        current = stat;
+                        // This sequence yields exactly one entry. The next MoveNext sees state 1
+                        // and ends it.
+                        state = 1;
+                        return true;
+                    case 1:
+                        state = -1;
+                        return false;
+                }
+                // Covers state -1 and any other value: the sequence is finished, or the step
+                // failed, and nothing more is yielded.
+                return false;
+            }
+
+            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void System.Collections.IEnumerator.Reset()
+            {
+                // Restarting is not supported. Call GetEnumerator again to run the sequence a
+                // second time.
+                throw new NotSupportedException();
+            }
+
+            object IEnumerator.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            {
+                r i;
+                // A fresh instance holds state -2 and is handed out as its own enumerator only on
+                // the thread that built it. Any other thread, or a second GetEnumerator call, gets
+                // a new instance starting at state 0, so two loops over the same sequence never
+                // share a cursor.
+                if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
+                {
+                    state = 0;
+                    i = this;
+                }
+                else
+                {
+                    i = new r(0);
+                    i.fb = fb;
+                }
+
+                // The public fields are copied into the private working fields on every
+                // GetEnumerator call. Each enumerator therefore starts from the inputs set by the
+                // owner, even after an earlier run has replaced its own stat.
+                i.element = fc;
+                i.stat = fa;
+                return i;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+            }
+        }
+
+        /// <summary>
+        /// Single-entry sequence like r, but both size parts come from named parameters and both
+        /// are read with AsValueString. Their text therefore follows the document's display units.
+        /// </summary>
+        private sealed class t : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        {
+            private int state;
+
+            private HXBWpwncSxi717egiD current;
+
+            private int initialThreadId;
+
+            private HXBWpwncSxi717egiD stat;
+
+            public HXBWpwncSxi717egiD fg;
+
+            public bou3RteayhJMe5JoKY fh;
+
+            private Autodesk.Revit.DB.Element element;
+
+            public Autodesk.Revit.DB.Element fj;
+
+            [System.Diagnostics.DebuggerHidden]
+            public t(int i)
+            {
+                v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
+                state = i;
+                initialThreadId = Environment.CurrentManagedThreadId;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void IDisposable.Dispose()
+            {
+            }
+
+            bool IEnumerator.MoveNext()
+            {
+                int i = state;
+                bou3RteayhJMe5JoKY owner = fh;
+                Parameter first;
+                Parameter second;
+                switch (i)
+                {
+                    case 0:
+                        state = -1;
+                        stat = owner.G3ZBQ4CLXI(element, stat);
+                        first = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14068));
+                        second = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14080));
+                        // Same layout as in r. A null parameter leaves only its prefix, and the
+                        // order of the two parts is fixed by the array.
+                        stat.Size = owner.d2JB7MhlE6(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14092) + (first?.AsValueString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14106) + (second?.AsValueString() ?? string.Empty) });
+                        current = stat;
+                        state = 1;
+                        return true;
+                    case 1:
+                        state = -1;
+                        return false;
+                }
+                return false;
+            }
+
+            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void System.Collections.IEnumerator.Reset()
+            {
+                throw new NotSupportedException();
+            }
+
+            object IEnumerator.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            {
+                t i;
+                if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
+                {
+                    state = 0;
+                    i = this;
+                }
+                else
+                {
+                    i = new t(0);
+                    i.fh = fh;
+                }
+
+                i.element = fj;
+                i.stat = fg;
+                return i;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+            }
+        }
+
+        /// <summary>
+        /// Same steps as r: the calculated size read as a string, plus the same second named
+        /// parameter with the same prefixes. A change to the size text in one of these two classes
+        /// has to be made in the other as well.
+        /// </summary>
+        private sealed class u : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        {
+            private int state;
+
+            private HXBWpwncSxi717egiD current;
+
+            private int initialThreadId;
+
+            private HXBWpwncSxi717egiD stat;
+
+            public HXBWpwncSxi717egiD fn;
+
+            public bou3RteayhJMe5JoKY fo;
+
+            private Autodesk.Revit.DB.Element element;
+
+            public Autodesk.Revit.DB.Element fp;
+
+            [System.Diagnostics.DebuggerHidden]
+            public u(int i)
+            {
+                v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
+                state = i;
+                initialThreadId = Environment.CurrentManagedThreadId;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void IDisposable.Dispose()
+            {
+            }
+
+            bool IEnumerator.MoveNext()
+            {
+                int i = state;
+                bou3RteayhJMe5JoKY owner = fo;
+                Parameter first;
+                Parameter second;
+                switch (i)
+                {
+                    case 0:
+                        state = -1;
+                        stat = owner.G3ZBQ4CLXI(element, stat);
+                        first = element.GetParameter(BuiltInParameter.RBS_CALCULATED_SIZE);
+                        second = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14028));
+                        // Must stay in step with the matching line in r, because both build the
+                        // Size text for their entries in the same way.
+                        stat.Size = owner.d2JB7MhlE6(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14040) + (first?.AsString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14054) + (second?.AsValueString() ?? string.Empty) });
+                        current = stat;
+                        state = 1;
+                        return true;
+                    case 1:
+                        state = -1;
+                        return false;
+                }
+                return false;
+            }
+
+            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void System.Collections.IEnumerator.Reset()
+            {
+                throw new NotSupportedException();
+            }
+
+            object IEnumerator.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            {
+                u i;
+                if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
+                {
+                    state = 0;
+                    i = this;
+                }
+                else
+                {
+                    i = new u(0);
+                    i.fo = fo;
+                }
+
+                i.element = fp;
+                i.stat = fn;
+                return i;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+            }
+        }
+
+        /// <summary>
+        /// Single-entry sequence that only passes the entry through G3ZBQ4CLXI. No Size text is
+        /// built, so Size keeps whatever G3ZBQ4CLXI leaves in it.
+        /// </summary>
+        private sealed class v : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        {
+            private int state;
+
+            private HXBWpwncSxi717egiD current;
+
+            private int initialThreadId;
+
+            public bou3RteayhJMe5JoKY ft;
+
+            private Autodesk.Revit.DB.Element element;
+
+            public Autodesk.Revit.DB.Element fu;
+
+            private HXBWpwncSxi717egiD stat;
+
+            public HXBWpwncSxi717egiD fv;
+
+            [System.Diagnostics.DebuggerHidden]
+            public v(int i)
+            {
+                v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
+                state = i;
+                initialThreadId = Environment.CurrentManagedThreadId;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void IDisposable.Dispose()
+            {
+            }
+
+            bool IEnumerator.MoveNext()
+            {
+                int i = state;
+                bou3RteayhJMe5JoKY owner = ft;
+                switch (i)
+                {
+                    case 0:
+                        state = -1;
+                        // The result of G3ZBQ4CLXI is yielded directly. The working stat field is
+                        // not updated here, unlike in r, t and u.
+                        current = owner.G3ZBQ4CLXI(element, stat);
+                        state = 1;
+                        return true;
+                    case 1:
+                        state = -1;
+                        return false;
+                }
+                return false;
+            }
+
+            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void System.Collections.IEnumerator.Reset()
+            {
+                throw new NotSupportedException();
+            }
+
+            object IEnumerator.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            {
+                v i;
+                if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
+                {
+                    state = 0;
+                    i = this;
+                }
+                else
+                {
+                    i = new v(0);
+                    i.ft = ft;
+                }
+
+                i.element = fu;
+                i.stat = fv;
+                return i;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+            }
+        }
+
+        /// <summary>
+        /// Same pass-through as v: one entry from G3ZBQ4CLXI and no Size text.
+        /// </summary>
+        private sealed class w : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        {
+            private int state;
+
+            private HXBWpwncSxi717egiD current;
+
+            private int initialThreadId;
+
+            public bou3RteayhJMe5JoKY fz;
+
+            private Autodesk.Revit.DB.Element element;
+
+            public Autodesk.Revit.DB.Element ga;
+
+            private HXBWpwncSxi717egiD stat;
+
+            public HXBWpwncSxi717egiD gb;
+
+            [System.Diagnostics.DebuggerHidden]
+            public w(int i)
+            {
+                v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
+                state = i;
+                initialThreadId = Environment.CurrentManagedThreadId;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void IDisposable.Dispose()
+            {
+            }
+
+            bool IEnumerator.MoveNext()
+            {
+                int i = state;
+                bou3RteayhJMe5JoKY owner = fz;
+                switch (i)
+                {
+                    case 0:
+                        state = -1;
+                        current = owner.G3ZBQ4CLXI(element, stat);
+                        state = 1;
+                        return true;
+                    case 1:
+                        state = -1;
+                        return false;
+                }
+                return false;
+            }
+
+            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void System.Collections.IEnumerator.Reset()
+            {
+                throw new NotSupportedException();
+            }
+
+            object IEnumerator.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            {
+                w i;
+                if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
+                {
+                    state = 0;
+                    i = this;
+                }
+                else
+                {
+                    i = new w(0);
+                    i.fz = fz;
+                }
+
+                i.element = ga;
+                i.stat = gb;
+                return i;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+            }
+        }
+
+        /// <summary>
+        /// Same pass-through as v and w: one entry from G3ZBQ4CLXI and no Size text.
+        /// </summary>
+        private sealed class x : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        {
+            private int state;
+
+            private HXBWpwncSxi717egiD current;
+
+            private int initialThreadId;
+
+            public bou3RteayhJMe5JoKY gf;
+
+            private Autodesk.Revit.DB.Element element;
+
+            public Autodesk.Revit.DB.Element gg;
+
+            private HXBWpwncSxi717egiD stat;
+
+            public HXBWpwncSxi717egiD gh;
+
+            [System.Diagnostics.DebuggerHidden]
+            public x(int i)
+            {
+                v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
+                state = i;
+                initialThreadId = Environment.CurrentManagedThreadId;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void IDisposable.Dispose()
+            {
+            }
+
+            bool IEnumerator.MoveNext()
+            {
+                int i = state;
+                bou3RteayhJMe5JoKY owner = gf;
+                switch (i)
+                {
+                    case 0:
+                        state = -1;
+                        current = owner.G3ZBQ4CLXI(element, stat);
+                        state = 1;
+                        return true;
+                    case 1:
+                        state = -1;
+                        return false;
+                }
+                return false;
+            }
+
+            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void System.Collections.IEnumerator.Reset()
+            {
+                throw new NotSupportedException();
+            }
+
+            object IEnumerator.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return current;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            {
+                x i;
+                if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
+                {
+                    state = 0;
+                    i = this;
+                }
+                else
+                {
+                    i = new x(0);
+                    i.gf = gf;
+                }
+
+                i.element = gg;
+                i.stat = gh;
+                return i;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+            }
+        }
+
+        private sealed partial class y : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        {
+            /// <summary>
+            /// gi plays the role of state in the other classes: 0 before the first step, 1 after
+            /// the single entry, -1 when finished.
+            /// </summary>
+            private int gi;
+
+            private HXBWpwncSxi717egiD gj;
+
+            /// <summary>
+            /// gk stores the thread that created the instance, in the same way as initialThreadId
+            /// in the other classes.
+            /// </summary>
+            private int gk;
+
+            public bou3RteayhJMe5JoKY gl;
+
+            private Autodesk.Revit.DB.Element element;
+
+            public Autodesk.Revit.DB.Element gm;
+
+            private HXBWpwncSxi717egiD stat;
+
+            public HXBWpwncSxi717egiD gn;
+
+            [System.Diagnostics.DebuggerHidden]
+            public y(int i)
+            {
+                v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
+                gi = i;
+                gk = Environment.CurrentManagedThreadId;
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void IDisposable.Dispose()
+            {
+            }
+
+            bool IEnumerator.MoveNext()
+            {
+                int i = gi;
+                bou3RteayhJMe5JoKY owner = gl;
+                switch (i)
+                {
+                    case 0:
+                        gi = -1;
+                        // Yields the entry returned by G3ZBQ4CLXI, with no Size text, in the same
+                        // way as v.
+                        gj = owner.G3ZBQ4CLXI(element, stat);
+                        gi = 1;
+                        return true;
+                    case 1:
+                        gi = -1;
+                        return false;
+                }
+                return false;
+            }
+
+            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return gj;
+                }
+            }
+
+            [System.Diagnostics.DebuggerHidden]
+            void System.Collections.IEnumerator.Reset()
+            {
+                throw new NotSupportedException();
+            }
+
+            object IEnumerator.Current
+            {
+                [System.Diagnostics.DebuggerHidden]
+                get
+                {
+                    return gj;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+using Autodesk.Revit.DB;
+using KGh1BaPHExljaKZDpNQ;
+
+namespace RMEOutput;
+
+public class LevelInfo
+{
+	private Level m_level;
+
+	private double m_levelElevation;
+
+	public Level Level
+	{
+		get
+		{
+			return m_level;
+		}
+		set
+		{
+			m_level = value;
+		}
+	}
+
+	public string LevelName
+	{
+		get
+		{
+			if (m_level != null)
+			{
+				string text = m_level.Name;
+				// Elevation is in internal feet; 304.8 converts to millimetres and /1000 to
+				// metres, rounded to 3 places, so 10 ft gives 3.048.
+				double num = Math.Round(m_level.Elevation * 304.8 / 1000.0, 3, MidpointRounding.AwayFromZero);
+				string text2 = "";
+				// Only zero and positive values get a prefix; negative values already carry their
+				// own minus sign.
+				if (num == 0.0)
+				{
+					text2 = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5896);
+				}
+				else if (num > 0.0)
+				{
+					text2 = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5902);
+				}
+				string text3 = text;
+				text = text3 + Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5908) + text2 + num.ToString(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5914)) + Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5928);
+				return text;
+			}
+			// Without a level the label is empty rather than null.
+			return string.Empty;
+		}
+	}
+
+	public double LevelElevationDefault
+	{
+		get
+		{
+			if (m_level != null)
+			{
+				return m_level.Elevation;
+			}
+			// double.MinValue marks a missing level so callers can tell it apart from a real
+			// elevation.
+			return double.MinValue;
+		}
+	}
+
+	public double LevelElevation
+	{
+		get
+		{
+			return m_levelElevation;
+		}
+		set
+		{
+			m_levelElevation = value;
+		}
+	}
+
+	public LevelInfo()
+	{
+	}
+
+	public LevelInfo(Level level)
+	{
+		m_level = level;
+	}
+}
