@@ -8,6 +8,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using WelviVio.Revit;
+using TUslNBhPnjHFJuBx1K = System.Func<Autodesk.Revit.DB.Element, Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD, System.Collections.Generic.IEnumerable<Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD>>;
 
 namespace Jfl6XjmpOhsFvcamcJ
 {

@@ -1,21 +1,21 @@
 #nullable disable
 using Assist;
 using Autodesk.Revit.DB;
-using HongYe.Revit;
+using WelviVio.Revit;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
 #nullable disable
-namespace RMEOutput
+namespace Jfl6XjmpOhsFvcamcJ
 {
-  internal partial class CalculateMaterial
+  internal partial class bou3RteayhJMe5JoKY
   {
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private CalculateMaterial.MaterialInfo DuctInsulationMaterial(
+    private HXBWpwncSxi717egiD DuctInsulationMaterial(
       Autodesk.Revit.DB.Element item,
-      CalculateMaterial.MaterialInfo a)
+      HXBWpwncSxi717egiD a)
     {
       a = this.SetBasicInfo(item, a);
       if (a.IsInvalid())
@@ -48,9 +48,9 @@ namespace RMEOutput
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private CalculateMaterial.MaterialInfo DuctLiningMaterial(
+    private HXBWpwncSxi717egiD DuctLiningMaterial(
       Autodesk.Revit.DB.Element item,
-      CalculateMaterial.MaterialInfo a)
+      HXBWpwncSxi717egiD a)
     {
       a = this.SetBasicInfo(item, a);
       if (a.IsInvalid())
@@ -78,7 +78,7 @@ namespace RMEOutput
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private CalculateMaterial.MaterialInfo SetPipeSystemInfo(Autodesk.Revit.DB.Element item, CalculateMaterial.MaterialInfo a)
+    private HXBWpwncSxi717egiD SetPipeSystemInfo(Autodesk.Revit.DB.Element item, HXBWpwncSxi717egiD a)
     {
       if (item == null)
         return a.Invalid();
@@ -97,9 +97,9 @@ namespace RMEOutput
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private CalculateMaterial.MaterialInfo PipeInsulationMaterial(
+    private HXBWpwncSxi717egiD PipeInsulationMaterial(
       Autodesk.Revit.DB.Element item,
-      CalculateMaterial.MaterialInfo a)
+      HXBWpwncSxi717egiD a)
     {
       // Pipe insulation passes through the pipe system filter; duct insulation and lining use
       // SetBasicInfo instead.
@@ -129,9 +129,9 @@ namespace RMEOutput
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private CalculateMaterial.MaterialInfo DistributionBoxMaterial(
+    private HXBWpwncSxi717egiD DistributionBoxMaterial(
       Autodesk.Revit.DB.Element item,
-      CalculateMaterial.MaterialInfo a)
+      HXBWpwncSxi717egiD a)
     {
       if (item == null)
         return a.Invalid();
@@ -206,13 +206,13 @@ namespace RMEOutput
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private CalculateMaterial.MaterialRow CreateRow(CalculateMaterial.MaterialInfo i)
+    private MaterialGroupKey CreateRow(HXBWpwncSxi717egiD i)
     {
-      return new CalculateMaterial.MaterialRow(i, this.wRCBlTtptB, this.Fr5BL0jNWb.Cols);
+      return new MaterialGroupKey(i, this.wRCBlTtptB, this.Fr5BL0jNWb.Cols);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static double GetWireLength(ref CalculateMaterial.WireInfo i)
+    private static double GetWireLength(ref WireScope i)
     {
       double num = 0.0;
       List<XYZ> wireVertexs = Assist.RevitVersionFuncs.getWireVertexs(i.Wire);
@@ -222,10 +222,10 @@ namespace RMEOutput
         // Chamfer wires sum every segment between consecutive vertices; with one vertex the loop
         // does not run and the length is 0.
         for (int index = 0; index < wireVertexs.Count - 1; ++index)
-          num += CalculateMaterial.GetPlanDistance(wireVertexs[index], wireVertexs[index + 1]);
+          num += GetPlanDistance(wireVertexs[index], wireVertexs[index + 1]);
       }
       else
-        num = CalculateMaterial.GetPlanDistance(wireVertexs.First<XYZ>(), wireVertexs.Last<XYZ>());
+        num = GetPlanDistance(wireVertexs.First<XYZ>(), wireVertexs.Last<XYZ>());
       return num * 304.8 / 1000.0;
     }
 
@@ -237,18 +237,6 @@ namespace RMEOutput
       XYZ xyz1 = a.Subtract(XYZ.BasisZ * a.Z);
       XYZ xyz2 = b.Subtract(XYZ.BasisZ * b.Z);
       return xyz1.DistanceTo(xyz2);
-    }
-
-    private partial struct MaterialRow
-    {
-      private int order;
-      private BuiltInCategory category;
-      private string systemAbbr;
-      private string name;
-      private string size;
-      private double quantity;
-      private string unit;
-      private string label;
     }
   }
 }

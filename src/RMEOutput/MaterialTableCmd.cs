@@ -172,9 +172,9 @@ namespace RMEOutput
                                     // Endpoints closer than 1 mm to a kept point are treated as
                                     // the same vertex. Adjacent segments share endpoints, so a
                                     // closed square of 4 lines gives 4 points, not 8.
-                                    if (!tempPoints.Contains(p => p.DistanceTo(line.GetEndPoint(0)) < UnitConvert.MmToFeet(1)))
+                                    if (!tempPoints.Any(p => p.DistanceTo(line.GetEndPoint(0)) < UnitConvert.MmToFeet(1)))
                                         tempPoints.Add(line.GetEndPoint(0));
-                                    if (!tempPoints.Contains(p => p.DistanceTo(line.GetEndPoint(1)) < UnitConvert.MmToFeet(1)))
+                                    if (!tempPoints.Any(p => p.DistanceTo(line.GetEndPoint(1)) < UnitConvert.MmToFeet(1)))
                                         tempPoints.Add(line.GetEndPoint(1));
                                 }
                                 listAllPoints.Add(tempPoints);
@@ -193,10 +193,10 @@ namespace RMEOutput
                     #region 生成材料表
                     else if (tableResult == DialogResult.OK)
                     {
-                        MaterialTableManager manager = new MaterialTableManager(commandData, tableForm.MaterialTableSetting, tableForm.TableSetting);
+                        Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY manager = new Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY(commandData, tableForm.MaterialTableSetting, tableForm.TableSetting);
                         // Builds, converts and shows the table in one step, then leaves the loop.
-                        List<ExportRowData> listAllData = manager.GetTableData(tableForm.MaterialTableSetting.SelectElements);
-                        HyCommonTableTool.MateStatisticsTableData model = manager.ConvertTableRowData<ExportRowData>(listAllData);
+                        List<ExportRowData> listAllData = manager.GetExportRows(tableForm.MaterialTableSetting.SelectElements);
+                        HyCommonTableTool.MateStatisticsTableData model = manager.GetStatisticsTableData<ExportRowData>(listAllData);
                         HyCommonTableTool.MateStatisticOutPutTools.ShowStatisticsTableIntoFormUI(commandData, model);
                         break;
                     }

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 
-namespace RevitOutput
+namespace Jfl6XjmpOhsFvcamcJ
 {
     /// <summary>
     /// 导出主材表

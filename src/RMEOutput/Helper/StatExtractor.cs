@@ -11,11 +11,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Face = Autodesk.Revit.DB.Face;
 using Line = Autodesk.Revit.DB.Line;
+using StatModel = Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD;
 
-namespace RMEOutput.Helper
+namespace Jfl6XjmpOhsFvcamcJ
 {
     //统计处理器
-    internal partial class StatExtractor
+    internal partial class bou3RteayhJMe5JoKY
     {
         /// <summary>
         /// Pipes are counted by length, one row per element.

@@ -4,16 +4,16 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using RMEOutput.MaterialTable;
 
-namespace RMEOutput.MaterialStatistics
+namespace Jfl6XjmpOhsFvcamcJ
 {
-    internal partial class DuctMaterialStatistics
+    internal partial class bou3RteayhJMe5JoKY
     {
         /// <summary>
         /// Debugger summary of the item's fields, to make grouping easier to inspect while
         /// stepping.
         /// </summary>
         [DebuggerDisplay("名称={Name},系统类型={SystemType},规格={Size},壁厚={Thickness},数量={Quantity},单位={Unit},图例={Instance},面积={Area},安装信息={Installation}")]
-        private sealed class MaterialItem
+        internal sealed partial class HXBWpwncSxi717egiD
         {
             public FamilyInstance Instance { get; set; }
 
@@ -52,7 +52,7 @@ namespace RMEOutput.MaterialStatistics
             /// <summary>
             /// Returns the same item so marking can be chained inside an expression.
             /// </summary>
-            public MaterialItem Mark()
+            public HXBWpwncSxi717egiD Mark()
             {
                 MarkFlag = 1;
                 return this;
@@ -115,7 +115,7 @@ namespace RMEOutput.MaterialStatistics
             /// column with the matching name is selected, and otherwise stay empty or zero so items
             /// differing only there fall into one group.
             /// </summary>
-            public MaterialGroupKey(MaterialItem item, Dictionary<BuiltInCategory, int> categoryOrders, List<ExportColumn> columns)
+            public MaterialGroupKey(HXBWpwncSxi717egiD item, Dictionary<BuiltInCategory, int> categoryOrders, List<ExportColumn> columns)
                 : this()
             {
                 // Categories missing from the order map fall back to their enum value, so they

@@ -28,6 +28,31 @@ namespace RMEOutput.MaterialTable
         }
     }
 
+    /// <summary>
+    /// 专业类型（与专业单选按钮的Tag对应）
+    /// </summary>
+    public enum SpecialtyType
+    {
+        HVAC = 0,
+        Plumbing = 1,
+        Electric = 2
+    }
+
+    /// <summary>
+    /// 统计方式（与统计方式单选按钮的Tag对应）
+    /// </summary>
+    public enum StatisticsType
+    {
+        ByProject = 0,
+        ByFloor = 1,
+        ByArea = 2,
+        ByFireArea = 3,
+        /// <summary>
+        /// 整个模型，即按项目统计
+        /// </summary>
+        ByModel = ByProject
+    }
+
     [DebuggerDisplay("名称={Name},字段名称={FieldName}")]
     public class ExportColumn
     {
@@ -125,6 +150,19 @@ namespace RMEOutput.MaterialTable
         /// 法兰数量
         /// </summary>
         public int SumCount { set; get; }
+
+        public BuiltInCategory Category { get; set; }
+
+        public BuiltInCategory OriginalCategory { get; set; }
+
+        public string FamilyName { get; set; }
+
+        /// <summary>
+        /// 长度
+        /// </summary>
+        public double Length { get; set; }
+
+        public int Source { get; set; }
 
     }
 }

@@ -7,14 +7,15 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using WelviVio.Revit;
 using HyCommonTableTool;
+using RMEOutput.MaterialTable;
 
-namespace RMEOutput.MaterialTable
+namespace Jfl6XjmpOhsFvcamcJ
 {
     /// <summary>
     /// 获取材料统计表数据类
     /// 负责从Revit模型中收集、处理和统计各种构件的材料数据
     /// </summary>
-    partial class GetStatisticsData
+    partial class bou3RteayhJMe5JoKY
     {
         /// <summary>
         /// 材料处理函数字典，键为构件类别，值为对应的处理函数
@@ -46,7 +47,7 @@ namespace RMEOutput.MaterialTable
         /// <param name="materialSetting">材料表设置，包含导出配置</param>
         /// <param name="tableSetting">表格设置，包含表格样式配置</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public GetStatisticsData(ExternalCommandData commandData, MaterialTableSetting materialSetting, TableSetting tableSetting)
+        public bou3RteayhJMe5JoKY(ExternalCommandData commandData, MaterialTableSetting materialSetting, TableSetting tableSetting)
         {
             _materialSetting = materialSetting;
             _tableSetting = tableSetting;
@@ -162,13 +163,14 @@ namespace RMEOutput.MaterialTable
         [MethodImpl(MethodImplOptions.NoInlining)]
         private IEnumerable<ExportRowData> BuildExportRows(IEnumerable<HXBWpwncSxi717egiD> items)
         {
+            items = items.ToList();
             IEnumerable<HXBWpwncSxi717egiD> result = items;
             if (_materialSetting.IsMergeFitting)
             {
                 // Duct items form the starting merge list; every other item is folded into it by
                 // matching name, size and category.
-                List<HXBWpwncSxi717egiD> mergedItems = items.Where(x => x.Category == (int)BuiltInCategory.OST_DuctCurves).ToList();
-                foreach (HXBWpwncSxi717egiD item in items.Where(x => x.Category != (int)BuiltInCategory.OST_DuctCurves))
+                List<HXBWpwncSxi717egiD> mergedItems = items.Where(x => x.Category == BuiltInCategory.OST_DuctCurves).ToList();
+                foreach (HXBWpwncSxi717egiD item in items.Where(x => x.Category != BuiltInCategory.OST_DuctCurves))
                 {
                     // Matching also checks category, so after the first non-duct item is re-tagged
                     // as a duct, later items with the same name and size still fold into it.
@@ -187,9 +189,9 @@ namespace RMEOutput.MaterialTable
                     mergedItems.Add(item);
                 }
                 IEnumerable<HXBWpwncSxi717egiD> mergedPart = mergedItems.AsEnumerable();
-                // This re-filters the source items, so the result depends on whether the re-tagged
-                // items are the same objects and on whether the source can be enumerated again.
-                IEnumerable<HXBWpwncSxi717egiD> otherPart = items.Where(x => x.Category != (int)BuiltInCategory.OST_DuctCurves);
+                // The source was listed once above, so re-tagged items are the same objects and
+                // drop out here.
+                IEnumerable<HXBWpwncSxi717egiD> otherPart = items.Where(x => x.Category != BuiltInCategory.OST_DuctCurves);
                 result = mergedPart.Concat(otherPart);
             }
             // Grouping uses the key built from each item, so rows are ordered by group size first,
@@ -201,16 +203,17 @@ namespace RMEOutput.MaterialTable
                    {
                        Category = grouping.Key.Category,
                        Name = grouping.Key.Name,
-                       Material = grouping.Key.Material,
-                       Quantity = grouping.Sum(x => x.Quantity),
+                       Quantity = grouping.Sum(x => x.Quantity).ToString("0.##"),
                        Unit = grouping.Key.Unit,
                        OriginalCategory = grouping.Key.Category,
                        FamilyName = grouping.FirstOrDefault().FamilyName,
                        Size = grouping.FirstOrDefault().Size,
-                       Thickness = grouping.FirstOrDefault().Thickness,
+                       Thickness = grouping.FirstOrDefault().Thickness > 0 ? grouping.FirstOrDefault().Thickness.ToString("0.##") : string.Empty,
                        Length = grouping.Sum(x => x.Ms5oucCqdP()),
                        Source = grouping.FirstOrDefault().Source,
                        SystemType = grouping.FirstOrDefault().SystemType,
+                       Instance = grouping.FirstOrDefault().Instance,
+                       Installation = grouping.FirstOrDefault().Installation,
                    };
         }
 
@@ -260,7 +263,7 @@ namespace RMEOutput.MaterialTable
                 // An element with no system gets the reset form of the item.
                 return item.g8HoVEuQ34();
             }
-            Parameter classification = system.GetParameter(BuiltInParameter.RBS_SYSTEM_CLASSIFICATION_PARAM);
+            Parameter classification = system.GetParameter(BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM);
             item.SystemType = classification?.AsValueString() ?? string.Empty;
             // One specific classification text counts as having no system type.
             if (item.SystemType == KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6386))

@@ -399,7 +399,7 @@ namespace RMEOutput.MaterialTable
 
             SelectFireAreaPoints = new List<List<XYZ>> ();
             SelectFireAreaCurves = new List<List<Curve>> ();
-            SelectFireAreaCurves = new List<List<Curve>> ();
+            SelectFireAreaViewPlans = new List<ViewPlan> ();
             SelectFireAreaTransforms = new List<Transform> ();
             IsStatisticsLinkModel = false;
             _listTransforDoc = new List<Autodesk.Revit.DB.Document> ();
@@ -541,7 +541,7 @@ namespace RMEOutput.MaterialTable
             // calls add the same links again and count their elements twice.
             if ( IsStatisticsLinkModel )
             {
-                GetLinkDocsAndTransform(doc, _listTransforDoc, _listTransforms, SelectStatisticsType);
+                GetLinkDocsAndTransform(doc, _listTransforDoc, _listTransforms, StatisticsType.ByArea);
             }
 
             List<Element> filterResult = new List<Element>();
@@ -628,10 +628,7 @@ namespace RMEOutput.MaterialTable
                 {
                     var currdoc = _listTransforDoc [ i ];
                     var currTransform = _listTransforms [ i ];
-                    // Indexing _listTransforms by the link document index assumes one transform
-                    // per link; in fire-compartment mode GetLinkDocsAndTransform adds one
-                    // transform per area, so the two lists line up only when each link holds
-                    // exactly one compartment area.
+                    // _listTransforms holds one transform per link document (gathered as ByArea).
                     currTransform = currTransform.Inverse;
                     var linkcollector = new FilteredElementCollector(currdoc);
                     linkcollector.WherePasses(categoryFilter);
@@ -711,8 +708,8 @@ namespace RMEOutput.MaterialTable
                 else
                 {
                     FilteredElementCollector filteredElementCollector = new FilteredElementCollector(linkDoc);
-                    //获取所有的面积平面视图，筛选出名称中包含"防火分区"字样的视图
-                    List<ViewPlan> elements = filteredElementCollector.OfClass(typeof(ViewPlan)).Cast<ViewPlan>().ToList().FindAll(i => i.ViewType == ViewType.AreaPlan && i.Title.Contains("防火分区"));
+                    //获取所有的面积平面视图，筛选出名称中包含"建筑防火分区"字样（与选择窗口的列表一致）的视图
+                    List<ViewPlan> elements = filteredElementCollector.OfClass(typeof(ViewPlan)).Cast<ViewPlan>().ToList().FindAll(i => i.ViewType == ViewType.AreaPlan && i.Title.Contains("建筑防火分区"));
 
                     foreach ( var view in elements )
                     {
