@@ -19,7 +19,6 @@ static class Program
             Console.Error.WriteLine("usage: RevitHost.exe MODEL.json COMMAND.CLASS [SAVED.json]");
             return 2;
         }
-        Console.OutputEncoding = System.Text.Encoding.UTF8;
         var app = new Autodesk.Revit.ApplicationServices.Application();
         var doc = app.OpenDocumentFile(args[0]);
         var uidoc = new UIDocument(doc);
