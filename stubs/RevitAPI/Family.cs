@@ -59,12 +59,14 @@ namespace Autodesk.Revit.DB
             base.Read(j);
             familyName = (string)j["family"]; typeName = (string)j["type"];
             if (typeId == ElementId.InvalidElementId && j["symbol"] != null) typeId = ReadId(j["symbol"]);
+            ReadMep(j);
         }
         internal protected override void Write(JObject j)
         {
             base.Write(j);
             var s = Symbol;
             if (s != null) { j["family"] = s.FamilyName; j["type"] = s.Name; }
+            WriteMep(j);
         }
     }
 }
