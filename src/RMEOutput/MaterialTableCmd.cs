@@ -10,26 +10,14 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
-using WelviVio.Component;
 using WelviVio.Controls;
 
 using Element = Autodesk.Revit.DB.Element;
 using WelviVio.Revit;
-using WelviVio.Revit.DB.Parameter;
-using WelviVio.Revit.DB.Component;
-using WelviVio.ElectricCalculation;
-using WelviVio.ElectricCalculation.Model;
-using WelviVio.ElectricCalculation.Helper;
-using HyCommonTableTool.Model;
 using HyCommonTableTool;
-using HYElectricKernel;
-using WelviVio.CommandManager;
-using HYElectricResources.ElectricCalculation.Model;
 using System.Windows.Forms;
 using RMEOutput.MaterialTable;
-using HYElectricKernel.ViewMode;
 using WelviVio.Revit;
-using WelviVio.Revit.Model;
 #endregion
 
 

@@ -201,3 +201,40 @@ namespace Autodesk.Revit.DB.Electrical
         }
     }
 }
+
+namespace Autodesk.Revit.DB
+{
+    /// <summary>Display units of the 2020 API, only those the plug-in's parameters show in.</summary>
+    public enum DisplayUnitType { DUT_UNDEFINED = -2, DUT_GENERAL = -1, DUT_METERS = 0, DUT_MILLIMETERS = 2, DUT_SQUARE_METERS = 12 }
+
+    public partial class Parameter
+    {
+        /// <summary>The unit the host shows the parameter in: built-in lengths in mm, areas in m², other values as stored.</summary>
+        public DisplayUnitType DisplayUnitType
+        {
+            get
+            {
+                switch (BuiltInParameter)
+                {
+                    case BuiltInParameter.CURVE_ELEM_LENGTH:
+                    case BuiltInParameter.RBS_CURVE_LENGTH_PARAM:
+                    case BuiltInParameter.INSTANCE_SILL_HEIGHT_PARAM:
+                    case BuiltInParameter.RBS_REFERENCE_INSULATION_THICKNESS:
+                    case BuiltInParameter.RBS_REFERENCE_LINING_THICKNESS:
+                        return DisplayUnitType.DUT_MILLIMETERS;
+                    case BuiltInParameter.RBS_CURVE_SURFACE_AREA:
+                    case BuiltInParameter.STRUCTURAL_SECTION_AREA:
+                        return DisplayUnitType.DUT_SQUARE_METERS;
+                }
+                return StorageType == StorageType.Double ? DisplayUnitType.DUT_GENERAL : DisplayUnitType.DUT_UNDEFINED;
+            }
+        }
+    }
+
+    public static partial class UnitUtils
+    {
+        public static double ConvertFromInternalUnits(double value, DisplayUnitType unit) =>
+            unit == DisplayUnitType.DUT_MILLIMETERS ? value * 304.8 : unit == DisplayUnitType.DUT_METERS ? value * 0.3048
+            : unit == DisplayUnitType.DUT_SQUARE_METERS ? value * 0.3048 * 0.3048 : value;
+    }
+}

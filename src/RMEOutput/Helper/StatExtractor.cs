@@ -9,7 +9,6 @@ using KGh1BaPHExljaKZDpNQ;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Face = Autodesk.Revit.DB.Face;
 using Line = Autodesk.Revit.DB.Line;
 using StatModel = Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD;
 

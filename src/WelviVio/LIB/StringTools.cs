@@ -8,7 +8,7 @@ namespace WelviVio.LIB
     /// </summary>
     public static class StringTools
     {
-        public static int ToInt(string value, int defaultValue)
+        public static int ToInt(this string value, int defaultValue)
         {
             return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int result) ? result
                 : double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? (int)d : defaultValue;

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using WelviVio.LIB;
+
+namespace TempPublic.DrawSelectZone
+{
+    /// <summary>
+    /// 在视图中绘制闭合区域：逐点拾取，取消时结束，首尾相连成边框线
+    /// </summary>
+    public class GetSelectZoneManager
+    {
+        private readonly UIDocument _uiDoc;
+        private readonly HYWindowHandle _wndRevit;
+
+        public string SelectZoneFormText { get; set; } = string.Empty;
+
+        /// <summary>
+        /// 区域顶点；少于三点时为空
+        /// </summary>
+        public List<XYZ> ZoneVertexPtList { get; private set; } = new List<XYZ>();
+
+        /// <summary>
+        /// 区域边框线
+        /// </summary>
+        public List<Curve> ZoneFrameCurveList { get; private set; } = new List<Curve>();
+
+        public GetSelectZoneManager(UIDocument uiDoc, HYWindowHandle wndRevit)
+        {
+            _uiDoc = uiDoc;
+            _wndRevit = wndRevit;
+        }
+
+        public void GetSelectZone()
+        {
+            List<XYZ> points = new List<XYZ>();
+            try
+            {
+                while (true)
+                {
+                    XYZ point = _uiDoc.Selection.PickPoint(SelectZoneFormText + "：请拾取第" + (points.Count + 1) + "点（取消结束）");
+                    // 与上一点重合的点不计
+                    if (points.Count == 0 || points[points.Count - 1].DistanceTo(point) > 1e-6)
+                    {
+                        points.Add(point);
+                    }
+                }
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
+            ZoneVertexPtList = new List<XYZ>();
+            ZoneFrameCurveList = new List<Curve>();
+            if (points.Count < 3)
+            {
+                return;
+            }
+            ZoneVertexPtList = points;
+            for (int i = 0; i < points.Count; i++)
+            {
+                XYZ next = points[(i + 1) % points.Count];
+                if (points[i].DistanceTo(next) > 1e-6)
+                {
+                    ZoneFrameCurveList.Add(Line.CreateBound(points[i], next));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Drawing;
+
+namespace WelviVio.LIB
+{
+    /// <summary>
+    /// 资源：图标（占位）
+    /// </summary>
+    public static partial class Resource
+    {
+        public static Icon WelviVioIcon
+        {
+            get { return SystemIcons.Application; }
+        }
+    }
+}

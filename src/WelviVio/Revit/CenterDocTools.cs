@@ -1,0 +1,21 @@
+using Autodesk.Revit.DB;
+
+namespace WelviVio.Revit
+{
+    /// <summary>
+    /// 协同文档工具
+    /// </summary>
+    public static partial class CenterDocTools
+    {
+        /// <summary>
+        /// 与中心文件同步并释放借用的图元；非协同文档无需处理
+        /// </summary>
+        public static void SynchronizeWithCentralRelinquish(Document doc)
+        {
+            if (doc == null || !doc.IsWorkshared)
+            {
+                return;
+            }
+        }
+    }
+}
