@@ -18,7 +18,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         /// <summary>
         /// 专业图类型
         /// </summary>
-        public static readonly string[] DiagramStyleList = DiagramStyle.Array;
+        public static readonly string[] DiagramStyleList = XmlDataHelper.GetFamilyLstLstSetInfo("SysDiagramSwitchBoxConfig").Keys.ToArray();
 
         /// <summary>
         /// 相数(单相、三相)
@@ -30,21 +30,21 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         /// </summary>
         public static readonly string[] SettingCurrentList = new string[]
         {
-            "2.5-4 A",
-            "4-6 A",
-            "5.5-8 A",
-            "7-10 A",
-            "8.5-12 A",
-            "10-14 A",
-            "11-16 A",
-            "13-18 A",
-            "16-22 A",
-            "21-28 A",
-            "28-36 A",
-            "37-47 A",
-            "46-58 A",
-            "53-64 A",
-            "64-80 A"
+            "6",
+            "10",
+            "16",
+            "20",
+            "25",
+            "32",
+            "40",
+            "50",
+            "63",
+            "80",
+            "100",
+            "125",
+            "160",
+            "200",
+            "250"
         };
 
         /// <summary>
@@ -69,11 +69,11 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         /// </summary>
         public static readonly string[] CrossSectionList = new string[]
         {
-            "1.0", 
+            "1", 
             "1.5", 
             "2.5", 
-            "4.0", 
-            "6.0", 
+            "4", 
+            "6", 
             "10",
             "16", 
             "25", 
@@ -105,18 +105,15 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         /// </summary>
         public static readonly string[] DiameterList = new string[]
         {
-            "1.0", 
-            "1.5", 
-            "2.5", 
-            "4.0", 
-            "6.0", 
-            "10", 
-            "16", 
+            "15", 
+            "20", 
             "25", 
-            "35", 
+            "32", 
+            "40", 
             "50", 
-            "95",
-            "240"
+            "65", 
+            "80", 
+            "100"
         };
 
         /// <summary>
@@ -270,8 +267,8 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         /// </summary>
         private static List<string> m_PolarList = new List<string>
         {
-            "单相",
-            "三相"
+            "1P",
+            "3P"
         };
 
         /// <summary>
@@ -283,8 +280,8 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         /// taken when that type was initialized.
         /// </summary>
         public static string[] Array => m_PolarList.ToArray();
-        public const string Single = "单相";
-        public const string Three = "三相";
+        public const string Single = "1P";
+        public const string Three = "3P";
     }
 
     /// <summary>

@@ -21,8 +21,8 @@ namespace RMEOutput.ElectricAutoSystemDiagram
 
         private readonly string m_wireType = "YJV";
         private readonly double m_wireNum = 3;
-        private readonly string m_conduitType = "/SC";
-        private readonly string m_layMode = "wall";
+        private readonly string m_conduitType = "SC";
+        private readonly string m_layMode = "CC";
         private readonly double m_crossSection = 1.5;
         private readonly double m_diameter = 20.0;
 
@@ -215,7 +215,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
             {
                 foreach (var electricalSystem in electricalSystems)
                 {
-                    Parameter para = electricalSystem.GetParameter("负载名称");
+                    Parameter para = electricalSystem.GetParameter(BuiltInParameter.RBS_ELEC_APPARENT_LOAD);
                     var voltage = this.GetSingleParameterValue(electricalSystem.GetParameter(((BuiltInParameter)(-1140002))));
                     var polarType = this.GetPolarType(electricalSystem);
                     var power = this.GetSingleParameterValue(para) / 1000;
@@ -363,27 +363,27 @@ namespace RMEOutput.ElectricAutoSystemDiagram
 
         private string GetDiagramStyle(string familyName)
         {
-            // These checks run in order and the first match wins. Any name containing "侧对回路" also
-            // contains "回路", so EDS_TutamenLoop can never be returned.
-            if (familyName.Contains("回路"))
-            {
-                return "EDS_Loop";
-            }
+            // These checks run in order and the first match wins. "侧对回路" is tested before "回路",
+            // which it contains. The names are the style keys of myXmlFile.xml.
             if (familyName.Contains("侧对回路"))
             {
-                return "EDS_TutamenLoop";
+                return "母线槽(母排)";
+            }
+            if (familyName.Contains("回路"))
+            {
+                return "电缆出线";
             }
             if (familyName.Contains("多进线"))
             {
-                return "EDS_Multi";
+                return "进线隔离";
             }
             if (familyName.Contains("照明"))
             {
-                return "EDS_Switch";
+                return "电缆出线";
             }
             else
             {
-                return "EDS_Single";
+                return "电缆出线";
             }
         }
 
@@ -454,10 +454,10 @@ namespace RMEOutput.ElectricAutoSystemDiagram
                 {
                     if (info.SysType == ElectricSysType.EST_SwitchBox)
                     {
-                        // The tutamen name is set only for boxes with the EDS_Loop style, and it
+                        // The tutamen name is set only for boxes with the cable-outlet style, and it
                         // is set before the polarity check. A box with an empty polarity can
                         // therefore get a tutamen name but no breaker name.
-                        if (info.DiagramStyle == "EDS_Loop")
+                        if (info.DiagramStyle == "电缆出线")
                         {
                             breakers.TutamenName = (item.strTutamen);
                         }

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace Assist
+{
+    /// <summary>
+    /// 下拉框
+    /// </summary>
+    public class HYComboBox : ComboBox
+    {
+    }
+}
