@@ -7,8 +7,6 @@ using Assist;
 using WelviVio.Revit;
 using WelviVio.LIB;
 using System.IO;
-using WelviVio.Revit.RevitAssist;
-using SystemDiagramNew.Utils;
 
 namespace RMEOutput
 {
@@ -20,7 +18,7 @@ namespace RMEOutput
         readonly UIDocument _uiDoc;
         GraphicsStyle _customLineStyle;
         List<CurveData> _curveList;
-        List<ElevationData> _elevationList;
+        List<ElevationData> _elevationList = new List<ElevationData>();
 
 
         List<LegendData> _legendList;   // 2022.2.14添加，图例数据
@@ -170,9 +168,7 @@ namespace RMEOutput
             {
                 var currentView = _doc.ActiveView;
 
-                // A new view is made only when the active view is not a drafting view at the
-                // requested scale. Otherwise the active view is reused and 0 is returned.
-                if (!(currentView is ViewDrafting) || currentView.Scale != viewScale)
+                // A new view is always made under the given name.
                 {
                     // 获取当前视图的参数，来衍生绘图视图的参数
                     int disciplineNum = -1;
@@ -866,7 +862,7 @@ namespace RMEOutput
                 var symbolLcation = (fi.Location as LocationPoint).Point;
 
                 // 两个参数，第一个参数是要镜像的族实例的id，第二个参数可以是平面也可以是单位向量
-                var plane = HYRevitTools.CreatePlane(XYZ.BasisX, symbolLcation);
+                var plane = WelviVio.Revit.HYRevitTools.CreatePlane(XYZ.BasisX, symbolLcation);
                 // The mirror is taken across a plane with normal X through the insertion point.
                 // This flips the symbol left to right in place.
                 ElementTransformUtils.MirrorElement(_doc, fi.Id, plane);

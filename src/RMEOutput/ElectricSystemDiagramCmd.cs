@@ -8,21 +8,8 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using Autodesk.Revit.UI.Events;
-using WelviVio.Revit.DB.Parameter;
-using WelviVio.Component;
-using WelviVio.Revit.DB.Component;
 using WelviVio.Revit;
-using WelviVio.Revit.Group;
-using HYElectricKernel;
-using SingleLineDiagram_P;
-using WelviVio;
-using WelviVio.Revit;
-using WelviVio.Revit.DB;
 using WelviVio.Revit.DB.Electrical;
-using WelviVio.Revit.Analysis;
-using Autodesk.Revit.DB.Structure;
-using HYElectricKernel.ViewMode;
 
 namespace RMEOutput
 {
@@ -64,7 +51,7 @@ namespace RMEOutput
                     if (form.ExitCode == 1)
                     {
                         //实现单选配电箱
-                        if (!HYRevitTools.ViewCheck(UiDoc, base.FilterViewType.Where(i => i != Autodesk.Revit.DB.ViewType.DraftingView).ToList(), false, ""))
+                        if (!WelviVio.Revit.HYRevitTools.ViewCheck(UiDoc, base.FilterViewType.Where(i => i != Autodesk.Revit.DB.ViewType.DraftingView).ToList(), false, ""))
                         {
                             return Autodesk.Revit.UI.Result.Cancelled;
                         }

@@ -1,8 +1,4 @@
-using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Electrical;
-using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.UI;
-using HongYe.LIB.HYControls;
+using WelviVio.LIB.HYControls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,11 +7,10 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Application = Autodesk.Revit.ApplicationServices.Application;
 
 namespace RMEOutput.ElectricDiagram
 {
-	public class EditLoopForm : HongYe.Controls.HYBaseForm
+	public class EditLoopForm : WelviVio.Controls.HYBaseForm
 	{
 		private ElectricSystemDiagramLoopInfo loopInfo;
 
@@ -27,7 +22,7 @@ namespace RMEOutput.ElectricDiagram
 
 		private IContainer components;
 
-		private HongYeComboBox cboWireBreakrWireType;
+		private WelviVioComboBox cboWireBreakrWireType;
 
 		private Label lab1;
 
@@ -35,27 +30,27 @@ namespace RMEOutput.ElectricDiagram
 
 		private Button btnCancel;
 
-		private HongYeComboBox cboWireBreakrSwitchBox1;
+		private WelviVioComboBox cboWireBreakrSwitchBox1;
 
 		private Label lab6;
 
 		private Label lab7;
 
-		private HongYeComboBox cboWireBreakrSwitchBox3;
+		private WelviVioComboBox cboWireBreakrSwitchBox3;
 
-		private HongYeComboBox cboWireBreakrLayMode;
+		private WelviVioComboBox cboWireBreakrLayMode;
 
-		private HongYeComboBox cboWireBreakrUsing;
+		private WelviVioComboBox cboWireBreakrUsing;
 
 		private Label lab2;
 
-		private HongYeComboBox cboWireBreakrPolar;
+		private WelviVioComboBox cboWireBreakrPolar;
 
-		private HongYeComboBox cboWireBreakrSwitchBox2;
+		private WelviVioComboBox cboWireBreakrSwitchBox2;
 
 		private Label lab5;
 
-		private HongYeComboBox cboWireBreakrSwitchBox4;
+		private WelviVioComboBox cboWireBreakrSwitchBox4;
 
 		private Label lab3;
 
@@ -140,9 +135,9 @@ namespace RMEOutput.ElectricDiagram
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void EditLoopForm_Load(object sender, EventArgs e)
 		{
-			// SwitchBox has to be set before the form is shown. Here the panel's polarity is
-			// compared as the enum name string, not as the enum itself.
-			if (SwitchBox.Polar == BreakerPolar.Unknown.ToString())
+			// SwitchBox has to be set before the form is shown. Under a single-phase box the loop
+			// polarity cannot be edited.
+			if (SwitchBox.Polar == LStyleManager.kDefaultPolar)
 			{
 				cboWireBreakrPolar.Enabled = false;
 			}
@@ -249,9 +244,9 @@ namespace RMEOutput.ElectricDiagram
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void cboWireBreakrUsing_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// When the usage text equals the name of BreakerPolar.Common, the selections for wire
-			// type, protection and laying method are cleared.
-			if (BreakerPolar.Common.ToString() != cboWireBreakrUsing.Text)
+			// A lighting loop carries no wire type, protection or laying method, so their
+			// selections are cleared.
+			if (LStyleManager.kLight != cboWireBreakrUsing.Text)
 			{
 				return;
 			}
@@ -273,21 +268,21 @@ namespace RMEOutput.ElectricDiagram
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
-			this.cboWireBreakrWireType = new HongYe.LIB.HYControls.HongYeComboBox();
+			this.cboWireBreakrWireType = new WelviVioComboBox();
 			this.lab1 = new System.Windows.Forms.Label();
 			this.btnOK = new System.Windows.Forms.Button();
 			this.btnCancel = new System.Windows.Forms.Button();
-			this.cboWireBreakrSwitchBox1 = new HongYe.LIB.HYControls.HongYeComboBox();
+			this.cboWireBreakrSwitchBox1 = new WelviVioComboBox();
 			this.lab6 = new System.Windows.Forms.Label();
 			this.lab7 = new System.Windows.Forms.Label();
-			this.cboWireBreakrSwitchBox3 = new HongYe.LIB.HYControls.HongYeComboBox();
-			this.cboWireBreakrLayMode = new HongYe.LIB.HYControls.HongYeComboBox();
-			this.cboWireBreakrUsing = new HongYe.LIB.HYControls.HongYeComboBox();
+			this.cboWireBreakrSwitchBox3 = new WelviVioComboBox();
+			this.cboWireBreakrLayMode = new WelviVioComboBox();
+			this.cboWireBreakrUsing = new WelviVioComboBox();
 			this.lab2 = new System.Windows.Forms.Label();
-			this.cboWireBreakrPolar = new HongYe.LIB.HYControls.HongYeComboBox();
-			this.cboWireBreakrSwitchBox2 = new HongYe.LIB.HYControls.HongYeComboBox();
+			this.cboWireBreakrPolar = new WelviVioComboBox();
+			this.cboWireBreakrSwitchBox2 = new WelviVioComboBox();
 			this.lab5 = new System.Windows.Forms.Label();
-			this.cboWireBreakrSwitchBox4 = new HongYe.LIB.HYControls.HongYeComboBox();
+			this.cboWireBreakrSwitchBox4 = new WelviVioComboBox();
 			this.lab3 = new System.Windows.Forms.Label();
 			this.lab4 = new System.Windows.Forms.Label();
 			this.lab8 = new System.Windows.Forms.Label();
@@ -295,8 +290,8 @@ namespace RMEOutput.ElectricDiagram
 			this.cboWireBreakrWireType.BeRecord = true;
 			this.cboWireBreakrWireType.DropDownWidth = 130;
 			this.cboWireBreakrWireType.FormattingEnabled = true;
-			this.cboWireBreakrWireType.IsInt = default(HongYe.LIB.HYControls.HongYeComboBox.NumberType);
-			this.cboWireBreakrWireType.IsNumber = default(HongYe.LIB.HYControls.HongYeComboBox.InputSelection);
+			this.cboWireBreakrWireType.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrWireType.IsNumber = default(WelviVioComboBox.InputSelection);
 			this.cboWireBreakrWireType.IsOnlyPositive = false;
 			this.cboWireBreakrWireType.Location = new System.Drawing.Point(78, 116);
 			this.cboWireBreakrWireType.Name = "cboWireBreakrWireType";
@@ -328,11 +323,11 @@ namespace RMEOutput.ElectricDiagram
 			this.btnCancel.Click += new System.EventHandler(btnCancel_Click);
 			this.cboWireBreakrSwitchBox1.BeRecord = true;
 			this.cboWireBreakrSwitchBox1.FormattingEnabled = true;
-			this.cboWireBreakrSwitchBox1.IsInt = default(HongYe.LIB.HYControls.HongYeComboBox.NumberType);
-			this.cboWireBreakrSwitchBox1.IsNumber = default(HongYe.LIB.HYControls.HongYeComboBox.InputSelection);
+			this.cboWireBreakrSwitchBox1.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrSwitchBox1.IsNumber = default(WelviVioComboBox.InputSelection);
 			this.cboWireBreakrSwitchBox1.IsOnlyPositive = false;
 			this.cboWireBreakrSwitchBox1.Location = new System.Drawing.Point(78, 38);
-			this.cboWireBreakrSwitchBox1.Name = "cboWireBreakrSwitchBox1";
+			this.cboWireBreakrSwitchBox1.Name = "cboWireBreakrOutBreakerName1";
 			this.cboWireBreakrSwitchBox1.Size = new System.Drawing.Size(109, 20);
 			this.cboWireBreakrSwitchBox1.TabIndex = 26;
 			this.lab6.AutoSize = true;
@@ -349,17 +344,17 @@ namespace RMEOutput.ElectricDiagram
 			this.lab7.Text = "敷设方式：";
 			this.cboWireBreakrSwitchBox3.BeRecord = true;
 			this.cboWireBreakrSwitchBox3.FormattingEnabled = true;
-			this.cboWireBreakrSwitchBox3.IsInt = default(HongYe.LIB.HYControls.HongYeComboBox.NumberType);
-			this.cboWireBreakrSwitchBox3.IsNumber = default(HongYe.LIB.HYControls.HongYeComboBox.InputSelection);
+			this.cboWireBreakrSwitchBox3.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrSwitchBox3.IsNumber = default(WelviVioComboBox.InputSelection);
 			this.cboWireBreakrSwitchBox3.IsOnlyPositive = false;
 			this.cboWireBreakrSwitchBox3.Location = new System.Drawing.Point(78, 144);
-			this.cboWireBreakrSwitchBox3.Name = "cboWireBreakrSwitchBox3";
+			this.cboWireBreakrSwitchBox3.Name = "cboWireBreakrProtector";
 			this.cboWireBreakrSwitchBox3.Size = new System.Drawing.Size(109, 20);
 			this.cboWireBreakrSwitchBox3.TabIndex = 30;
 			this.cboWireBreakrLayMode.BeRecord = true;
 			this.cboWireBreakrLayMode.FormattingEnabled = true;
-			this.cboWireBreakrLayMode.IsInt = default(HongYe.LIB.HYControls.HongYeComboBox.NumberType);
-			this.cboWireBreakrLayMode.IsNumber = default(HongYe.LIB.HYControls.HongYeComboBox.InputSelection);
+			this.cboWireBreakrLayMode.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrLayMode.IsNumber = default(WelviVioComboBox.InputSelection);
 			this.cboWireBreakrLayMode.IsOnlyPositive = false;
 			this.cboWireBreakrLayMode.Location = new System.Drawing.Point(78, 171);
 			this.cboWireBreakrLayMode.Name = "cboWireBreakrLayMode";
@@ -367,8 +362,8 @@ namespace RMEOutput.ElectricDiagram
 			this.cboWireBreakrLayMode.TabIndex = 35;
 			this.cboWireBreakrUsing.BeRecord = true;
 			this.cboWireBreakrUsing.FormattingEnabled = true;
-			this.cboWireBreakrUsing.IsInt = default(HongYe.LIB.HYControls.HongYeComboBox.NumberType);
-			this.cboWireBreakrUsing.IsNumber = default(HongYe.LIB.HYControls.HongYeComboBox.InputSelection);
+			this.cboWireBreakrUsing.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrUsing.IsNumber = default(WelviVioComboBox.InputSelection);
 			this.cboWireBreakrUsing.IsOnlyPositive = false;
 			this.cboWireBreakrUsing.Location = new System.Drawing.Point(78, 200);
 			this.cboWireBreakrUsing.Name = "cboWireBreakrUsing";
@@ -380,12 +375,12 @@ namespace RMEOutput.ElectricDiagram
 			this.lab2.Name = "lab2";
 			this.lab2.Size = new System.Drawing.Size(59, 12);
 			this.lab2.TabIndex = 37;
-			this.lab2.Text = "进线开关";
+			this.lab2.Text = "极数";
 			this.cboWireBreakrPolar.BeRecord = true;
 			this.cboWireBreakrPolar.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cboWireBreakrPolar.FormattingEnabled = true;
-			this.cboWireBreakrPolar.IsInt = default(HongYe.LIB.HYControls.HongYeComboBox.NumberType);
-			this.cboWireBreakrPolar.IsNumber = default(HongYe.LIB.HYControls.HongYeComboBox.InputSelection);
+			this.cboWireBreakrPolar.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrPolar.IsNumber = default(WelviVioComboBox.InputSelection);
 			this.cboWireBreakrPolar.IsOnlyPositive = false;
 			this.cboWireBreakrPolar.Location = new System.Drawing.Point(78, 12);
 			this.cboWireBreakrPolar.Name = "cboWireBreakrPolar";
@@ -393,11 +388,11 @@ namespace RMEOutput.ElectricDiagram
 			this.cboWireBreakrPolar.TabIndex = 36;
 			this.cboWireBreakrSwitchBox2.BeRecord = true;
 			this.cboWireBreakrSwitchBox2.FormattingEnabled = true;
-			this.cboWireBreakrSwitchBox2.IsInt = default(HongYe.LIB.HYControls.HongYeComboBox.NumberType);
-			this.cboWireBreakrSwitchBox2.IsNumber = default(HongYe.LIB.HYControls.HongYeComboBox.InputSelection);
+			this.cboWireBreakrSwitchBox2.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrSwitchBox2.IsNumber = default(WelviVioComboBox.InputSelection);
 			this.cboWireBreakrSwitchBox2.IsOnlyPositive = false;
 			this.cboWireBreakrSwitchBox2.Location = new System.Drawing.Point(78, 64);
-			this.cboWireBreakrSwitchBox2.Name = "cboWireBreakrSwitchBox2";
+			this.cboWireBreakrSwitchBox2.Name = "cboWireBreakrOutBreakerName2";
 			this.cboWireBreakrSwitchBox2.Size = new System.Drawing.Size(109, 20);
 			this.cboWireBreakrSwitchBox2.TabIndex = 39;
 			this.lab5.AutoSize = true;
@@ -408,11 +403,11 @@ namespace RMEOutput.ElectricDiagram
 			this.lab5.Text = "出线开关2";
 			this.cboWireBreakrSwitchBox4.BeRecord = true;
 			this.cboWireBreakrSwitchBox4.FormattingEnabled = true;
-			this.cboWireBreakrSwitchBox4.IsInt = default(HongYe.LIB.HYControls.HongYeComboBox.NumberType);
-			this.cboWireBreakrSwitchBox4.IsNumber = default(HongYe.LIB.HYControls.HongYeComboBox.InputSelection);
+			this.cboWireBreakrSwitchBox4.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrSwitchBox4.IsNumber = default(WelviVioComboBox.InputSelection);
 			this.cboWireBreakrSwitchBox4.IsOnlyPositive = false;
 			this.cboWireBreakrSwitchBox4.Location = new System.Drawing.Point(78, 90);
-			this.cboWireBreakrSwitchBox4.Name = "cboWireBreakrSwitchBox4";
+			this.cboWireBreakrSwitchBox4.Name = "cboWireBreakrOutBreakerName3";
 			this.cboWireBreakrSwitchBox4.Size = new System.Drawing.Size(109, 20);
 			this.cboWireBreakrSwitchBox4.TabIndex = 41;
 			this.lab3.AutoSize = true;

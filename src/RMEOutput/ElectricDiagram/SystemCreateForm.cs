@@ -14,7 +14,6 @@ using WelviVio.Controls;
 using WelviVio.LIB;
 using WelviVio.LIB.HYControls;
 using WelviVio.Revit.Electric.Common;
-using WelviVio.Revit.Electric.Jig;
 
 using RMEOutput.ElectricAutoSystemDiagram;
 
@@ -1211,15 +1210,15 @@ namespace RMEOutput.ElectricDiagram
                         {
                             //创建Drafting 视图
                             int flag = tool.GetOrCreatDraftingView(form.ViewName, ScaleVlaue);
-                            // The return code 2 means the name is already in use and 1 means
-                            // creation failed; other values go on to the drawing step.
-                            if (2 == flag) // 重名
+                            // The return code 2 means creation failed and 1 means it was
+                            // cancelled; other values go on to the drawing step.
+                            if (2 == flag) // 失败
                             {
-                                HYMessageBox.Show(LStyleManager.LTipRepeat);
+                                HYMessageBox.Show(LStyleManager.LWaring);
                                 return false;
                             }
 
-                            if (1 == flag) //失败
+                            if (1 == flag) //取消
                             {
                                 return false;
                             }
@@ -1452,6 +1451,7 @@ namespace RMEOutput.ElectricDiagram
 
         private void btnSavePlan_Click(object sender, EventArgs e)
         {
+            SwitchBoxInfoToPanel(_switchBox);
             using (AddPlanForm addPlan = new AddPlanForm(service.GetPlans().Select(i => i.PlanName).ToList()))
             {
                 if (addPlan.ShowDialog() == DialogResult.OK)
@@ -1461,7 +1461,6 @@ namespace RMEOutput.ElectricDiagram
                         PlanName = addPlan.PlanName,
                         SwitchBoxInfo = _switchBox,
                     };
-                    // The saved plan holds the same box object the form keeps editing.
                     service.SavePlan(plan, -1);
                 }
             }

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace WelviVio.LIB.HYControls
+{
+    /// <summary>
+    /// 分组框
+    /// </summary>
+    public class HYGroupBoxBlackSide : GroupBox
+    {
+    }
+}
