@@ -3,13 +3,13 @@ using System;
 namespace WelviVio.LIB
 {
     /// <summary>
-    /// 调试信息输出(标准错误流)
+    /// 调试信息输出
     /// </summary>
     public static class HYDebugView
     {
-        public static void WriteDebugInfo(string msg, string tag)
+        public static void WriteDebugInfo(string message, string source)
         {
-            Console.Error.WriteLine("[" + tag + "] " + msg);
+            Console.Error.WriteLine("[" + source + "] " + message);
         }
     }
 }
