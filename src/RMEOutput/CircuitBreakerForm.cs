@@ -382,7 +382,7 @@ namespace RMEOutput
                 {
                     File.Delete(text);
                 }
-                XmlDataHelper.WriteXml(text, lst_Type, isSave: false);
+                XmlDataHelper.WriteXml(text, lst_Type, false);
                 WelviVio.Controls.HYMessageBox.Show(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2614) + text);
             }
         }
@@ -403,7 +403,7 @@ namespace RMEOutput
                 string destFileName = WelviVio.LIB.Product.WorkingLocation + text2;
                 File.Copy(sourceFileName, destFileName);
             }
-            XmlDataHelper.WriteXml(text, lst_Type, isSave: true);
+            XmlDataHelper.WriteXml(text, lst_Type, true);
             setComboBoxDefaut();
             WelviVio.Controls.HYMessageBox.Show(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2728));
         }
@@ -426,7 +426,7 @@ namespace RMEOutput
             }
             if (m_strCaseName.Contains(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(278)))
             {
-                XmlDataHelper.UpdateUserData(num, 0, NewWindow: true, m_strCaseName);
+                XmlDataHelper.UpdateUserData(num, 0, true, m_strCaseName);
             }
         }
 
@@ -445,7 +445,7 @@ namespace RMEOutput
                 string destFileName = WelviVio.LIB.Product.WorkingLocation + text2;
                 File.Copy(sourceFileName, destFileName);
             }
-            XmlDataHelper.WriteXml(text, lst_Type, isSave: true);
+            XmlDataHelper.WriteXml(text, lst_Type, true);
             setComboBoxDefaut();
             for (int i = 0; i < comboBox_Case.Items.Count; i++)
             {

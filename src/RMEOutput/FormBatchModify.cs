@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
-using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using WelviVio.Controls;
@@ -65,7 +64,7 @@ namespace RMEOutput
                 // the combo boxes inside groupBox1.
                 foreach (Control groupItem in controlItem.Controls)
                 {
-                    ComboBox comboBoxItem = groupItem as ComboBox;
+                    System.Windows.Forms.ComboBox comboBoxItem = groupItem as System.Windows.Forms.ComboBox;
                     if (comboBoxItem != null)
                     {
                         comboBoxItem.SelectedIndex = -1;

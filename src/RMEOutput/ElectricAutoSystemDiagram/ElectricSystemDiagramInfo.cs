@@ -1,17 +1,10 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 using System.Diagnostics;
-using System.Security.Policy;
 using System.Runtime.CompilerServices;
 
-using PowerCalculation.ElectricLoadCalculation;
-using PowerCalculation.ElectricLoadCalculation.Command.Model;
-using HYClassLibrary.Command.Model;
 using System.Windows.Forms;
-using HYClassLibrary;
-using DiagramInterFaceHelperNew;
 
 namespace RMEOutput.ElectricAutoSystemDiagram
 {
