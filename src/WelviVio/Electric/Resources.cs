@@ -1,0 +1,22 @@
+using System.Drawing;
+using System.IO;
+using WelviVio.LIB;
+
+namespace WelviVio.Electric
+{
+    /// <summary>
+    /// 按文件名读取资源目录中的图片
+    /// </summary>
+    public static class Resources
+    {
+        public static Image GetImage(string name)
+        {
+            return Image.FromFile(Path.Combine(Product.ResLocation, name));
+        }
+    }
+
+    public static class Resource
+    {
+        public static Icon WelviVioIcon => new Icon(Path.Combine(Product.ResLocation, "WelviVio.ico"));
+    }
+}
