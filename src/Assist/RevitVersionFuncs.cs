@@ -6,6 +6,11 @@ namespace Assist
 {
     public static partial class RevitVersionFuncs
     {
+        public static void SetViewName(ref View view, string name)
+        {
+            view.Name = name;
+        }
+
         /// <summary>
         /// 导线的顶点
         /// </summary>

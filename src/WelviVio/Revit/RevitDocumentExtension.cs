@@ -30,16 +30,6 @@ namespace WelviVio.Revit
             return ViewDrafting.Create(doc, type.Id);
         }
 
-        public static Parameter GetParameter(this Element element, BuiltInParameter parameter)
-        {
-            return element.get_Parameter(parameter);
-        }
-
-        public static Parameter GetParameter(this Element element, string name)
-        {
-            return element.LookupParameter(name);
-        }
-
         /// <summary>
         /// 取指定名称的文字类型,没有时复制第一个文字类型并命名
         /// </summary>
@@ -91,14 +81,6 @@ namespace WelviVio.Revit
         public static DetailCurve CreatHYDetailCurve(Document doc, Curve curve)
         {
             return doc.Create.NewDetailCurve(doc.ActiveView, curve);
-        }
-    }
-
-    public static class RevitVersionFuncs
-    {
-        public static void SetViewName(ref View view, string name)
-        {
-            view.Name = name;
         }
     }
 
@@ -158,7 +140,7 @@ namespace WelviVio.Revit
     /// <summary>
     /// 单位换算:按单位名把长度换成宿主内部单位(英尺);不认识的单位按内部单位处理
     /// </summary>
-    public static class UnitConvert
+    public static partial class UnitConvert
     {
         private static readonly Dictionary<string, double> Feet = new Dictionary<string, double>
         {
