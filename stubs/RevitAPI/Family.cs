@@ -12,11 +12,12 @@ namespace Autodesk.Revit.DB
     {
         /// <summary>Instance parameters with their defaults, given to each new instance of the family.</summary>
         internal JObject InstanceParameters = new JObject();
-        public Category FamilyCategory => Category;
+        /// <summary>As in the host, a family element has no category of its own (so category filters skip it); its family category is kept here.</summary>
+        public Category FamilyCategory { get; private set; }
         public ISet<ElementId> GetFamilySymbolIds() =>
             new HashSet<ElementId>(Document.OfType<FamilySymbol>().Where(s => s.familyId == Id).Select(s => s.Id));
-        internal protected override void Read(JObject j) { base.Read(j); InstanceParameters = (JObject)j["instanceParameters"]?.DeepClone() ?? new JObject(); }
-        internal protected override void Write(JObject j) { base.Write(j); if (InstanceParameters.Count > 0) j["instanceParameters"] = InstanceParameters.DeepClone(); }
+        internal protected override void Read(JObject j) { base.Read(j); FamilyCategory = Category; Category = null; InstanceParameters = (JObject)j["instanceParameters"]?.DeepClone() ?? new JObject(); }
+        internal protected override void Write(JObject j) { base.Write(j); if (FamilyCategory != null) j["category"] = FamilyCategory.BuiltInCategory.ToString(); if (InstanceParameters.Count > 0) j["instanceParameters"] = InstanceParameters.DeepClone(); }
 
         /// <summary>Reads a family file into the document: the family, its types and their parameters.</summary>
         internal static Family Load(Document doc, string path)
