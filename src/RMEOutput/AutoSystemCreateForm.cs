@@ -69,7 +69,7 @@ namespace RMEOutput
             InitializeComponent();           
             mOldMaxCurrent = 100;
             mSystemDiagramInfoLst = new List<ElectricSystemDiagramInfo>();
-            mCommonComboBox = new WelviVioComboBox();
+            mCommonComboBox = new WelviVioComboBox() { Name = "cobLayMode" };
             PickItem = string.Empty;
         }
 
@@ -142,7 +142,29 @@ namespace RMEOutput
         {
             // Picking a board needs the form closed first. The caller sees this PickItem and calls
             // SingleSelect with the picked instance.
-            PickItem = "SingleSelect_Click";
+            PickItem = "单选";
+            BePick = true;
+            BeSelected = true;
+            DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// 框选配电箱：关闭窗体后由命令框选，选中的配电箱交给 SingleSelect
+        /// </summary>
+        private void BoxSelect_Click(object sender, EventArgs e)
+        {
+            PickItem = "框选";
+            BePick = true;
+            BeSelected = true;
+            DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// 生成系统图：关闭窗体后由命令调用 SystemCreate
+        /// </summary>
+        private void Create_Click(object sender, EventArgs e)
+        {
+            PickItem = "开始创建";
             BeSelected = true;
             DialogResult = DialogResult.OK;
         }
@@ -156,10 +178,9 @@ namespace RMEOutput
             mIsLoading = true;
             var xMLUserSetting = new XMLUserSetting();
             var formSizeSetting = XmlDataHelper.GetFormSizeSetting("FormSize" + GetType().Name);
-            // The saved size is passed to Convert.ToInt32, so a missing or non-numeric setting
-            // throws here.
-            var width = Convert.ToInt32(xMLUserSetting.GetValueFromDic("FormWidth", "Value", formSizeSetting));
-            var height = Convert.ToInt32(xMLUserSetting.GetValueFromDic("FormHeight", "Value", formSizeSetting));
+            // The saved size is passed to Convert.ToInt32; a missing setting gives the designed size.
+            var width = Convert.ToInt32(xMLUserSetting.GetValueFromDic("width", "1010", formSizeSetting));
+            var height = Convert.ToInt32(xMLUserSetting.GetValueFromDic("Height", "586", formSizeSetting));
 
             Width = width;
             Height = height;
@@ -343,11 +364,11 @@ namespace RMEOutput
         /// <summary>
         /// 读取所选配电箱的系统数据
         /// </summary>
-        public void SingleSelect(FamilyInstance fi)
+        public void SingleSelect(List<FamilyInstance> fis)
         {
             try
             {
-                mSystemDiagramInfoLst = m_Service.GetElectricalSystem(fi);
+                mSystemDiagramInfoLst = m_Service.GetElectricalSystem(fis);
                 if (mSystemDiagramInfoLst.Count == 0)
                 {
                     HYMessageBox.Show("所选配电箱没有回路!");
@@ -507,7 +528,9 @@ namespace RMEOutput
                     });
                 }
 
-                manager.GetDrawDatas(mSystemDiagramInfoLst, startPoint, ref curves, ref legends, ref textNotes);
+                // The drawer scales the points about the origin by scale/100, so the insertion point is
+                // given at 1:100 to land where it was picked.
+                manager.GetDrawDatas(mSystemDiagramInfoLst, startPoint.Multiply(100.0 / mDoc.ActiveView.Scale), ref curves, ref legends, ref textNotes);
                 // All curves, legends and text notes go into one Revit transaction, so either the
                 // whole diagram is committed or nothing is.
                 using (var trans = new Transaction(mDoc, "生成系统图"))
@@ -549,8 +572,8 @@ namespace RMEOutput
 
             var xMLUserSetting = new XMLUserSetting();
             var dic = new Dictionary<string, string> {
-                { "FormWidth", Width.ToString() },
-                { "FormHeight", Height.ToString() }
+                { "width", Width.ToString() },
+                { "Height", Height.ToString() }
             };
             xMLUserSetting.WriteFormLocationSetting("FormSize" + GetType().Name, dic);
             // These keys must match the ones read in the constructor.
@@ -1303,6 +1326,8 @@ namespace RMEOutput
         private ToolStripMenuItem tsmCircuitBreaker;
         private ToolStripMenuItem tsmDiagramStyle;
         private ToolStripMenuItem tsmSingleSelect;
+        private ToolStripMenuItem tsmBoxSelect;
+        private ToolStripMenuItem tsmCreate;
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn3;
@@ -1356,6 +1381,8 @@ namespace RMEOutput
             tsmCircuitBreaker = new ToolStripMenuItem();
             tsmDiagramStyle = new ToolStripMenuItem();
             tsmSingleSelect = new ToolStripMenuItem();
+            tsmBoxSelect = new ToolStripMenuItem();
+            tsmCreate = new ToolStripMenuItem();
             dgv_Main = new TreeGridView();
             imageList1 = new ImageList(components);
             dataGridViewTextBoxColumn1 = new DataGridViewTextBoxColumn();
@@ -1394,7 +1421,7 @@ namespace RMEOutput
             // 
             // menuStrip1
             // 
-            menuStrip1.Items.AddRange(new ToolStripItem[] { tsmReloadConfig, tsmBatchModify, tsmCircuitBreaker, tsmDiagramStyle, tsmSingleSelect });
+            menuStrip1.Items.AddRange(new ToolStripItem[] { tsmReloadConfig, tsmBatchModify, tsmCircuitBreaker, tsmDiagramStyle, tsmSingleSelect, tsmBoxSelect, tsmCreate });
             menuStrip1.Location = new System.Drawing.Point(0, 0);
             menuStrip1.Name = "menuStrip1";
             menuStrip1.Size = new System.Drawing.Size(994, 25);
@@ -1435,6 +1462,20 @@ namespace RMEOutput
             tsmSingleSelect.Size = new System.Drawing.Size(80, 21);
             tsmSingleSelect.Text = "单选配电箱";
             tsmSingleSelect.Click += SingleSelect_Click;
+            // 
+            // tsmBoxSelect
+            // 
+            tsmBoxSelect.Name = "tsmBoxSelect";
+            tsmBoxSelect.Size = new System.Drawing.Size(80, 21);
+            tsmBoxSelect.Text = "框选配电箱";
+            tsmBoxSelect.Click += BoxSelect_Click;
+            // 
+            // tsmCreate
+            // 
+            tsmCreate.Name = "tsmCreate";
+            tsmCreate.Size = new System.Drawing.Size(80, 21);
+            tsmCreate.Text = "生成系统图";
+            tsmCreate.Click += Create_Click;
             // 
             // dgv_Main
             // 

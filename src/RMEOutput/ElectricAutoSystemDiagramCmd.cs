@@ -4,27 +4,17 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using Autodesk.Revit.UI.Events;
-using WelviVio.Revit.DB.Component;
-using WelviVio.Revit.DB.Parameter;
 using WelviVio.Revit.DB.Electrical;
 using WelviVio.Revit;
-using HYElectricKernel;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.Exceptions;
 using Exception = System.Exception;
 using Application = Autodesk.Revit.ApplicationServices.Application;
-using HYElectricResources.ElectricCalculation.Model;
-using WelviVio.Revit.Model;
-using WelviVio.Revit.Group;
-using RMEOutput.ElectricDiagram;
-using WelviVio.Component;
 using Autodesk.Revit.UI.Selection;
-using WelviVio;
-using WelviVio.Revit.DB;
-using WelviVio.Revit.DB.Filter;
 
 namespace RMEOutput
 {
@@ -75,9 +65,9 @@ namespace RMEOutput
                         SwitchBoxFilter filter = new SwitchBoxFilter();
                         try
                         {
-                            // The picked elements are not used here; only a cancelled or failed
-                            // pick changes the flow.
+                            // The picked boards fill the form; a cancelled or failed pick changes the flow.
                             var eles = base.UiDoc.Selection.PickElementsByRectangle(filter, "选择配电箱");
+                            form.SingleSelect(eles.OfType<FamilyInstance>().ToList());
                         }
                         catch
                         {
@@ -124,7 +114,7 @@ namespace RMEOutput
                         }
                         // Runs only when the pick succeeds. Colum is null if the picked element is
                         // not a FamilyInstance.
-                        form.SingleSelect(Colum);
+                        form.SingleSelect(new List<FamilyInstance> { Colum });
                     }
                     #endregion
 

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using WelviVio.Revit;
 using RMEOutput.ElectricAutoSystemDiagram;
-using HYRevitTools.ElectricalCommands.Helpers;
-using TempProject;
-using RMEOutput.Models;
 
 namespace RMEOutput
 {

@@ -3,7 +3,6 @@ using Autodesk.Revit.DB;
 using WelviVio.LIB;
 using WelviVio.Revit;
 using HYElectricCalculation.SectionalAreaCalculation;
-using HYElectricKernel;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
