@@ -66,10 +66,11 @@ namespace RMEOutput
         /// </summary>
         public AutoSystemCreateForm()
         {
+            // Created before the designer code: the grid may scroll while it is laid out.
+            mCommonComboBox = new WelviVioComboBox() { Name = "cobLayMode" };
             InitializeComponent();           
             mOldMaxCurrent = 100;
             mSystemDiagramInfoLst = new List<ElectricSystemDiagramInfo>();
-            mCommonComboBox = new WelviVioComboBox() { Name = "cobLayMode" };
             PickItem = string.Empty;
         }
 

@@ -77,10 +77,11 @@ namespace AdvancedDataGridView
             node.CreateCells(m_grid);
             // 子节点插在父节点最后一个后代之后
             int index = m_owner == null ? m_grid.Rows.Count : m_owner.LastDescendant.Index + 1;
-            m_nodes.Add(node);
-            m_grid.Rows.Insert(index, node);
+            // 先填名称再插入：插入的行可能立即成为当前单元格并进入编辑
             node.Cells[0].Value = text;
             node.Cells[0].Style.Padding = new Padding(node.Level * 16, 0, 0, 0);
+            m_nodes.Add(node);
+            m_grid.Rows.Insert(index, node);
             return node;
         }
 
