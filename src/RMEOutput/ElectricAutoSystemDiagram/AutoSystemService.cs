@@ -307,15 +307,14 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         /// <returns></returns>
         private PanelScheduleView GetPanelScheduleView(FamilyInstance familyInstance)
         {
-            // Existing schedule views are collected once per service instance and then cached.
-            // Views created later are not added to this cache.
+            // Existing schedule views are collected once per service instance and then cached;
+            // views created later are added to the cache.
             if (this.m_panelScheduleViews == null)
             {
                 this.m_panelScheduleViews = this.GetPanelScheduleViews();
             }
-            // A schedule view is matched to a box only by its name being equal to the instance
-            // name.
-            var view = this.m_panelScheduleViews.FirstOrDefault(i => i.Name == familyInstance.Name);
+            // A schedule view is matched to a box by the panel it schedules.
+            var view = this.m_panelScheduleViews.FirstOrDefault(i => i.GetPanel() == familyInstance.Id);
             return view ?? this.CreatePanelScheduleView(familyInstance);
         }
 
@@ -348,6 +347,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
                 view = PanelScheduleView.CreateInstanceView(this.m_doc, familyInstance.Id);
                 this.m_doc.Regenerate();
                 trans.Commit();
+                this.m_panelScheduleViews.Add(view);
             }
             catch (Exception ex)
             {
