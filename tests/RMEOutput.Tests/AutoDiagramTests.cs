@@ -1,0 +1,125 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using HYElectricCalculation.SectionalAreaCalculation;
+using Newtonsoft.Json.Linq;
+using RMEOutput.ElectricAutoSystemDiagram;
+using Xunit;
+
+namespace RMEOutput.Tests
+{
+    /// <summary>The auto system diagram: boards read into the tree, then drawn as the command joins it.</summary>
+    public class AutoDiagramTests
+    {
+        // two 3P boards: AL1 (12 kVA) with three 1P circuits and one 3P circuit, AL2 (20 kVA) with a 3P and a 1P circuit
+        const string Model = @"{ ""activeView"": 2, ""elements"": [
+  { ""id"": 1, ""class"": ""Level"", ""name"": ""1F"", ""elevation"": 0 },
+  { ""id"": 2, ""class"": ""ViewPlan"", ""name"": ""1F"", ""level"": 1 },
+  { ""id"": 3, ""class"": ""ViewFamilyType"", ""name"": ""绘图视图"", ""viewFamily"": ""Drafting"" },
+  { ""id"": 4, ""class"": ""ViewDrafting"", ""name"": ""系统图一"", ""scale"": 50 },
+  { ""id"": 6, ""class"": ""GraphicsStyle"", ""name"": ""MEP虚线"", ""category"": ""OST_Lines"" },
+  { ""id"": 10, ""class"": ""Family"", ""name"": ""配电箱-回路"", ""category"": ""OST_ElectricalEquipment"" },
+  { ""id"": 11, ""class"": ""FamilySymbol"", ""name"": ""AL1"", ""family"": 10, ""category"": ""OST_ElectricalEquipment"", ""parameters"": { ""RBS_ELEC_PANEL_NUMPHASES_PARAM"": 3 } },
+  { ""id"": 12, ""class"": ""FamilySymbol"", ""name"": ""AL2"", ""family"": 10, ""category"": ""OST_ElectricalEquipment"", ""parameters"": { ""RBS_ELEC_PANEL_NUMPHASES_PARAM"": 3 } },
+  { ""id"": 100, ""class"": ""FamilyInstance"", ""typeId"": 11, ""category"": ""OST_ElectricalEquipment"", ""point"": [0, 0, 0], ""parameters"": { ""RBS_ELEC_PANEL_TOTALLOAD_PARAM"": 12000.0 } },
+  { ""id"": 200, ""class"": ""FamilyInstance"", ""typeId"": 12, ""category"": ""OST_ElectricalEquipment"", ""point"": [30, 0, 0], ""parameters"": { ""RBS_ELEC_PANEL_TOTALLOAD_PARAM"": 20000.0 } },
+  { ""id"": 1001, ""class"": ""ElectricalSystem"", ""name"": ""1"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""照明"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 1200.0 } },
+  { ""id"": 1002, ""class"": ""ElectricalSystem"", ""name"": ""2"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""插座"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 2000.0 } },
+  { ""id"": 1003, ""class"": ""ElectricalSystem"", ""name"": ""3"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""漏电插座"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 3000.0 } },
+  { ""id"": 1004, ""class"": ""ElectricalSystem"", ""name"": ""4"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""空调"", ""RBS_ELEC_NUMBER_OF_POLES"": 3, ""RBS_ELEC_APPARENT_LOAD"": 8000.0 } },
+  { ""id"": 2001, ""class"": ""ElectricalSystem"", ""name"": ""1"", ""panel"": 200, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""动力"", ""RBS_ELEC_NUMBER_OF_POLES"": 3, ""RBS_ELEC_APPARENT_LOAD"": 15000.0 } },
+  { ""id"": 2002, ""class"": ""ElectricalSystem"", ""name"": ""2"", ""panel"": 200, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""插座"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 2500.0 } } ] }";
+
+        static void Click(Form form, string field) =>
+            form.BeginInvoke((MethodInvoker)(() => ((ToolStripItem)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick()));
+
+        static T Field<T>(Form form, string field) => (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        [Fact]
+        public void BoxSelectedBoardsAreDrawnInTheChosenDraftingView()
+        {
+            string model = HostRun.Model("auto.json", Model), saved = model + ".out";
+            int shown = 0;
+            string output = HostRun.Run(model, "RMEOutput.ElectricAutoSystemDiagramCmd", saved, "100 200\n10 20 0\n", form =>
+            {
+                if (form is AutoSystemCreateForm)
+                {
+                    Click(form, "tsmBoxSelect");
+                    // shown again after the pick, with both boards in the tree
+                    form.VisibleChanged += (s, e) => { if (form.Visible && shown++ == 0) form.BeginInvoke((MethodInvoker)(() =>
+                    {
+                        // AL1 drawn in the style whose loop symbols ship with the plug-in; one extra loop from the bottom panel
+                        Field<AdvancedDataGridView.TreeGridView>(form, "dgv_Main").Rows[0].Cells[DataCell.DiagramStyleColumn].Value = "金属母线槽出线";
+                        Field<System.Windows.Forms.ComboBox>(form, "cobSetcurrent").Text = "16";
+                        Field<TextBox>(form, "txt_LoopName").Text = "WL9";
+                        Field<ToolStripItem>(form, "tsmCreate").PerformClick();
+                    })); };
+                }
+                else if (form is FormView)
+                {
+                    form.BeginInvoke((MethodInvoker)(() => ((Button)form.AcceptButton).PerformClick()));
+                }
+            });
+            Assert.Contains("Result: Succeeded", output);
+            var placed = JObject.Parse(File.ReadAllText(saved))["elements"].Where(e => (string)e["class"] == "FamilyInstance" && (long?)e["ownerView"] == 4).ToList();
+            var frames = placed.Where(e => (string)e["family"] == "01.配电箱系统图框").ToList();
+            Assert.Equal(new[] { "AL1", "AL2" }, frames.Select(e => (string)e["parameters"]["电源开关名称"]));
+            // picked point kept at 1:50, boards one column (16000 mm at 1:100) apart
+            Assert.Equal(new[] { 10.0, 20.0 }, frames[0]["point"].Take(2).Select(v => (double)v));
+            Assert.Equal(10 + 52.493438320209975 / 2, (double)frames[1]["point"][0], 6);
+            Assert.Equal(new[] { "C65N-C25/4P", "C65N-C40/4P" }, placed.Where(e => (string)e["family"] == "03.进线断路器").Select(e => (string)e["parameters"]["断路器"]));
+            var loops = placed.Where(e => (string)e["type"] == "过路母线").Select(e => e["parameters"]).ToList();
+            Assert.Equal(new[] { "照明", "插座", "漏电插座", "空调", "WL9" }, loops.Select(p => (string)p["回路类型"]));
+            Assert.Equal(new[] { "C65N-C10/1P", "C65N-C16/2P", "C65N-C20/2P+Vigi30mA", "C65N-C16/4P", "C65N-C16/2P" }, loops.Select(p => (string)p["配电断路器"]));
+            Assert.Equal("2.5", (string)loops[2]["线缆规格"]);
+        }
+
+        [Fact]
+        public void BoardCurrentsSettingCurrentsAndBreakers()
+        {
+            string model = HostRun.Model("rules.json", Model);
+            Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(model);
+            var service = new AutoSystemService(doc, 0);
+            var boards = service.GetElectricalSystem(new List<FamilyInstance> { (FamilyInstance)doc.GetElement(new ElementId(100)), (FamilyInstance)doc.GetElement(new ElementId(200)) });
+
+            var al1 = boards[0];
+            Assert.Equal(12 / (System.Math.Sqrt(3) * 0.38), al1.CalculateCurrent, 6);
+            // 1.25 × 18.2 A = 23 A → 25 A; above the largest 3P loop's next rating (16 → 20 A)
+            Assert.Equal(25, al1.SettingCurrent);
+            Assert.Equal("电缆出线", al1.DiagramStyle);
+            Assert.Equal("Vigi300mA", al1.TurtamanName);
+            // 1P loops: 照明 → 1P breaker, 漏… → leakage breaker, others → 2P; 3P → 4P
+            Assert.Equal(new[] { 10.0, 16, 20, 16 }, al1.Children.Select(l => l.SettingCurrent));
+            Assert.Equal(new[] { "C65N-C10/1P", "C65N-C16/2P", "C65N-C20/2P+Vigi30mA", "C65N-C16/4P" }, al1.Children.Select(l => l.BreakerName));
+
+            // AL2: own 40 A equals the rating above its 32 A three-phase loop
+            var al2 = boards[1];
+            Assert.Equal(40, al2.SettingCurrent);
+            al2.Children[0].SettingCurrent = 50;
+            service.RefreshCalcCurrent(al2);
+            Assert.Equal(63, al2.SettingCurrent);
+            service.RefreshSettingCurrent(al2);
+            Assert.Equal("C65N-C63/4P", al2.BreakerName);
+
+            // plan 2 gives the other maker's breakers
+            service.SwitchBreakerPaln(1);
+            service.RefreshSettingCurrent(al1.Children[0]);
+            Assert.Equal("S201-C10", al1.Children[0].BreakerName);
+        }
+
+        [Fact]
+        public void CableSizingFollowsSettingCurrentLayModeAndWireCount()
+        {
+            // in conduit 1.5 mm² carries 19 A, 2.5 mm² 26 A; on tray (CT) 1.5 mm² carries 23 A; two wires carry 15 % more
+            Assert.Equal("2.5", CrossSectionServices.GetCrossSectionValue(20, "YJV", "CC", "3"));
+            Assert.Equal("1.5", CrossSectionServices.GetCrossSectionValue(20, "YJV", "CT", "3"));
+            Assert.Equal("1.5", CrossSectionServices.GetCrossSectionValue(20, "YJV", "CC", "2"));
+            Assert.Equal("", CrossSectionServices.GetCrossSectionValue(1000, "YJV", "CC", "3"));
+            Assert.Equal("32", CrossSectionServices.GetDiameterValue("YJV", "16", "SC"));
+            Assert.Equal("40", CrossSectionServices.GetDiameterValue("YJV", "25", "P"));
+        }
+    }
+}
