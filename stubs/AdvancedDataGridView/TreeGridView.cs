@@ -2,6 +2,7 @@
 // only the members the forms use. Every node is shown as a row, indented by its level.
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -36,6 +37,18 @@ namespace AdvancedDataGridView
             Parent = parent;
             Level = parent == null ? 0 : parent.Level + 1;
             Nodes = new TreeGridNodeCollection(grid, this);
+            Cells.CollectionChanged += Cells_CollectionChanged;
+        }
+
+        /// <summary>
+        /// Mono 的 Cells[i] = cell 是插入而不是替换：行的单元格多于列时，去掉被挤到后面的原单元格
+        /// </summary>
+        private void Cells_CollectionChanged(object sender, CollectionChangeEventArgs e)
+        {
+            if (e.Action == CollectionChangeAction.Add && DataGridView != null && Cells.Count > DataGridView.ColumnCount)
+            {
+                Cells.RemoveAt(Cells.IndexOf((DataGridViewCell)e.Element) + 1);
+            }
         }
 
         public TreeGridNodeCollection Nodes { get; private set; }
