@@ -15,7 +15,7 @@ namespace RMEOutput
     public class SystemDiagramStyleForm : WelviVio.Controls.HYBaseForm
     {
         //系统图的名称:可供外部修改和引用
-        public string diagram;
+        public string diagram = "";
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.PictureBox picBatchOut;
