@@ -463,6 +463,8 @@ namespace RMEOutput.ElectricDiagram
                 }
                 _switchBox.Loops.RemoveAt(index);
             }
+            // The list raises no change events, so the grid's binding is told it got shorter.
+            ((CurrencyManager)BindingContext[_switchBox.Loops]).Refresh();
 
             // When the last row went, the reselect is forced onto the new last loop (Loops.Count -
             // 1); otherwise LoopInfoChanged keeps the current row if the grid still has one.
