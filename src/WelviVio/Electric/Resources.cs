@@ -14,9 +14,4 @@ namespace WelviVio.Electric
             return Image.FromFile(Path.Combine(Product.ResLocation, name));
         }
     }
-
-    public static class Resource
-    {
-        public static Icon WelviVioIcon => new Icon(Path.Combine(Product.ResLocation, "WelviVio.ico"));
-    }
 }
