@@ -1,7 +1,9 @@
 // Stand-in for the CAD host's API (drafting views, text notes and their types, detail curves, line styles,
 // moving/rotating/mirroring elements): only the members the plug-in calls. Text sizes are paper sizes in feet;
 // a note's natural width is its character count times its text size and width factor (CJK characters count 1,
-// others 0.6).
+// others 0.6). Model-file records: a ViewFamilyType names its "viewFamily" (Drafting); a GraphicsStyle of category
+// OST_Lines is a line style of its name; a TextNote keeps "text", "width" (0: as wide as its text) and "align";
+// a DetailCurve keeps its "curve" and "lineStyle" (a GraphicsStyle id).
 using System;
 using System.Collections.Generic;
 using System.Linq;
