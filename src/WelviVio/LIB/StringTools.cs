@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace WelviVio.LIB
 {
@@ -19,9 +20,13 @@ namespace WelviVio.LIB
             return (int)System.Math.Round(value, System.MidpointRounding.AwayFromZero);
         }
 
+        /// <summary>
+        /// 取字符串开头的数值，带单位的“0.3m”得 0.3
+        /// </summary>
         public static double ToDouble(this string value, double defaultValue)
         {
-            return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double result) ? result : defaultValue;
+            Match number = Regex.Match(value ?? "", @"^\s*[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?");
+            return number.Success && double.TryParse(number.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double result) ? result : defaultValue;
         }
 
         /// <summary>
