@@ -1,3 +1,5 @@
+// Stand-in for the maker's jig (the preview that follows the cursor in the host's view window): the host stand-in
+// has no view window and no renderer, so nothing is drawn; the pick itself is the host's PickPoint.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
