@@ -67,8 +67,6 @@ namespace Autodesk.Revit.DB
         RBS_CALCULATED_SIZE = -1114113,
         RBS_CURVE_SURFACE_AREA = -1114120,
         RBS_CURVE_LENGTH_PARAM = -1114121,
-        RBS_ELECTRICAL_DATA = -1114241,
-        RBS_SYSTEM_CLASSIFICATION_PARAM = -1140325,
         RBS_DUCT_SYSTEM_TYPE_PARAM = -1140326,
         RBS_PIPING_SYSTEM_TYPE_PARAM = -1140317,
         RBS_REFERENCE_INSULATION_TYPE = -1140422,
@@ -88,10 +86,9 @@ namespace Autodesk.Revit.DB
 
     public enum ViewType
     {
-        Undefined, FloorPlan, CeilingPlan, Elevation, ThreeD, Schedule, DrawingSheet, Report, DraftingView,
-        Legend, EngineeringPlan, AreaPlan, Section, Detail, PanelSchedule, ColumnSchedule, Internal, ProjectBrowser,
-        SystemBrowser, Rendering, Walkthrough, CostReport, LoadsReport, PresureLossReport, SystemsAnalysisReport
+        Undefined, FloorPlan, CeilingPlan, Elevation, ThreeD, DraftingView,
+        EngineeringPlan, AreaPlan, Section, Detail, PanelSchedule
     }
 
-    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Pending, Error, Proceed }
+    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed }
 }
