@@ -7,8 +7,6 @@ namespace Autodesk.Revit.ApplicationServices
     public partial class Application
     {
         readonly Dictionary<string, Autodesk.Revit.DB.Document> open = new Dictionary<string, Autodesk.Revit.DB.Document>();
-        public string VersionNumber => "2020";
-        public string VersionName => "Autodesk Revit 2020";
 
         /// <summary>Reads a model file (JSON) into an in-memory document; a file already open gives the same document.</summary>
         public Autodesk.Revit.DB.Document OpenDocumentFile(string path)

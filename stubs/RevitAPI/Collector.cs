@@ -15,31 +15,14 @@ namespace Autodesk.Revit.DB
     {
         readonly ElementId cat;
         public ElementCategoryFilter(BuiltInCategory c) { cat = new ElementId(c); }
-        public ElementCategoryFilter(ElementId c) { cat = c; }
         public override bool PassesElement(Element e) => e.Category != null && e.Category.Id == cat;
-    }
-
-    public partial class ElementClassFilter : ElementFilter
-    {
-        readonly Type type;
-        public ElementClassFilter(Type t) { type = t; }
-        public override bool PassesElement(Element e) => type.IsInstanceOfType(e);
     }
 
     public partial class LogicalOrFilter : ElementFilter
     {
         readonly IList<ElementFilter> filters;
         public LogicalOrFilter(IList<ElementFilter> f) { filters = f; }
-        public LogicalOrFilter(ElementFilter a, ElementFilter b) { filters = new List<ElementFilter> { a, b }; }
         public override bool PassesElement(Element e) => filters.Any(f => f.PassesElement(e));
-    }
-
-    public partial class LogicalAndFilter : ElementFilter
-    {
-        readonly IList<ElementFilter> filters;
-        public LogicalAndFilter(IList<ElementFilter> f) { filters = f; }
-        public LogicalAndFilter(ElementFilter a, ElementFilter b) { filters = new List<ElementFilter> { a, b }; }
-        public override bool PassesElement(Element e) => filters.All(f => f.PassesElement(e));
     }
 
     public partial class FilteredElementCollector : IEnumerable<Element>, IDisposable
@@ -51,21 +34,13 @@ namespace Autodesk.Revit.DB
             var view = doc.GetElement(viewId) as View ?? throw new Autodesk.Revit.Exceptions.ArgumentException("viewId is not a view.");
             items = doc.Where(view.Shows);
         }
-        public FilteredElementCollector(Document doc, ICollection<ElementId> ids) { items = ids.Select(doc.GetElement).Where(e => e != null); }
 
         FilteredElementCollector Where(Func<Element, bool> f) { items = items.Where(f).ToList(); return this; }
         public FilteredElementCollector OfClass(Type t) => Where(t.IsInstanceOfType);
         public FilteredElementCollector OfCategory(BuiltInCategory c) => Where(e => e.Category != null && e.Category.Id == new ElementId(c));
-        public FilteredElementCollector OfCategoryId(ElementId c) => Where(e => e.Category != null && e.Category.Id == c);
         public FilteredElementCollector WherePasses(ElementFilter f) => Where(f.PassesElement);
-        public FilteredElementCollector WhereElementIsNotElementType() => Where(e => !(e is ElementType));
-        public FilteredElementCollector WhereElementIsElementType() => Where(e => e is ElementType);
-        public FilteredElementCollector Excluding(ICollection<ElementId> ids) => Where(e => !ids.Contains(e.Id));
         public IList<Element> ToElements() => items.ToList();
         public ICollection<ElementId> ToElementIds() => items.Select(e => e.Id).ToList();
-        public Element FirstElement() => items.FirstOrDefault();
-        public ElementId FirstElementId() => items.FirstOrDefault()?.Id ?? ElementId.InvalidElementId;
-        public int GetElementCount() => items.Count();
         public IEnumerator<Element> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         public void Dispose() { }

@@ -22,7 +22,6 @@ namespace Autodesk.Revit.DB
         public string Title { get; private set; } = "";
         public bool IsLinked { get; internal set; }
         public bool IsWorkshared => false;
-        public bool IsModifiable => openTransactions > 0;
         public Autodesk.Revit.Creation.Document Create { get; }
 
         internal Document() { Create = new Autodesk.Revit.Creation.Document(this); }
@@ -35,7 +34,6 @@ namespace Autodesk.Revit.DB
 
         public Element GetElement(ElementId id) => id != null && elements.TryGetValue(id.Value, out var e) ? e : null;
         public Element GetElement(Reference r) => r == null ? null : GetElement(r.ElementId);
-        public Element GetElement(string uniqueId) => long.TryParse(uniqueId, out var v) ? GetElement(new ElementId(v)) : null;
         internal bool Contains(ElementId id) => elements.ContainsKey(id.Value);
         public IEnumerator<Element> GetEnumerator() => elements.Values.ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -72,7 +70,6 @@ namespace Autodesk.Revit.DB
             foreach (var g in gone) Remove(g);
             return gone;
         }
-        public ICollection<ElementId> Delete(ICollection<ElementId> ids) => ids.SelectMany(i => Contains(i) ? Delete(i) : new List<ElementId>()).ToList();
 
         public void Regenerate() { }
 
@@ -86,7 +83,6 @@ namespace Autodesk.Revit.DB
             family = Family.Load(this, path);
             return true;
         }
-        public bool LoadFamily(string path) => LoadFamily(path, out _);
 
         // ---- model file ----
         internal static Document Open(Autodesk.Revit.ApplicationServices.Application app, string path)
@@ -140,8 +136,6 @@ namespace Autodesk.Revit.DB
         }
 
         public void SaveAs(string path) => File.WriteAllText(path, ToJson().ToString(Formatting.Indented));
-        public void Save() => SaveAs(PathName);
-        public bool Close(bool saveModified) => true;
     }
 
     public partial class Transaction : IDisposable
@@ -150,7 +144,6 @@ namespace Autodesk.Revit.DB
         JObject snapshot;
         TransactionStatus status = TransactionStatus.Uninitialized;
         public string Name { get; }
-        public Transaction(Document doc) : this(doc, "") { }
         public Transaction(Document doc, string name) { this.doc = doc; Name = name; }
         public TransactionStatus Start()
         {
@@ -158,7 +151,6 @@ namespace Autodesk.Revit.DB
             snapshot = doc.ToJson(); doc.openTransactions++;
             return status = TransactionStatus.Started;
         }
-        public TransactionStatus Start(string name) => Start();
         public TransactionStatus Commit()
         {
             if (status != TransactionStatus.Started) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has not been started.");
@@ -172,8 +164,6 @@ namespace Autodesk.Revit.DB
             return status = TransactionStatus.RolledBack;
         }
         public TransactionStatus GetStatus() => status;
-        public bool HasStarted() => status != TransactionStatus.Uninitialized;
-        public bool HasEnded() => status == TransactionStatus.Committed || status == TransactionStatus.RolledBack;
         public void Dispose() { if (status == TransactionStatus.Started) RollBack(); }
     }
 
@@ -191,15 +181,12 @@ namespace Autodesk.Revit.DB
         }
         public TransactionStatus Commit() { doc.openTransactions--; return status = TransactionStatus.Committed; }
         public TransactionStatus RollBack() { doc.openTransactions--; doc.Restore(snapshot); return status = TransactionStatus.RolledBack; }
-        public TransactionStatus GetStatus() => status;
         public void Dispose() { if (status == TransactionStatus.Started) RollBack(); }
     }
 
     public partial class ElementSet : IEnumerable
     {
         readonly List<Element> items = new List<Element>();
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
         public bool Insert(Element e) { if (items.Contains(e)) return false; items.Add(e); return true; }
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }

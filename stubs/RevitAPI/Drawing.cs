@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
 
     public enum HorizontalTextAlignment { Left, Center, Right }
 
-    public enum ViewFamily { Invalid, FloorPlan, CeilingPlan, Elevation, Section, Drafting, ThreeDimensional, Legend }
+    public enum ViewFamily { Invalid, Drafting }
 
     public partial class ElementType
     {
@@ -65,7 +65,6 @@ namespace Autodesk.Revit.DB
         double width;
         public string Text { get; set; }
         public HorizontalTextAlignment HorizontalAlignment { get; set; }
-        public XYZ Coord => (Location as LocationPoint)?.Point;
 
         public TextNoteType TextNoteType
         {
@@ -153,7 +152,6 @@ namespace Autodesk.Revit.DB
     {
         readonly List<Category> items;
         internal CategoryNameMap(List<Category> items) { this.items = items.ToList(); }
-        public int Size => items.Count;
         public CategoryNameMapIterator ForwardIterator() => new CategoryNameMapIterator(items);
     }
 

@@ -15,7 +15,6 @@ namespace Autodesk.Revit.DB
         public ElementId(int id) { Value = id; }
         public ElementId(long id) { Value = id; }
         public ElementId(BuiltInCategory c) { Value = (int)c; }
-        public ElementId(BuiltInParameter p) { Value = (int)p; }
         public static ElementId InvalidElementId => new ElementId(-1);
         public bool Equals(ElementId o) => !(o is null) && o.Value == Value;
         public override bool Equals(object o) => Equals(o as ElementId);
@@ -58,8 +57,6 @@ namespace Autodesk.Revit.DB
         public Category Parent { get; internal set; }
         public BuiltInCategory BuiltInCategory => (BuiltInCategory)Id.IntegerValue;
 
-        public static Category GetCategory(Document doc, BuiltInCategory c) => Get(c);
-        public static Category GetCategory(Document doc, ElementId id) => Get((BuiltInCategory)id.IntegerValue);
         internal static Category Get(BuiltInCategory c)
         {
             if (c == BuiltInCategory.INVALID) return null;
@@ -96,7 +93,6 @@ namespace Autodesk.Revit.DB
         public string AsString() => StorageType == StorageType.String ? value as string : null;
         public double AsDouble() => value is double d ? d : value is int i ? i : 0;
         public int AsInteger() => value is int i ? i : value is double d ? (int)d : 0;
-        public ElementId AsElementId() => value as ElementId ?? ElementId.InvalidElementId;
         public string AsValueString()
         {
             if (display != null) return display;
@@ -119,7 +115,6 @@ namespace Autodesk.Revit.DB
         public bool Set(string v) => SetValue(StorageType.String, v);
         public bool Set(double v) => StorageType == StorageType.Integer ? SetValue(StorageType.Integer, (int)v) : SetValue(StorageType.Double, v);
         public bool Set(int v) => StorageType == StorageType.Double ? SetValue(StorageType.Double, (double)v) : SetValue(StorageType.Integer, v);
-        public bool Set(ElementId v) => SetValue(StorageType.ElementId, v);
 
         internal static Parameter Read(Element e, string name, JToken t)
         {
@@ -161,17 +156,13 @@ namespace Autodesk.Revit.DB
 
         public Document Document { get; internal set; }
         public ElementId Id { get; internal set; }
-        public bool IsValidObject => Document != null && Document.Contains(Id);
-        public string UniqueId => Id.ToString();
         public virtual string Name { get => name ?? ""; set { name = value; } }
         public Category Category { get; set; }
         public virtual Location Location { get; set; }
         public ElementId LevelId { get; set; } = ElementId.InvalidElementId;
         public ElementId OwnerViewId { get; set; } = ElementId.InvalidElementId;
-        public bool ViewSpecific => OwnerViewId != ElementId.InvalidElementId;
         internal ElementId typeId = ElementId.InvalidElementId;
         public ElementId GetTypeId() => typeId;
-        public IEnumerable<Parameter> Parameters => parameters.Values;
 
         public Parameter get_Parameter(BuiltInParameter p) =>
             parameters.TryGetValue(p.ToString(), out var v) ? v : DerivedParameter(p);
@@ -264,7 +255,6 @@ namespace Autodesk.Revit.DB
     public partial class Level : Element
     {
         public double Elevation { get; set; }
-        public double ProjectElevation => Elevation;
         internal protected override void Read(JObject j) { base.Read(j); Elevation = (double?)j["elevation"] ?? 0; }
         internal protected override void Write(JObject j) { base.Write(j); j["elevation"] = Elevation; }
     }

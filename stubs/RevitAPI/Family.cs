@@ -1,9 +1,7 @@
 // Stand-in for the CAD host's API (families, types and instances). A family file is a small JSON text file:
 // { "family": name, "category": "OST_...", "parameters": {family-level}, "instanceParameters": {name: default},
 //   "types": [ { "name": type, "parameters": {...} } ] }.
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace Autodesk.Revit.DB
@@ -14,8 +12,6 @@ namespace Autodesk.Revit.DB
         internal JObject InstanceParameters = new JObject();
         /// <summary>As in the host, a family element has no category of its own (so category filters skip it); its family category is kept here.</summary>
         public Category FamilyCategory { get; private set; }
-        public ISet<ElementId> GetFamilySymbolIds() =>
-            new HashSet<ElementId>(Document.OfType<FamilySymbol>().Where(s => s.familyId == Id).Select(s => s.Id));
         internal protected override void Read(JObject j) { base.Read(j); FamilyCategory = Category; Category = null; InstanceParameters = (JObject)j["instanceParameters"]?.DeepClone() ?? new JObject(); }
         internal protected override void Write(JObject j) { base.Write(j); if (FamilyCategory != null) j["category"] = FamilyCategory.BuiltInCategory.ToString(); if (InstanceParameters.Count > 0) j["instanceParameters"] = InstanceParameters.DeepClone(); }
 
@@ -51,7 +47,6 @@ namespace Autodesk.Revit.DB
             set { Document.EnsureModifiable(); typeId = value.Id; }
         }
         public override string Name { get => Symbol?.Name ?? base.Name; set => base.Name = value; }
-        public Element Host => null;
 
         /// <summary>Model files may name the type instead of its id: "family" and "type".</summary>
         internal string familyName, typeName;

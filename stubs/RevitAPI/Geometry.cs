@@ -9,30 +9,22 @@ namespace Autodesk.Revit.DB
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
-        public XYZ() { }
         public XYZ(double x, double y, double z) { X = x; Y = y; Z = z; }
         public static XYZ Zero => new XYZ(0, 0, 0);
         public static XYZ BasisX => new XYZ(1, 0, 0);
         public static XYZ BasisY => new XYZ(0, 1, 0);
         public static XYZ BasisZ => new XYZ(0, 0, 1);
-        public double this[int i] => i == 0 ? X : i == 1 ? Y : Z;
         public XYZ Add(XYZ o) => new XYZ(X + o.X, Y + o.Y, Z + o.Z);
         public XYZ Subtract(XYZ o) => new XYZ(X - o.X, Y - o.Y, Z - o.Z);
         public XYZ Multiply(double d) => new XYZ(X * d, Y * d, Z * d);
         public XYZ Divide(double d) => new XYZ(X / d, Y / d, Z / d);
         public XYZ Negate() => new XYZ(-X, -Y, -Z);
         public double DotProduct(XYZ o) => X * o.X + Y * o.Y + Z * o.Z;
-        public XYZ CrossProduct(XYZ o) => new XYZ(Y * o.Z - Z * o.Y, Z * o.X - X * o.Z, X * o.Y - Y * o.X);
         public double GetLength() => Math.Sqrt(X * X + Y * Y + Z * Z);
         public XYZ Normalize() { double l = GetLength(); return l == 0 ? this : Divide(l); }
         public double DistanceTo(XYZ o) => Subtract(o).GetLength();
         public bool IsAlmostEqualTo(XYZ o) => DistanceTo(o) < 1e-9;
         public bool IsAlmostEqualTo(XYZ o, double tolerance) => DistanceTo(o) < tolerance;
-        public double AngleTo(XYZ o)
-        {
-            double d = GetLength() * o.GetLength();
-            return d == 0 ? 0 : Math.Acos(Math.Max(-1, Math.Min(1, DotProduct(o) / d)));
-        }
         public static XYZ operator +(XYZ a, XYZ b) => a.Add(b);
         public static XYZ operator -(XYZ a, XYZ b) => a.Subtract(b);
         public static XYZ operator -(XYZ a) => a.Negate();
@@ -48,10 +40,6 @@ namespace Autodesk.Revit.DB
         public XYZ BasisX { get; set; } = XYZ.BasisX;
         public XYZ BasisY { get; set; } = XYZ.BasisY;
         public XYZ BasisZ { get; set; } = XYZ.BasisZ;
-        public static Transform Identity => new Transform();
-        public bool IsIdentity => Origin.IsAlmostEqualTo(XYZ.Zero) && BasisX.IsAlmostEqualTo(XYZ.BasisX)
-            && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
-        public static Transform CreateTranslation(XYZ v) => new Transform { Origin = v };
         public static Transform CreateRotation(XYZ axis, double angle)
         {
             // rotation about the Z axis through the origin (the only axis the code rotates about)
@@ -60,11 +48,6 @@ namespace Autodesk.Revit.DB
         }
         public XYZ OfVector(XYZ v) => BasisX * v.X + BasisY * v.Y + BasisZ * v.Z;
         public XYZ OfPoint(XYZ p) => Origin + OfVector(p);
-        public Transform Multiply(Transform r) => new Transform
-        {
-            Origin = OfPoint(r.Origin), BasisX = OfVector(r.BasisX), BasisY = OfVector(r.BasisY), BasisZ = OfVector(r.BasisZ)
-        };
-        public static Transform operator *(Transform a, Transform b) => a.Multiply(b);
         public Transform Inverse
         {
             get
@@ -90,7 +73,6 @@ namespace Autodesk.Revit.DB
         public abstract double Length { get; }
         public abstract Curve CreateTransformed(Transform transform);
         public abstract XYZ Evaluate(double parameter, bool normalized);
-        public bool IsBound => true;
     }
 
     public partial class Line : Curve
@@ -103,7 +85,6 @@ namespace Autodesk.Revit.DB
             return new Line(a, b);
         }
         public static Line CreateUnbound(XYZ origin, XYZ direction) => new Line(origin, origin + direction);
-        public XYZ Direction => (p1 - p0).Normalize();
         public XYZ Origin => p0;
         public override XYZ GetEndPoint(int index) => index == 0 ? p0 : p1;
         public override double Length => p0.DistanceTo(p1);
@@ -158,8 +139,6 @@ namespace Autodesk.Revit.DB
     {
         public XYZ Min { get; set; } = XYZ.Zero;
         public XYZ Max { get; set; } = XYZ.Zero;
-        public Transform Transform { get; set; } = Transform.Identity;
-        public bool Enabled { get; set; } = true;
     }
 
     public partial class Outline

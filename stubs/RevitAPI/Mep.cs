@@ -13,9 +13,9 @@ using Newtonsoft.Json.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public enum ConnectorProfileType { Invalid = -1, Round = 0, Rectangular = 1, Oval = 2 }
+    public enum ConnectorProfileType { Round = 0, Rectangular = 1, Oval = 2 }
 
-    public enum PartType { Undefined, Normal, Elbow, Tee, Cross, Transition, Union, Cap, Wye, Tap, Other }
+    public enum PartType { Elbow, Tee, Transition }
 
     public partial class Connector
     {
@@ -27,7 +27,6 @@ namespace Autodesk.Revit.DB
         public double Radius { get; internal set; }
         public double Width { get; internal set; }
         public double Height { get; internal set; }
-        public bool IsConnected => AllRefs.Size > 0;
 
         /// <summary>The connectors joined to this one: the one it names and those that name it.</summary>
         public ConnectorSet AllRefs
@@ -56,8 +55,6 @@ namespace Autodesk.Revit.DB
     public partial class ConnectorSet : IEnumerable
     {
         readonly List<Connector> items = new List<Connector>();
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
         public void Insert(Connector c) { if (!items.Contains(c)) items.Add(c); }
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }

@@ -9,9 +9,9 @@ using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.Attributes
 {
-    public enum TransactionMode { Automatic, Manual, ReadOnly }
-    public enum RegenerationOption { Automatic, Manual }
-    public enum JournalingMode { UsingCommandData, NoCommandData }
+    public enum TransactionMode { Manual }
+    public enum RegenerationOption { Manual }
+    public enum JournalingMode { NoCommandData }
     [AttributeUsage(AttributeTargets.Class)] public class TransactionAttribute : Attribute { public TransactionAttribute(TransactionMode m) { Mode = m; } public TransactionMode Mode { get; } }
     [AttributeUsage(AttributeTargets.Class)] public class RegenerationAttribute : Attribute { public RegenerationAttribute(RegenerationOption o) { } }
     [AttributeUsage(AttributeTargets.Class)] public class JournalingAttribute : Attribute { public JournalingAttribute(JournalingMode m) { } }
@@ -39,7 +39,6 @@ namespace Autodesk.Revit.UI
     public partial class ExternalCommandData
     {
         public UIApplication Application { get; }
-        public View View => Application.ActiveUIDocument?.ActiveView;
         public ExternalCommandData(UIApplication app) { Application = app; }
     }
 
@@ -47,7 +46,6 @@ namespace Autodesk.Revit.UI
     {
         public Autodesk.Revit.ApplicationServices.Application Application { get; }
         public UIDocument ActiveUIDocument { get; set; }
-        public IntPtr MainWindowHandle => IntPtr.Zero;
         public UIApplication(Autodesk.Revit.ApplicationServices.Application app) { Application = app; }
     }
 
@@ -65,43 +63,31 @@ namespace Autodesk.Revit.UI
                 Document.ActiveView = value;
             }
         }
-        public IList<UIView> GetOpenUIViews() => ActiveView == null ? new List<UIView>() : new List<UIView> { new UIView(this, ActiveView.Id) };
-        public void RefreshActiveView() { }
-        public void ShowElements(ElementId id) { }
+        public IList<UIView> GetOpenUIViews() => ActiveView == null ? new List<UIView>() : new List<UIView> { new UIView(ActiveView.Id) };
     }
 
     public partial class UIView
     {
-        readonly UIDocument uidoc;
         public ElementId ViewId { get; }
-        internal UIView(UIDocument d, ElementId id) { uidoc = d; ViewId = id; }
+        internal UIView(ElementId id) { ViewId = id; }
         public void ZoomAndCenterRectangle(XYZ a, XYZ b) { }
-        public IList<XYZ> GetZoomCorners()
-        {
-            var v = (View)uidoc.Document.GetElement(ViewId);
-            return new List<XYZ> { v.CropBox.Min, v.CropBox.Max };
-        }
     }
 }
 
 namespace Autodesk.Revit.UI.Selection
 {
-    public enum ObjectType { Nothing, Element, PointOnElement, Edge, Face, LinkedElement, Subelement }
+    public enum ObjectType { Element }
 
     public interface ISelectionFilter
     {
         bool AllowElement(Element elem);
-        bool AllowReference(Reference reference, XYZ position);
     }
 
     public partial class Selection
     {
         readonly UIDocument uidoc;
-        ICollection<ElementId> selected = new List<ElementId>();
         internal Selection(UIDocument d) { uidoc = d; }
 
-        public ICollection<ElementId> GetElementIds() => selected.ToList();
-        public void SetElementIds(ICollection<ElementId> ids) { selected = ids.ToList(); }
 
         static string Ask(string prompt)
         {
@@ -127,16 +113,8 @@ namespace Autodesk.Revit.UI.Selection
             }
         }
 
-        public Reference PickObject(ObjectType t) => PickObject(t, null, "");
-        public Reference PickObject(ObjectType t, string prompt) => PickObject(t, null, prompt);
-        public Reference PickObject(ObjectType t, ISelectionFilter filter) => PickObject(t, filter, "");
         public Reference PickObject(ObjectType t, ISelectionFilter filter, string prompt) => new Reference(AskElements(prompt, filter, true)[0]);
-        public IList<Reference> PickObjects(ObjectType t, string prompt) => PickObjects(t, null, prompt);
-        public IList<Reference> PickObjects(ObjectType t, ISelectionFilter filter, string prompt) =>
-            AskElements(prompt, filter, false).Select(e => new Reference(e)).ToList();
-        public IList<Element> PickElementsByRectangle(string prompt) => AskElements(prompt, null, false);
         public IList<Element> PickElementsByRectangle(ISelectionFilter filter, string prompt) => AskElements(prompt, filter, false);
-        public XYZ PickPoint() => PickPoint("");
         public XYZ PickPoint(string prompt)
         {
             while (true)
@@ -159,7 +137,6 @@ namespace Autodesk.Revit.DB
     public partial class Reference
     {
         public ElementId ElementId { get; }
-        public ElementId LinkedElementId { get; } = ElementId.InvalidElementId;
         public XYZ GlobalPoint { get; }
         public Reference(Element e) { ElementId = e.Id; GlobalPoint = (e.Location as LocationPoint)?.Point; }
     }

@@ -10,7 +10,6 @@ namespace Autodesk.Revit.DB
         string title;
         public string Title => title ?? Name;
         public BoundingBoxXYZ CropBox { get; set; } = new BoundingBoxXYZ();
-        public bool CropBoxActive { get; set; }
         public bool IsTemplate => false;
         public Level GenLevel => Document.GetElement(LevelId) as Level;
 
