@@ -6,7 +6,7 @@ namespace WelviVio.Controls
 
     public enum InputSelection { Yes, No }
 
-    public enum SymbolSelect { Positive, Negative, All }
+    public enum SymbolSelect { Positive }
 
     /// <summary>
     /// 数值范围(最小值,最大值),两者相同表示不限

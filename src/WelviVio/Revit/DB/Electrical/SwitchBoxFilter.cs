@@ -12,10 +12,5 @@ namespace WelviVio.Revit.DB.Electrical
         {
             return elem is FamilyInstance && elem.Category?.BuiltInCategory == BuiltInCategory.OST_ElectricalEquipment;
         }
-
-        public bool AllowReference(Reference reference, XYZ position)
-        {
-            return false;
-        }
     }
 }
