@@ -57,11 +57,8 @@ namespace AdvancedDataGridView
 
         public int Level { get; private set; }
 
-        public bool IsExpanded { get; private set; }
-
         public bool Expand()
         {
-            IsExpanded = true;
             return true;
         }
 

@@ -143,8 +143,7 @@ namespace Autodesk.Revit.DB
         readonly Document doc;
         JObject snapshot;
         TransactionStatus status = TransactionStatus.Uninitialized;
-        public string Name { get; }
-        public Transaction(Document doc, string name) { this.doc = doc; Name = name; }
+        public Transaction(Document doc, string name) { this.doc = doc; }
         public TransactionStatus Start()
         {
             if (status == TransactionStatus.Started) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has already been started.");

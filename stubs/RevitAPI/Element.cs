@@ -68,17 +68,11 @@ namespace Autodesk.Revit.DB
         public override bool Equals(object o) => o is Category c && c.Id == Id;
     }
 
-    public partial class Definition
-    {
-        public string Name { get; internal set; }
-    }
-
     public partial class Parameter
     {
         internal object value;
         internal string display;
         public Element Element { get; internal set; }
-        public Definition Definition { get; internal set; }
         public StorageType StorageType { get; internal set; }
         public bool IsReadOnly { get; internal set; }
         public bool HasValue => value != null;
@@ -86,7 +80,7 @@ namespace Autodesk.Revit.DB
 
         internal Parameter(Element e, string name, StorageType type, object v, bool readOnly = false)
         {
-            Element = e; Definition = new Definition { Name = name }; StorageType = type; value = v; IsReadOnly = readOnly;
+            Element = e; StorageType = type; value = v; IsReadOnly = readOnly;
             if (Enum.TryParse(name, out BuiltInParameter bip) && !int.TryParse(name, out _)) BuiltInParameter = bip;
         }
 

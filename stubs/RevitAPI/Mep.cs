@@ -62,8 +62,7 @@ namespace Autodesk.Revit.DB
     public partial class ConnectorManager
     {
         internal readonly List<Connector> list = new List<Connector>();
-        public Element Owner { get; }
-        internal ConnectorManager(Element owner) { Owner = owner; }
+        internal ConnectorManager() { }
 
         public ConnectorSet Connectors
         {
@@ -75,7 +74,7 @@ namespace Autodesk.Revit.DB
         internal static ConnectorManager Read(Element owner, JToken t)
         {
             if (!(t is JArray a)) return null;
-            var m = new ConnectorManager(owner);
+            var m = new ConnectorManager();
             foreach (JObject c in a)
             {
                 var to = c["to"] as JArray;

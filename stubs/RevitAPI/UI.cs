@@ -12,7 +12,7 @@ namespace Autodesk.Revit.Attributes
     public enum TransactionMode { Manual }
     public enum RegenerationOption { Manual }
     public enum JournalingMode { NoCommandData }
-    [AttributeUsage(AttributeTargets.Class)] public class TransactionAttribute : Attribute { public TransactionAttribute(TransactionMode m) { Mode = m; } public TransactionMode Mode { get; } }
+    [AttributeUsage(AttributeTargets.Class)] public class TransactionAttribute : Attribute { public TransactionAttribute(TransactionMode m) { } }
     [AttributeUsage(AttributeTargets.Class)] public class RegenerationAttribute : Attribute { public RegenerationAttribute(RegenerationOption o) { } }
     [AttributeUsage(AttributeTargets.Class)] public class JournalingAttribute : Attribute { public JournalingAttribute(JournalingMode m) { } }
 }
@@ -44,9 +44,8 @@ namespace Autodesk.Revit.UI
 
     public partial class UIApplication
     {
-        public Autodesk.Revit.ApplicationServices.Application Application { get; }
         public UIDocument ActiveUIDocument { get; set; }
-        public UIApplication(Autodesk.Revit.ApplicationServices.Application app) { Application = app; }
+        public UIApplication(Autodesk.Revit.ApplicationServices.Application app) { }
     }
 
     public partial class UIDocument
@@ -137,7 +136,6 @@ namespace Autodesk.Revit.DB
     public partial class Reference
     {
         public ElementId ElementId { get; }
-        public XYZ GlobalPoint { get; }
-        public Reference(Element e) { ElementId = e.Id; GlobalPoint = (e.Location as LocationPoint)?.Point; }
+        public Reference(Element e) { ElementId = e.Id; }
     }
 }
