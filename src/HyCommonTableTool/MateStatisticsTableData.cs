@@ -39,11 +39,6 @@ namespace HyCommonTableTool
     {
         public string Info { get; set; } = string.Empty;
 
-        /// <summary>
-        /// 图例单元格的图例，文字单元格为null
-        /// </summary>
-        public GridLegendInfo Legend { get; }
-
         public TableCellInfo()
         {
         }
@@ -55,7 +50,6 @@ namespace HyCommonTableTool
 
         public TableCellInfo(GridLegendInfo legend)
         {
-            Legend = legend;
             Info = legend.Instance.Name;
         }
     }

@@ -11,7 +11,6 @@ namespace TempPublic.DrawSelectZone
     public class GetSelectZoneManager
     {
         private readonly UIDocument _uiDoc;
-        private readonly HYWindowHandle _wndRevit;
 
         public string SelectZoneFormText { get; set; } = string.Empty;
 
@@ -28,7 +27,6 @@ namespace TempPublic.DrawSelectZone
         public GetSelectZoneManager(UIDocument uiDoc, HYWindowHandle wndRevit)
         {
             _uiDoc = uiDoc;
-            _wndRevit = wndRevit;
         }
 
         public void GetSelectZone()
