@@ -48,7 +48,7 @@ namespace Autodesk.Revit.DB
             { BuiltInCategory.OST_DuctInsulations, "风管隔热层" }, { BuiltInCategory.OST_DuctLinings, "风管内衬" },
             { BuiltInCategory.OST_CableTrayFitting, "电缆桥架配件" }, { BuiltInCategory.OST_ConduitFitting, "线管配件" },
             { BuiltInCategory.OST_CableTray, "电缆桥架" }, { BuiltInCategory.OST_Conduit, "线管" },
-            { BuiltInCategory.OST_TextNotes, "文字注释" }, { BuiltInCategory.OST_PanelScheduleGraphics, "配电盘明细表图形" },
+            { BuiltInCategory.OST_TextNotes, "文字注释" },
         };
         static readonly Dictionary<BuiltInCategory, Category> all = new Dictionary<BuiltInCategory, Category>();
 
@@ -170,8 +170,6 @@ namespace Autodesk.Revit.DB
             {
                 case BuiltInParameter.ELEM_TYPE_PARAM:
                     return type == null ? null : new Parameter(this, p.ToString(), StorageType.ElementId, type.Id, true);
-                case BuiltInParameter.ELEM_FAMILY_PARAM:
-                    return type == null ? null : new Parameter(this, p.ToString(), StorageType.ElementId, type.Id, true) { display = type.FamilyName };
                 case BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM:
                     return type == null ? null : new Parameter(this, p.ToString(), StorageType.ElementId, type.Id, true) { display = type.FamilyName + ": " + type.Name };
                 case BuiltInParameter.CURVE_ELEM_LENGTH:

@@ -45,7 +45,6 @@ namespace Autodesk.Revit.DB
         OST_CableTray = -2008130,
         OST_Conduit = -2008132,
         OST_TextNotes = -2000300,
-        OST_PanelScheduleGraphics = -2008151,
     }
 
     /// <summary>Parameter ids. The ones the plug-in casts from numbers carry the host's ids.</summary>
@@ -54,7 +53,6 @@ namespace Autodesk.Revit.DB
         INVALID = -1,
         ELEM_TYPE_PARAM = -1002051,
         ELEM_FAMILY_AND_TYPE_PARAM = -1002052,
-        ELEM_FAMILY_PARAM = -1002053,
         CURVE_ELEM_LENGTH = -1004005,
         INSTANCE_SILL_HEIGHT_PARAM = -1001364,
         VIEW_DISCIPLINE = -1011001,
