@@ -27,7 +27,6 @@ namespace RMEOutput.Tests
 
         public static string Run(string model, string command, string saved, string input, Action<Form> drive)
         {
-            Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
             var main = Assembly.LoadFrom(Path.Combine(Dir, "RevitHost.exe")).EntryPoint;
             var output = new StringWriter();
             Exception error = null;
