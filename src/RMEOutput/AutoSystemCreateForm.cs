@@ -517,15 +517,15 @@ namespace RMEOutput
                     return false;
                 }
 
-                // The same loop objects are added to every system. Each pass overwrites
-                // DiagramStyle, so the loops keep the style of the last system. Adding them
-                // changes mSystemDiagramInfoLst itself, so the loops remain after drawing.
+                // Each system gets its own copies of the new loops. Adding them changes
+                // mSystemDiagramInfoLst itself, so the loops remain after drawing.
                 foreach (var sysInfo in mSystemDiagramInfoLst)
                 {
                     loopInfos.ForEach(loop =>
                     {
-                        loop.DiagramStyle = sysInfo.DiagramStyle;
-                        sysInfo.Children.Add(loop);
+                        var copy = loop.Copy();
+                        copy.DiagramStyle = sysInfo.DiagramStyle;
+                        sysInfo.Children.Add(copy);
                     });
                 }
 

@@ -73,6 +73,8 @@ namespace RMEOutput.Tests
             Assert.Equal(new[] { "C65N-C25/4P", "C65N-C40/4P" }, placed.Where(e => (string)e["family"] == "03.进线断路器").Select(e => (string)e["parameters"]["断路器"]));
             var loops = placed.Where(e => (string)e["type"] == "过路母线").Select(e => e["parameters"]).ToList();
             Assert.Equal(new[] { "照明", "插座", "漏电插座", "空调", "WL9" }, loops.Select(p => (string)p["回路类型"]));
+            // the extra loop is AL1's own fifth loop, not AL2's copy of it
+            Assert.Equal(new[] { "系统图1", "系统图2", "系统图3", "系统图4", "系统图5" }, loops.Select(p => (string)p["回路ID"]));
             Assert.Equal(new[] { "C65N-C10/1P", "C65N-C16/2P", "C65N-C20/2P+Vigi30mA", "C65N-C16/4P", "C65N-C16/2P" }, loops.Select(p => (string)p["配电断路器"]));
             Assert.Equal("2.5", (string)loops[2]["线缆规格"]);
         }

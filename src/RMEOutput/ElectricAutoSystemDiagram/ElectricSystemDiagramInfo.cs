@@ -16,6 +16,11 @@ namespace RMEOutput.ElectricAutoSystemDiagram
     public class ElectricSystemDiagramInfo
     {
         /// <summary>
+        /// 复制一份（子节点列表共用）
+        /// </summary>
+        public ElectricSystemDiagramInfo Copy() => (ElectricSystemDiagramInfo)MemberwiseClone();
+
+        /// <summary>
         /// Error flag read through HasError. 0 is the clear state set by the constructor, and only
         /// the value 1 counts as an error.
         /// </summary>
