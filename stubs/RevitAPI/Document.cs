@@ -21,7 +21,6 @@ namespace Autodesk.Revit.DB
         public string PathName { get; private set; } = "";
         public string Title { get; private set; } = "";
         public bool IsLinked { get; internal set; }
-        public bool IsWorkshared => false;
         public Autodesk.Revit.Creation.Document Create { get; }
 
         internal Document() { Create = new Autodesk.Revit.Creation.Document(this); }

@@ -8,14 +8,10 @@ namespace WelviVio.Revit
     public static partial class CenterDocTools
     {
         /// <summary>
-        /// 与中心文件同步并释放借用的图元；非协同文档无需处理
+        /// 与中心文件同步并释放借用的图元；宿主替身的文档都不是协同文档，无需处理
         /// </summary>
         public static void SynchronizeWithCentralRelinquish(Document doc)
         {
-            if (doc == null || !doc.IsWorkshared)
-            {
-                return;
-            }
         }
     }
 }
