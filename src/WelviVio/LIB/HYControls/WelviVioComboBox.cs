@@ -65,7 +65,6 @@ namespace WelviVio.LIB.HYControls
             XDocument xml = File.Exists(XmlPath) ? XDocument.Load(XmlPath) : new XDocument(new XElement("Root"));
             xml.Root.Elements("Combo").Where(i => (string)i.Attribute("Name") == Name).Remove();
             xml.Root.Add(new XElement("Combo", new XAttribute("Name", Name), Items.Cast<object>().Select(i => new XElement("Item", i.ToString()))));
-            Directory.CreateDirectory(Path.GetDirectoryName(XmlPath));
             xml.Save(XmlPath);
         }
 
