@@ -27,29 +27,6 @@ namespace Autodesk.Revit.DB
 
     public partial class Category
     {
-        static readonly Dictionary<BuiltInCategory, string> names = new Dictionary<BuiltInCategory, string>
-        {
-            { BuiltInCategory.OST_Lines, "线" }, { BuiltInCategory.OST_GenericModel, "常规模型" }, { BuiltInCategory.OST_Views, "视图" },
-            { BuiltInCategory.OST_ElectricalEquipment, "电气设备" }, { BuiltInCategory.OST_ElectricalFixtures, "电气装置" },
-            { BuiltInCategory.OST_LightingFixtures, "照明设备" }, { BuiltInCategory.OST_MechanicalEquipment, "机械设备" },
-            { BuiltInCategory.OST_PlumbingFixtures, "卫浴装置" }, { BuiltInCategory.OST_RvtLinks, "RVT 链接" },
-            { BuiltInCategory.OST_DetailComponents, "详图项目" }, { BuiltInCategory.OST_Areas, "面积" },
-            { BuiltInCategory.OST_DuctCurves, "风管" }, { BuiltInCategory.OST_DuctFitting, "风管管件" },
-            { BuiltInCategory.OST_DuctTerminal, "风道末端" }, { BuiltInCategory.OST_DuctSystem, "风管系统" },
-            { BuiltInCategory.OST_DuctAccessory, "风管附件" }, { BuiltInCategory.OST_FlexDuctCurves, "软风管" },
-            { BuiltInCategory.OST_ElectricalCircuit, "电路" }, { BuiltInCategory.OST_Wire, "导线" },
-            { BuiltInCategory.OST_PipingSystem, "管道系统" }, { BuiltInCategory.OST_PipeCurves, "管道" },
-            { BuiltInCategory.OST_PipeFitting, "管件" }, { BuiltInCategory.OST_FlexPipeCurves, "软管" },
-            { BuiltInCategory.OST_PipeAccessory, "管道附件" }, { BuiltInCategory.OST_TelephoneDevices, "电话设备" },
-            { BuiltInCategory.OST_NurseCallDevices, "护理呼叫设备" }, { BuiltInCategory.OST_SecurityDevices, "安全设备" },
-            { BuiltInCategory.OST_CommunicationDevices, "通讯设备" }, { BuiltInCategory.OST_DataDevices, "数据设备" },
-            { BuiltInCategory.OST_FireAlarmDevices, "火警设备" }, { BuiltInCategory.OST_LightingDevices, "灯具" },
-            { BuiltInCategory.OST_Sprinklers, "喷头" }, { BuiltInCategory.OST_PipeInsulations, "管道隔热层" },
-            { BuiltInCategory.OST_DuctInsulations, "风管隔热层" }, { BuiltInCategory.OST_DuctLinings, "风管内衬" },
-            { BuiltInCategory.OST_CableTrayFitting, "电缆桥架配件" }, { BuiltInCategory.OST_ConduitFitting, "线管配件" },
-            { BuiltInCategory.OST_CableTray, "电缆桥架" }, { BuiltInCategory.OST_Conduit, "线管" },
-            { BuiltInCategory.OST_TextNotes, "文字注释" },
-        };
         static readonly Dictionary<BuiltInCategory, Category> all = new Dictionary<BuiltInCategory, Category>();
 
         public ElementId Id { get; private set; }
@@ -61,7 +38,7 @@ namespace Autodesk.Revit.DB
         {
             if (c == BuiltInCategory.INVALID) return null;
             if (!all.TryGetValue(c, out var cat))
-                all[c] = cat = new Category { Id = new ElementId(c), Name = names.TryGetValue(c, out var n) ? n : c.ToString() };
+                all[c] = cat = new Category { Id = new ElementId(c), Name = c.ToString() };
             return cat;
         }
         public override int GetHashCode() => Id.IntegerValue;
