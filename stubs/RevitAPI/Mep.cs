@@ -201,7 +201,7 @@ namespace Autodesk.Revit.DB.Electrical
 namespace Autodesk.Revit.DB
 {
     /// <summary>Display units of the 2020 API, only those the plug-in's parameters show in.</summary>
-    public enum DisplayUnitType { DUT_UNDEFINED = -2, DUT_GENERAL = -1, DUT_METERS = 0, DUT_MILLIMETERS = 2, DUT_SQUARE_METERS = 12 }
+    public enum DisplayUnitType { DUT_UNDEFINED = -2, DUT_GENERAL = -1, DUT_MILLIMETERS = 2, DUT_SQUARE_METERS = 12 }
 
     public partial class Parameter
     {
@@ -230,7 +230,7 @@ namespace Autodesk.Revit.DB
     public static partial class UnitUtils
     {
         public static double ConvertFromInternalUnits(double value, DisplayUnitType unit) =>
-            unit == DisplayUnitType.DUT_MILLIMETERS ? value * 304.8 : unit == DisplayUnitType.DUT_METERS ? value * 0.3048
+            unit == DisplayUnitType.DUT_MILLIMETERS ? value * 304.8
             : unit == DisplayUnitType.DUT_SQUARE_METERS ? value * 0.3048 * 0.3048 : value;
     }
 }
