@@ -18,7 +18,6 @@ namespace RMEOutput
         {
             Text = "选择绘图视图";
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = MinimizeBox = false;
             ClientSize = new System.Drawing.Size(320, 90);
             Label label = new Label { Text = "视图名称:", Left = 10, Top = 14, Width = 70 };

@@ -17,7 +17,6 @@ namespace RMEOutput.ElectricDiagram
         {
             Text = "保存方案";
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = MinimizeBox = false;
             ClientSize = new System.Drawing.Size(280, 80);
             Label label = new Label { Text = "方案名称:", Left = 10, Top = 14, Width = 70 };

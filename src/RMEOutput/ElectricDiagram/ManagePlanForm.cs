@@ -19,7 +19,6 @@ namespace RMEOutput.ElectricDiagram
             _service = service;
             Text = "管理方案";
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = MinimizeBox = false;
             ClientSize = new System.Drawing.Size(300, 240);
             lstPlans.SetBounds(10, 10, 280, 185);
