@@ -8,7 +8,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
 {
     /// <summary>
     /// Every list is captured once, when this type is first used. Edits made later through
-    /// Using.List, Polar.List, DiagramStyle.List or InstallationType.List do not reach these
+    /// Using.List, Polar.List or InstallationType.List do not reach these
     /// fields. If the wire type lookup throws, the whole type fails with
     /// TypeInitializationException. The fields are readonly but the arrays are not, so any caller
     /// can overwrite an entry for everyone.
@@ -306,8 +306,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         /// </summary>
         public static List<string> List => m_DiagramStyleList;
         /// <summary>
-        /// Returns a new copy on each call, and DiagramStyleList keeps the copy taken at type
-        /// initialization.
+        /// Returns a new copy on each call.
         /// </summary>
         public static string[] Array => m_DiagramStyleList.ToArray();
 
