@@ -218,11 +218,9 @@ namespace Autodesk.Revit.Creation
         public DetailCurve NewDetailCurve(View view, Curve curve)
         {
             doc.EnsureModifiable();
-            var pts = curve is Arc ? new JArray(Element.WriteXYZ(curve.GetEndPoint(0)), Element.WriteXYZ(curve.GetEndPoint(1)), Element.WriteXYZ(curve.Evaluate(0.5, true)))
-                                   : new JArray(Element.WriteXYZ(curve.GetEndPoint(0)), Element.WriteXYZ(curve.GetEndPoint(1)));
             return (DetailCurve)doc.AddElement("DetailCurve", new JObject
             {
-                ["category"] = "OST_Lines", ["ownerView"] = view.Id.Value, ["curve"] = pts, ["parameters"] = new JObject { ["注释"] = "" }
+                ["category"] = "OST_Lines", ["ownerView"] = view.Id.Value, ["curve"] = Element.WriteCurve(curve), ["parameters"] = new JObject { ["注释"] = "" }
             });
         }
     }

@@ -166,6 +166,10 @@ namespace Autodesk.Revit.DB
 
         internal static XYZ ReadXYZ(JToken t) => t == null || t.Type == JTokenType.Null ? null : new XYZ((double)t[0], (double)t[1], (double)t[2]);
         internal static JArray WriteXYZ(XYZ p) => new JArray(p.X, p.Y, p.Z);
+        /// <summary>A line as its two end points, an arc with a third point on it.</summary>
+        internal static JArray WriteCurve(Curve c) => c is Arc
+            ? new JArray(WriteXYZ(c.GetEndPoint(0)), WriteXYZ(c.GetEndPoint(1)), WriteXYZ(c.Evaluate(0.5, true)))
+            : new JArray(WriteXYZ(c.GetEndPoint(0)), WriteXYZ(c.GetEndPoint(1)));
         internal static ElementId ReadId(JToken t) => t == null || t.Type == JTokenType.Null ? ElementId.InvalidElementId : new ElementId((long)t);
 
         /// <summary>Sets the whole state of the element from its model-file record (load and roll back).</summary>
@@ -205,8 +209,7 @@ namespace Autodesk.Revit.DB
                 if (lp.Rotation != 0) j["rotation"] = lp.Rotation;
             }
             if (Location is LocationCurve lc)
-                j["curve"] = lc.Curve is Arc a ? new JArray(WriteXYZ(a.GetEndPoint(0)), WriteXYZ(a.GetEndPoint(1)), WriteXYZ(a.Evaluate(0.5, true)))
-                                               : new JArray(WriteXYZ(lc.Curve.GetEndPoint(0)), WriteXYZ(lc.Curve.GetEndPoint(1)));
+                j["curve"] = WriteCurve(lc.Curve);
             if (parameters.Count > 0)
             {
                 var ps = new JObject();
