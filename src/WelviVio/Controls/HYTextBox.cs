@@ -4,7 +4,7 @@ namespace WelviVio.Controls
 {
     public enum NumberType { Int, Double }
 
-    public enum InputSelection { Yes, No }
+    public enum InputSelection { No, Yes }
 
     public enum SymbolSelect { Positive }
 

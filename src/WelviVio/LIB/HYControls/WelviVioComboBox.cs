@@ -13,7 +13,7 @@ namespace WelviVio.LIB.HYControls
     {
         public enum NumberType { Int, Double }
 
-        public enum InputSelection { Yes, No }
+        public enum InputSelection { No, Yes }
 
         private Func<string, string> _recheckRule;
 
