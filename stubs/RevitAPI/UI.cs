@@ -1,6 +1,6 @@
 // Stand-in for the CAD host's UI API (RevitAPIUI): commands, UI document and user picks. Picks are read from
-// the console: the prompt is printed and the user types element ids (or x y z in feet); an empty line or the
-// end of input cancels, as Esc does in the host.
+// the console: the prompt is printed and the user types element ids (or x y z in feet; a rectangle is its two
+// corners); an empty line or the end of input cancels, as Esc does in the host.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -97,7 +97,7 @@ namespace Autodesk.Revit.UI.Selection
         }
 
         /// <summary>Reads element ids until the line holds at least one that exists and passes the filter.</summary>
-        List<Element> AskElements(string prompt, ISelectionFilter filter, bool one)
+        List<Element> AskElements(string prompt, ISelectionFilter filter)
         {
             while (true)
             {
@@ -108,12 +108,20 @@ namespace Autodesk.Revit.UI.Selection
                     if (e != null && (filter == null || filter.AllowElement(e))) found.Add(e);
                     else Console.WriteLine("不能选择: " + tok);
                 }
-                if (found.Count > 0) return one ? found.Take(1).ToList() : found;
+                if (found.Count > 0) return found;
             }
         }
 
-        public Reference PickObject(ObjectType t, ISelectionFilter filter, string prompt) => new Reference(AskElements(prompt, filter, true)[0]);
-        public IList<Element> PickElementsByRectangle(ISelectionFilter filter, string prompt) => AskElements(prompt, filter, false);
+        public Reference PickObject(ObjectType t, ISelectionFilter filter, string prompt) => new Reference(AskElements(prompt, filter)[0]);
+
+        /// <summary>The two corners are typed as points; the elements that pass the filter and lie inside the rectangle in plan.</summary>
+        public IList<Element> PickElementsByRectangle(ISelectionFilter filter, string prompt)
+        {
+            XYZ a = PickPoint(prompt + ": 第一角点 x y z"), b = PickPoint(prompt + ": 对角点 x y z");
+            bool Inside(XYZ p) => p.X >= Math.Min(a.X, b.X) && p.X <= Math.Max(a.X, b.X) && p.Y >= Math.Min(a.Y, b.Y) && p.Y <= Math.Max(a.Y, b.Y);
+            return uidoc.Document.Where(e => (filter == null || filter.AllowElement(e))
+                && (e.Location is LocationPoint lp ? Inside(lp.Point) : e.Location is LocationCurve lc && Inside(lc.Curve.GetEndPoint(0)) && Inside(lc.Curve.GetEndPoint(1)))).ToList();
+        }
         public XYZ PickPoint(string prompt)
         {
             while (true)
