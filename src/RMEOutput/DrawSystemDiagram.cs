@@ -862,7 +862,7 @@ namespace RMEOutput
                 var symbolLcation = (fi.Location as LocationPoint).Point;
 
                 // 两个参数，第一个参数是要镜像的族实例的id，第二个参数可以是平面也可以是单位向量
-                var plane = WelviVio.Revit.HYRevitTools.CreatePlane(XYZ.BasisX, symbolLcation);
+                var plane = HYRevitTools.CreatePlane(XYZ.BasisX, symbolLcation);
                 // The mirror is taken across a plane with normal X through the insertion point.
                 // This flips the symbol left to right in place.
                 ElementTransformUtils.MirrorElement(_doc, fi.Id, plane);

@@ -51,7 +51,7 @@ namespace RMEOutput
                     if (form.ExitCode == 1)
                     {
                         //实现单选配电箱
-                        if (!WelviVio.Revit.HYRevitTools.ViewCheck(UiDoc, base.FilterViewType.Where(i => i != Autodesk.Revit.DB.ViewType.DraftingView).ToList(), false, ""))
+                        if (!HYRevitTools.ViewCheck(UiDoc, base.FilterViewType.Where(i => i != Autodesk.Revit.DB.ViewType.DraftingView).ToList(), false, ""))
                         {
                             return Autodesk.Revit.UI.Result.Cancelled;
                         }

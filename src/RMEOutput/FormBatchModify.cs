@@ -64,7 +64,7 @@ namespace RMEOutput
                 // the combo boxes inside groupBox1.
                 foreach (Control groupItem in controlItem.Controls)
                 {
-                    System.Windows.Forms.ComboBox comboBoxItem = groupItem as System.Windows.Forms.ComboBox;
+                    ComboBox comboBoxItem = groupItem as ComboBox;
                     if (comboBoxItem != null)
                     {
                         comboBoxItem.SelectedIndex = -1;

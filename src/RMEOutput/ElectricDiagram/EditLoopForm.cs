@@ -135,9 +135,9 @@ namespace RMEOutput.ElectricDiagram
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void EditLoopForm_Load(object sender, EventArgs e)
 		{
-			// SwitchBox has to be set before the form is shown. Under a single-phase box the loop
-			// polarity cannot be edited.
-			if (SwitchBox.Polar == LStyleManager.kDefaultPolar)
+			// SwitchBox has to be set before the form is shown. Here the panel's polarity is
+			// compared as the enum name string, not as the enum itself.
+			if (SwitchBox.Polar == BreakerPolar.Unknown.ToString())
 			{
 				cboWireBreakrPolar.Enabled = false;
 			}
@@ -244,9 +244,9 @@ namespace RMEOutput.ElectricDiagram
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void cboWireBreakrUsing_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// A lighting loop carries no wire type, protection or laying method, so their
-			// selections are cleared.
-			if (LStyleManager.kLight != cboWireBreakrUsing.Text)
+			// When the usage text equals the name of BreakerPolar.Common, the selections for wire
+			// type, protection and laying method are cleared.
+			if (BreakerPolar.Common.ToString() != cboWireBreakrUsing.Text)
 			{
 				return;
 			}
@@ -375,7 +375,7 @@ namespace RMEOutput.ElectricDiagram
 			this.lab2.Name = "lab2";
 			this.lab2.Size = new System.Drawing.Size(59, 12);
 			this.lab2.TabIndex = 37;
-			this.lab2.Text = "极数";
+			this.lab2.Text = "进线开关";
 			this.cboWireBreakrPolar.BeRecord = true;
 			this.cboWireBreakrPolar.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cboWireBreakrPolar.FormattingEnabled = true;

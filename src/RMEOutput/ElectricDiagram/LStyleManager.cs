@@ -118,6 +118,7 @@ namespace RMEOutput.ElectricDiagram
         public const string LTipDelete = "请选择要删除的回路!";
         public const string LTipDeleteAll = "不能删除全部回路!";
         public const string LTipEdit = "请选择要编辑的回路!";
+        public const string LTipRepeat = "视图名称已存在!";
         public const string LGetConfigFail = "获取回路配置失败!";
         public const string LMessage4 = "配电箱没有回路!";
         public const string LMessage5 = "请选择";

@@ -1212,15 +1212,15 @@ namespace RMEOutput.ElectricDiagram
                         {
                             //创建Drafting 视图
                             int flag = tool.GetOrCreatDraftingView(form.ViewName, ScaleVlaue);
-                            // The return code 2 means creation failed and 1 means it was
-                            // cancelled; other values go on to the drawing step.
-                            if (2 == flag) // 失败
+                            // The return code 2 means the name is already in use and 1 means
+                            // creation failed; other values go on to the drawing step.
+                            if (2 == flag) // 重名
                             {
-                                HYMessageBox.Show(LStyleManager.LWaring);
+                                HYMessageBox.Show(LStyleManager.LTipRepeat);
                                 return false;
                             }
 
-                            if (1 == flag) //取消
+                            if (1 == flag) //失败
                             {
                                 return false;
                             }
