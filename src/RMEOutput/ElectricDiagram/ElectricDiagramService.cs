@@ -152,10 +152,6 @@ namespace RMEOutput.ElectricDiagram
         /// </summary>
         public double GetCalculateCurrent(string polar, double power, double powerFactor, double needRatio)
         {
-            if (powerFactor <= 0)
-            {
-                return 0;
-            }
             double voltage = polar == LStyleManager.kThreePolar ? Math.Sqrt(3) * 0.38 : 0.22;
             return Math.Round(needRatio * power / (voltage * powerFactor), 2);
         }

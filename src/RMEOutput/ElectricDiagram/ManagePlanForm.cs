@@ -43,7 +43,6 @@ namespace RMEOutput.ElectricDiagram
                     RefreshList();
                 }
             };
-            lstPlans.DoubleClick += (s, e) => btnLoad.PerformClick();
             Controls.AddRange(new Control[] { lstPlans, btnLoad, btnDelete, btnCancel });
             CancelButton = btnCancel;
             RefreshList();

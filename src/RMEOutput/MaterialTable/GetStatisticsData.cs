@@ -265,7 +265,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             }
             Parameter classification = system.GetParameter(BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM);
             item.SystemType = classification?.AsValueString() ?? string.Empty;
-            // One specific classification text counts as having no system type.
+            // One specific duct system type name counts as having no system type.
             if (item.SystemType == KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6386))
             {
                 item.SystemType = string.Empty;

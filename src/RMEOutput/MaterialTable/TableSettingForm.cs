@@ -67,7 +67,7 @@ namespace RMEOutput.MaterialTable
             string tableName = xmlUserSetting.ReadValue(FileName, _specialtyType + "TableName");
             string fontName = xmlUserSetting.ReadValue(FileName, _specialtyType + "FontName");
             string cols = xmlUserSetting.ReadValue(FileName, _specialtyType + "Cols");
-            TxtTableName.Text = string.IsNullOrWhiteSpace(tableName) ? DefaultTableName() : tableName;
+            TxtTableName.Text = string.IsNullOrWhiteSpace(tableName) ? new TableSetting().TableName : tableName;
             TxtFontName.Text = string.IsNullOrWhiteSpace(fontName) ? new TableSetting().FontName : fontName;
             string[] flags = (cols ?? string.Empty).Split(',');
             for (int i = 0; i < LstCols.Items.Count; i++)
@@ -84,26 +84,8 @@ namespace RMEOutput.MaterialTable
             xmlUserSetting.WriteValue(FileName, _specialtyType + "Cols", string.Join(",", Enumerable.Range(0, LstCols.Items.Count).Select(i => LstCols.GetItemChecked(i) ? "1" : "0")));
         }
 
-        private string DefaultTableName()
-        {
-            switch (_specialtyType)
-            {
-                case SpecialtyType.Plumbing:
-                    return "给排水系统主材统计表";
-                case SpecialtyType.Electric:
-                    return "电气系统主材统计表";
-                default:
-                    return new TableSetting().TableName;
-            }
-        }
-
         private void BtnOk_Click(object sender, EventArgs e)
         {
-            if (LstCols.CheckedItems.Count == 0)
-            {
-                HYMessageBox.Show("请至少勾选一列!");
-                return;
-            }
             SaveData();
             this.DialogResult = DialogResult.OK;
         }

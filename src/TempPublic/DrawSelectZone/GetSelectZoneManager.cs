@@ -36,12 +36,7 @@ namespace TempPublic.DrawSelectZone
             {
                 while (true)
                 {
-                    XYZ point = _uiDoc.Selection.PickPoint(SelectZoneFormText + "：请拾取第" + (points.Count + 1) + "点（取消结束）");
-                    // 与上一点重合的点不计
-                    if (points.Count == 0 || points[points.Count - 1].DistanceTo(point) > 1e-6)
-                    {
-                        points.Add(point);
-                    }
+                    points.Add(_uiDoc.Selection.PickPoint(SelectZoneFormText + "：请拾取第" + (points.Count + 1) + "点（取消结束）"));
                 }
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
@@ -56,11 +51,7 @@ namespace TempPublic.DrawSelectZone
             ZoneVertexPtList = points;
             for (int i = 0; i < points.Count; i++)
             {
-                XYZ next = points[(i + 1) % points.Count];
-                if (points[i].DistanceTo(next) > 1e-6)
-                {
-                    ZoneFrameCurveList.Add(Line.CreateBound(points[i], next));
-                }
+                ZoneFrameCurveList.Add(Line.CreateBound(points[i], points[(i + 1) % points.Count]));
             }
         }
     }

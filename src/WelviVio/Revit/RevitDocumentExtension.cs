@@ -144,7 +144,7 @@ namespace WelviVio.Revit
     {
         private static readonly Dictionary<string, double> Feet = new Dictionary<string, double>
         {
-            { "mm", 1 / 304.8 }, { "cm", 1 / 30.48 }, { "m", 1 / 0.3048 }, { "ft", 1 }, { "in", 1 / 12.0 }
+            { LengthUnit.ForgeUnit.MM, 1 / 304.8 }
         };
 
         public static double CovertToAPI(double value, string unit)

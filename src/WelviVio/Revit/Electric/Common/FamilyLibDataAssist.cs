@@ -30,14 +30,13 @@ namespace WelviVio.Revit.Electric.Common
         }
 
         /// <summary>
-        /// 分类中的族(按库中顺序);filter不为null时只取名称含filter的
+        /// 分类中的族(按库中顺序)
         /// </summary>
         public List<DbFamilyObject> LoadFamilyDatas(object filter)
         {
             return XDocument.Load(Path.Combine(Product.DataLocation, "FamilyLib.xml")).Root.Elements("Category")
                 .Where(i => (string)i.Attribute("Name") == _category).Elements("Item")
-                .Select(i => new DbFamilyObject { Name = (string)i.Attribute("Name"), Family = (string)i.Attribute("Family"), Image2D = Path.Combine(Product.ResLocation, (string)i.Attribute("Image2D")) })
-                .Where(i => filter == null || i.Name.Contains(filter.ToString())).ToList();
+                .Select(i => new DbFamilyObject { Name = (string)i.Attribute("Name"), Family = (string)i.Attribute("Family"), Image2D = Path.Combine(Product.ResLocation, (string)i.Attribute("Image2D")) }).ToList();
         }
     }
 }
