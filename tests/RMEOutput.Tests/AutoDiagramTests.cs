@@ -14,7 +14,8 @@ namespace RMEOutput.Tests
     /// <summary>The auto system diagram: boards read into the tree, then drawn as the command joins it.</summary>
     public class AutoDiagramTests
     {
-        // two 3P boards: AL1 (12 kVA) with three 1P circuits and one 3P circuit, AL2 (20 kVA) with a 3P and a 1P circuit
+        // two 3P boards: AL1 (12 kVA) with three 1P circuits and one 3P circuit, AL2 (20 kVA) with a 3P and a 1P circuit;
+        // AL3 lies beyond the rectangle the test picks
         const string Model = @"{ ""activeView"": 2, ""elements"": [
   { ""id"": 1, ""class"": ""Level"", ""name"": ""1F"", ""elevation"": 0 },
   { ""id"": 2, ""class"": ""ViewPlan"", ""name"": ""1F"", ""level"": 1 },
@@ -26,6 +27,8 @@ namespace RMEOutput.Tests
   { ""id"": 12, ""class"": ""FamilySymbol"", ""name"": ""AL2"", ""family"": 10, ""category"": ""OST_ElectricalEquipment"", ""parameters"": { ""RBS_ELEC_PANEL_NUMPHASES_PARAM"": 3 } },
   { ""id"": 100, ""class"": ""FamilyInstance"", ""typeId"": 11, ""category"": ""OST_ElectricalEquipment"", ""point"": [0, 0, 0], ""parameters"": { ""RBS_ELEC_PANEL_TOTALLOAD_PARAM"": 12000.0 } },
   { ""id"": 200, ""class"": ""FamilyInstance"", ""typeId"": 12, ""category"": ""OST_ElectricalEquipment"", ""point"": [30, 0, 0], ""parameters"": { ""RBS_ELEC_PANEL_TOTALLOAD_PARAM"": 20000.0 } },
+  { ""id"": 300, ""class"": ""FamilyInstance"", ""category"": ""OST_ElectricalEquipment"", ""family"": ""配电箱-回路"", ""type"": ""AL3"", ""point"": [60, 0, 0] },
+  { ""id"": 3001, ""class"": ""ElectricalSystem"", ""name"": ""1"", ""panel"": 300, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""照明"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 1000.0 } },
   { ""id"": 1001, ""class"": ""ElectricalSystem"", ""name"": ""1"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""照明"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 1200.0 } },
   { ""id"": 1002, ""class"": ""ElectricalSystem"", ""name"": ""2"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""插座"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 2000.0 } },
   { ""id"": 1003, ""class"": ""ElectricalSystem"", ""name"": ""3"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""漏电插座"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 3000.0 } },
@@ -43,7 +46,7 @@ namespace RMEOutput.Tests
         {
             string model = HostRun.Model("auto.json", Model), saved = model + ".out";
             int shown = 0;
-            string output = HostRun.Run(model, "RMEOutput.ElectricAutoSystemDiagramCmd", saved, "100 200\n10 20 0\n", form =>
+            string output = HostRun.Run(model, "RMEOutput.ElectricAutoSystemDiagramCmd", saved, "-5 -5 0\n35 5 0\n10 20 0\n", form =>
             {
                 if (form is AutoSystemCreateForm)
                 {

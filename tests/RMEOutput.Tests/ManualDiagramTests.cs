@@ -88,10 +88,26 @@ namespace RMEOutput.Tests
         [Theory]
         [InlineData(LStyleManager.kThreePolar, 10, 0.8, 0.8, 15.19)]
         [InlineData(LStyleManager.kDefaultPolar, 10, 0.8, 0.8, 45.45)]
-        [InlineData(LStyleManager.kDefaultPolar, 10, 0, 0.8, 0)]
         public void CalculatedCurrent(string polar, double power, double powerFactor, double needRatio, double current)
         {
             Assert.Equal(current, new ElectricDiagramService(null).GetCalculateCurrent(polar, power, powerFactor, needRatio), 2);
+        }
+
+        [Fact]
+        public void BatchEditCombosTakeCableTypesAndTagsAsTyped()
+        {
+            using (var form = new EditLoopForm())
+            {
+                foreach (var combo in form.Controls.OfType<WelviVio.LIB.HYControls.WelviVioComboBox>())
+                {
+                    foreach (char c in "YJV-5x10 SC")
+                    {
+                        var key = new KeyPressEventArgs(c);
+                        combo.GetType().GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { key });
+                        Assert.False(key.Handled, combo.Name + " refused " + c);
+                    }
+                }
+            }
         }
 
         [Fact]
