@@ -497,6 +497,7 @@ namespace RMEOutput
             catch (Exception ex)
             {
                 HYDebugView.WriteDebugInfo(ex.Message, "DrawSystemDiagram");
+                if (subTransaction.GetStatus() == TransactionStatus.Started) subTransaction.RollBack();
                 // Unlike arcs and text, a line failure is rethrown. It then stops the rest of the
                 // list in DrawCurveList, where it is logged.
                 throw;
@@ -610,6 +611,7 @@ namespace RMEOutput
             // Computed before the empty check, so a null family name throws here and is caught,
             // returning null.
             string subFolderName = vFamilyName.Split('_').Last();
+            SubTransaction familyIsrrExtractionSubTransaction = null;
             try
             {
                 // 1）检查当前项目中有没有指定名称的家族类型
@@ -629,11 +631,11 @@ namespace RMEOutput
                     if (!File.Exists(fileName)) return familySymbol;
 
                     // 加载族文件
-                    var familyIsrrExtractionSubTransaction = new SubTransaction(_doc);
+                    familyIsrrExtractionSubTransaction = new SubTransaction(_doc);
                     familyIsrrExtractionSubTransaction.Start();
                     Family family = null;
                     // Loading happens in its own subtransaction, nested inside the legend
-                    // subtransaction. A failed load rolls back only this step.
+                    // subtransaction. A failed or throwing load rolls back only this step.
                     _doc.LoadFamily(fileName, out family);
                     if (family == null)
                     {
@@ -650,6 +652,7 @@ namespace RMEOutput
             catch (Exception ex)
             {
                 HYDebugView.WriteDebugInfo(ex.Message, "DrawSystemDiagram");
+                if (familyIsrrExtractionSubTransaction?.GetStatus() == TransactionStatus.Started) familyIsrrExtractionSubTransaction.RollBack();
                 familySymbol = null;
             }
 
@@ -756,10 +759,9 @@ namespace RMEOutput
         double CreaTextWidthOnCenter(TextNoteData textNoteData)
         {
             double textNoteDatWidth = 0;
+            SubTransaction subTransaction = new SubTransaction(_doc);
             try
             {
-                SubTransaction subTransaction = new SubTransaction(_doc);
-
                 subTransaction.Start();
                 TextNoteType textNoteType = CreatOrGetTransaction(textNoteData);
                 TextNote textNote = _doc.HYCreatTextNote(textNoteData.TextTypeName, textNoteData.TextValue,
@@ -775,6 +777,7 @@ namespace RMEOutput
             catch (Exception ex)
             {
                 HYDebugView.WriteDebugInfo(ex.Message, "DrawSystemDiagram");
+                if (subTransaction.GetStatus() == TransactionStatus.Started) subTransaction.RollBack();
             }
 
             return textNoteDatWidth;

@@ -179,6 +179,7 @@ namespace Autodesk.Revit.DB
         }
         public TransactionStatus Commit() { doc.openTransactions--; return status = TransactionStatus.Committed; }
         public TransactionStatus RollBack() { doc.openTransactions--; doc.Restore(snapshot); return status = TransactionStatus.RolledBack; }
+        public TransactionStatus GetStatus() => status;
         public void Dispose() { if (status == TransactionStatus.Started) RollBack(); }
     }
 

@@ -51,6 +51,11 @@ namespace RMEOutput.Tests
                     // shown again after the pick: choose the incoming component, then output
                     main.VisibleChanged += (s, e) => { if (main.Visible && shown++ == 0) main.BeginInvoke((MethodInvoker)(() =>
                     {
+                        var grid = (DataGridView)Field(main, "dataGridView");                // the lighting loop made three-phase
+                        grid.CurrentCell = grid.Rows[0].Cells[2];
+                        var polar = ((List<WelviVio.LIB.HYControls.WelviVioComboBox>)Field(main, "WelviVioComboBoxList"))[0];
+                        polar.Text = LStyleManager.kThreePolar;
+                        Call(main, "hycombo_SelectedIndexChanged", polar, EventArgs.Empty);
                         Call(main, "pictureBox_Click", Field(main, "picZKLB"), EventArgs.Empty);
                         var list = (BmpListForm)Field(main, "bmpform");
                         foreach (ListViewItem item in ((ListView)Field(list, "listView")).Items) item.Selected = item.Index == 3;
@@ -78,7 +83,8 @@ namespace RMEOutput.Tests
             var texts = drawn.Where(e => (string)e["class"] == "TextNote").Select(e => (string)e["text"]).ToList();
             Assert.Contains("AL1", texts);
             Assert.Contains("Ijs=4.56A", texts);                                   // 0.8·3kW/(√3·0.38·0.8), three-phase board
-            Assert.Contains("WDZ-BYJ-MCB-CC", texts);                              // socket loop; the lighting loop has no cable text
+            Assert.Single(texts, t => t.StartsWith("WDZ-BYJ"));                    // socket loop; the lighting loop has no cable text
+            Assert.Contains("WDZ-BYJ-MCB-CC", texts);
             var legends = drawn.Where(e => (string)e["class"] == "FamilyInstance").ToList();
             Assert.Equal(7, legends.Count);                                        // incoming switch and 3 breakers per loop
             Assert.Equal("隔离开关", (string)legends[0]["type"]);

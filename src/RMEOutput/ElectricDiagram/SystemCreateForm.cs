@@ -684,8 +684,9 @@ namespace RMEOutput.ElectricDiagram
         private void ShowToolTip(object sender, EventArgs e)
         {
             TextBox txt = (TextBox)sender;
-            // A new ToolTip is created on each hover and shown for 1000 ms, that is one second.
-            ToolTip toolTip1 = new ToolTip();
+            // A new ToolTip is created on each hover and shown for 1000 ms, that is one second;
+            // the form's components release it with the form.
+            ToolTip toolTip1 = new ToolTip(components);
             toolTip1.Show(txt.Text, txt, txt.Size.Width, txt.Size.Height, 1000);//1000ms==1s
         }
 
@@ -756,9 +757,17 @@ namespace RMEOutput.ElectricDiagram
                 foreach (var item in items)
                 {
                     string cellName = item.Name;
-                    // Each preview image is loaded from its file path; one missing file throws and
-                    // ends the whole loop, leaving CellNames only partly filled.
-                    Image cellImage = Image.FromFile(item.Image2D);
+                    // Each preview image is loaded from its file path; a missing or unreadable file
+                    // gives a blank image, so the family stays in the list.
+                    Image cellImage;
+                    try
+                    {
+                        cellImage = Image.FromFile(item.Image2D);
+                    }
+                    catch
+                    {
+                        cellImage = new Bitmap(44, 36);
+                    }
                     string cellfamily = item.Family;
 
                     var cellInfo = new CellInfo(cellName, cellImage, cellfamily);
@@ -1118,9 +1127,9 @@ namespace RMEOutput.ElectricDiagram
 
             int cellIndex = dataGridView.CurrentCell.OwningColumn.Index;
             int rowIndex = dataGridView.CurrentCell.OwningRow.Index;
-            // Only a lighting choice in column 9 locks the three cable columns; any other edit
-            // unlocks them and fills empty ones with their defaults.
-            bool polarNow = (9 == cellIndex) && (curText == LStyleManager.kLight);
+            // A lighting use in column 9 locks the three cable columns, whichever column was
+            // edited; otherwise they are unlocked and empty ones get their defaults.
+            bool polarNow = DataGridViewExtension.GetText(dataGridView.Rows[rowIndex].Cells[9]) == LStyleManager.kLight;
 
             InstallGridViewText(dataGridView.Rows[rowIndex].Cells[6], polarNow, LStyleManager.kDefaultWireType);
             InstallGridViewText(dataGridView.Rows[rowIndex].Cells[7], polarNow, LStyleManager.kDefaultProtect);
@@ -1561,6 +1570,10 @@ namespace RMEOutput.ElectricDiagram
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                bmpform?.Dispose();
             }
             base.Dispose(disposing);
         }
