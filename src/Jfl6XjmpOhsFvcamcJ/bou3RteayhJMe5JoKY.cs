@@ -47,13 +47,16 @@ namespace Jfl6XjmpOhsFvcamcJ
                 yield break;
             }
 
-            var len = element.GetParameter(BuiltInParameter.RBS_CURVE_LENGTH_PARAM);
-            var areaParameter = element.GetCurveLength(BuiltInParameter.CURVE_ELEM_LENGTH);
-            var length = element.GetParameter(BuiltInParameter.STRUCTURAL_SECTION_AREA);
+            // Thickness comes from the same parameter as a pipe row's; the quantity is the surface
+            // area in m², like the fitting rows merged into duct rows, and the extra value is the
+            // length in metres.
+            var len = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
+            var areaParameter = element.GetParameter(BuiltInParameter.RBS_CURVE_SURFACE_AREA);
+            var length = element.GetCurveLength(BuiltInParameter.CURVE_ELEM_LENGTH);
             stat.Thickness = this.sw6BYWldN9(len);
-            stat.Quantity = areaParameter;
+            stat.Quantity = this.sw6BYWldN9(areaParameter);
             stat.Unit = "m²";
-            stat.uQrorili1J(this.sw6BYWldN9(length));
+            stat.uQrorili1J(length);
             // Insulation and lining rows take their quantity from the duct row's Ms5oucCqdP, so
             // stat must be filled above before these rows are built.
             if (this.D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_DuctInsulations))
@@ -149,16 +152,16 @@ namespace Jfl6XjmpOhsFvcamcJ
                         // Revit internal lengths are feet, so 304.8 converts to millimetres; a
                         // radius of 0.5 ft gives 0.5 × 2 × 304.8 = 304.8 mm.
                         var radius = connector.Radius * 2.0 * 304.8;
-                        material.Name = "矩形风管生产费用:" + familyNames;
-                        material.Size = string.Format("周长={0:0,0}", radius);
+                        material.Name = "圆形风管生产费用:" + familyNames;
+                        material.Size = string.Format("直径={0:0}", radius);
                         break;
-                    case ConnectorProfileType.Oval:
+                    case ConnectorProfileType.Rectangular:
                         var width = connector.Width * 304.8;
                         var height = connector.Height * 304.8;
                         material.Name = "矩形风管生产费用:" + familyNames;
                         material.Size = string.Format("宽×高={0:0},{1:0}", width, height);
                         break;
-                    case ConnectorProfileType.Rectangular:
+                    case ConnectorProfileType.Oval:
                         var firstDiameter = connector.Width * 304.8;
                         var vsDiameter = connector.Height * 304.8;
                         material.Name = "椭圆风管生产费用:" + familyNames;

@@ -164,9 +164,9 @@ namespace Jfl6XjmpOhsFvcamcJ
           num1 = (connector.Width + connector.Height) * 2.0;
           break;
         case ConnectorProfileType.Oval:
-          // Oval uses width × height × π, not a perimeter formula; any other shape leaves the
-          // perimeter at 0, so the area is 0.
-          num1 = connector.Width * connector.Height * Math.PI;
+          // Oval uses Ramanujan's ellipse perimeter with width and height as the axes; any other
+          // shape leaves the perimeter at 0, so the area is 0.
+          num1 = Math.PI * (3.0 * (connector.Width + connector.Height) / 2.0 - Math.Sqrt((3.0 * connector.Width + connector.Height) * (connector.Width + 3.0 * connector.Height)) / 2.0);
           break;
       }
       // Perimeter comes from connector sizes in feet; 0.3048 makes it metres before it is

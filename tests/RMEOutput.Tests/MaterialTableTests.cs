@@ -12,8 +12,8 @@ namespace RMEOutput.Tests
     /// <summary>The material table: counting as the command joins it, and the floor, zone and fire-area filters.</summary>
     public class MaterialTableTests
     {
-        // 1F with two supply ducts (10 ft and 20 ft, 500x300), an elbow between them and two terminals;
-        // 2F with one duct; an area plan with one fire area (x 0..15); a link placed 100 ft east holding one duct.
+        // 1F with two supply ducts (10 ft and 20 ft, 500x300), an elbow between them, two terminals, a round
+        // and an oval elbow; 2F with one duct; an area plan with one fire area (x 0..15); a link placed 100 ft east holding one duct.
         const string Model = @"{ ""activeView"": 10, ""elements"": [
   { ""id"": 1, ""class"": ""Level"", ""name"": ""1F"", ""elevation"": 0 },
   { ""id"": 2, ""class"": ""Level"", ""name"": ""2F"", ""elevation"": 12 },
@@ -36,6 +36,10 @@ namespace RMEOutput.Tests
     ""parameters"": { ""RBS_DUCT_SYSTEM_TYPE_PARAM"": { ""value"": { ""elementId"": 20 } } } },
   { ""id"": 35, ""class"": ""Duct"", ""category"": ""OST_DuctCurves"", ""typeId"": 21, ""level"": 2, ""curve"": [[0,0,20],[5,0,20]],
     ""parameters"": { ""RBS_DUCT_SYSTEM_TYPE_PARAM"": { ""value"": { ""elementId"": 20 } } } },
+  { ""id"": 36, ""class"": ""FamilyInstance"", ""category"": ""OST_DuctFitting"", ""family"": ""圆形弯头"", ""type"": ""标准"", ""point"": [30,0,9], ""partType"": ""Elbow"",
+    ""connectors"": [ { ""origin"": [29,0,9], ""shape"": ""Round"", ""radius"": 2 }, { ""origin"": [30,1,9], ""shape"": ""Round"", ""radius"": 2 } ] },
+  { ""id"": 37, ""class"": ""FamilyInstance"", ""category"": ""OST_DuctFitting"", ""family"": ""椭圆弯头"", ""type"": ""标准"", ""point"": [40,0,9], ""partType"": ""Elbow"",
+    ""connectors"": [ { ""origin"": [39,0,9], ""shape"": ""Oval"", ""width"": 2, ""height"": 1 }, { ""origin"": [40,1,9], ""shape"": ""Oval"", ""width"": 2, ""height"": 1 } ] },
   { ""id"": 40, ""class"": ""RevitLinkInstance"", ""linkFile"": ""LINK"", ""origin"": [100,0,0] } ] }";
 
         const string Link = @"{ ""elements"": [
@@ -52,7 +56,7 @@ namespace RMEOutput.Tests
 
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
-        /// <summary>Runs the command: first discipline, all its categories, whole project; returns name → quantity of the table shown.</summary>
+        /// <summary>Runs the command: first discipline, all its categories, whole project; returns name → size, thickness and quantity of the table shown.</summary>
         static Dictionary<string, List<string>> RunWholeProject(bool mergeFitting)
         {
             var table = new Dictionary<string, List<string>>();
@@ -71,12 +75,12 @@ namespace RMEOutput.Tests
                 else if (form.Name == "MateStatisticsTableForm")
                 {
                     var grid = Find<DataGridView>(form, "GridTable");
-                    int name = grid.Columns["名称"].Index, quantity = grid.Columns["数量"].Index;
+                    int name = grid.Columns["名称"].Index;
                     foreach (DataGridViewRow row in grid.Rows)
                     {
                         string key = row.Cells[name].Value + "";
                         if (!table.ContainsKey(key)) table[key] = new List<string>();
-                        table[key].Add(row.Cells[quantity].Value + "");
+                        table[key].Add(string.Join(" ", new[] { "规格", "壁厚", "数量" }.Select(c => row.Cells[grid.Columns[c].Index].Value + "").Where(v => v != "")));
                     }
                     form.Close();
                 }
@@ -89,8 +93,9 @@ namespace RMEOutput.Tests
         public void WholeProjectCountsEachKindIntoOneRow()
         {
             var table = RunWholeProject(false);
-            // 10 + 20 + 5 ft of duct in metres, the two terminals and the elbow; family elements are not counted
-            Assert.Equal(new[] { "10.67" }, table["矩形风管: 镀锌"]);
+            // the ducts' surface area in m² (only duct 30 has a profile: 2 × (1.64 + 0.98) ft × 10 ft), no thickness;
+            // the two terminals and the elbow; family elements are not counted
+            Assert.Equal(new[] { "500x300 4.87" }, table["矩形风管: 镀锌"]);
             Assert.Equal(new[] { "2" }, table["散流器: 300"]);
             Assert.Equal(new[] { "1" }, table["矩形弯头: 标准"]);
             Assert.False(table.ContainsKey(""));
@@ -101,9 +106,13 @@ namespace RMEOutput.Tests
         {
             var table = RunWholeProject(true);
             Assert.Equal(new[] { "2" }, table["散流器: 300"]);
-            // the elbow becomes one area row per connector, grouped into one row
+            // each elbow becomes one area row per connector, grouped into one row named and sized by its profile
             Assert.Single(table.Keys, k => k.EndsWith("矩形弯头: 标准"));
             Assert.False(table.ContainsKey("矩形弯头: 标准"));
+            Assert.Equal(new[] { "宽×高=500,299 1.38" }, table["矩形风管生产费用:矩形弯头: 标准"]);
+            Assert.Equal(new[] { "直径=1219 1.65" }, table["圆形风管生产费用:圆形弯头: 标准"]);
+            // oval perimeter as an ellipse's: π(3(w + h)/2 − √((3w + h)(w + 3h))/2) ft, times 2 × 0.71 ft
+            Assert.Equal(new[] { "第一条直径=610,第二条直径=305 0.64" }, table["椭圆风管生产费用:椭圆弯头: 标准"]);
         }
 
         static MaterialTableSetting Setting(Document doc, StatisticsType type)
