@@ -786,9 +786,8 @@ namespace RMEOutput.MaterialTable
                     {
                         break;
                     }
-                    // Elements whose Location is neither a point nor a curve fall into the else
-                    // branch and the cast yields null, so every element reaching here is expected
-                    // to have one of those two.
+                    // Elements whose Location is neither a point nor a curve (insulation, lining)
+                    // are not taken; their rows come from the ducts and pipes they belong to.
                     if ( item.Location is LocationPoint )
                     {
                         var elepoint = ( ( LocationPoint ) item.Location ).Point;
@@ -797,7 +796,7 @@ namespace RMEOutput.MaterialTable
                             result.Add(item);
                         }
                     }
-                    else
+                    else if ( item.Location is LocationCurve )
                     {
                         var curve = ( ( LocationCurve ) item.Location ).Curve;
                         var start = curve.GetEndPoint(0);
