@@ -108,6 +108,7 @@ namespace RMEOutput
                                 tableForm.MaterialTableSetting.SelectLevels.Add(tableForm.MaterialTableSetting.AllLevels[index]);
                             }
                         }
+                        floorSelectForm.Dispose();
                     }
                     #endregion
                     #region 选取区域
@@ -176,6 +177,7 @@ namespace RMEOutput
                             tableForm.MaterialTableSetting.SelectFireAreaViewPlans = selectViewPlans;
                             tableForm.MaterialTableSetting.SelectFireAreaTransforms = SelectForm.listSelectTransforms;
                         }
+                        SelectForm.Dispose();
                     }
                     #endregion
                     #region 生成材料表
@@ -194,6 +196,7 @@ namespace RMEOutput
 
             }
             catch (Exception ex) { WelviVio.Controls.HYMessageBox.Show(ex.ToString()); }
+            tableForm.Dispose();
 
             // Runs after every path out of the loop, Cancel included.
             WelviVio.Revit.CenterDocTools.SynchronizeWithCentralRelinquish(commandData.Application.ActiveUIDocument.Document);

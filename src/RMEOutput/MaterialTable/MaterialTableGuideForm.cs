@@ -79,9 +79,9 @@ namespace RMEOutput.MaterialTable
         {
             using(TableSettingForm form = new TableSettingForm(GetSelectedSpecialtyType(), this.Location, this.Size))
             {
-                form.ShowDialog();
-                // The result is taken whatever way the settings dialog was closed.
-                this.TableSetting = form.GetUIData();
+                // The result is taken only when the settings dialog is confirmed.
+                if(form.ShowDialog() == DialogResult.OK)
+                    this.TableSetting = form.GetUIData();
             }
         }
 
