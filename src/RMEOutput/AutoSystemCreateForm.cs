@@ -445,6 +445,7 @@ namespace RMEOutput
 
             mDoc = uiDoc.Document;
             XYZ startPoint = null;
+            var addedLoops = new List<ElectricSystemDiagramInfo>();
             try
             {
                 var manager = new SystemDiagramManager();
@@ -517,8 +518,8 @@ namespace RMEOutput
                     return false;
                 }
 
-                // Each system gets its own copies of the new loops. Adding them changes
-                // mSystemDiagramInfoLst itself, so the loops remain after drawing.
+                // Each system gets its own copies of the new loops. They are taken out again in
+                // finally, so a failed run shown again does not keep them or add them twice.
                 foreach (var sysInfo in mSystemDiagramInfoLst)
                 {
                     loopInfos.ForEach(loop =>
@@ -526,6 +527,7 @@ namespace RMEOutput
                         var copy = loop.Copy();
                         copy.DiagramStyle = sysInfo.DiagramStyle;
                         sysInfo.Children.Add(copy);
+                        addedLoops.Add(copy);
                     });
                 }
 
@@ -559,6 +561,10 @@ namespace RMEOutput
                 HYDebugView.WriteDebugInfo(ex.Message, "AutoSystemCreateForm");
                 HYMessageBox.Show("生成系统图失败!");
                 return false;
+            }
+            finally
+            {
+                mSystemDiagramInfoLst.ForEach(sysInfo => sysInfo.Children.RemoveAll(addedLoops.Contains));
             }
             return true;
         }

@@ -46,26 +46,32 @@ namespace RMEOutput.Tests
         {
             string model = HostRun.Model("auto.json", Model), saved = model + ".out";
             int shown = 0;
-            string output = HostRun.Run(model, "RMEOutput.ElectricAutoSystemDiagramCmd", saved, "-5 -5 0\n35 5 0\n10 20 0\n", form =>
+            string output = HostRun.Run(model, "RMEOutput.ElectricAutoSystemDiagramCmd", saved, "-5 -5 0\n35 5 0\n10 20 0\n10 20 0\n", form =>
             {
                 if (form is AutoSystemCreateForm)
                 {
                     Click(form, "tsmBoxSelect");
-                    // shown again after the pick, with both boards in the tree
-                    form.VisibleChanged += (s, e) => { if (form.Visible && shown++ == 0) form.BeginInvoke((MethodInvoker)(() =>
+                    // shown again after the pick, with both boards in the tree, and again after a failed first try
+                    form.VisibleChanged += (s, e) => { if (form.Visible && shown++ < 2) form.BeginInvoke((MethodInvoker)(() =>
                     {
-                        // AL1 drawn in the style whose loop symbols ship with the plug-in; one extra loop from the bottom panel
-                        Field<AdvancedDataGridView.TreeGridView>(form, "dgv_Main").Rows[0].Cells[DataCell.DiagramStyleColumn].Value = "金属母线槽出线";
+                        // the first try fails on a style the settings lack; then AL1 is drawn in the style whose loop
+                        // symbols ship with the plug-in; one extra loop from the bottom panel
+                        Field<AdvancedDataGridView.TreeGridView>(form, "dgv_Main").Rows[0].Cells[DataCell.DiagramStyleColumn].Value = shown == 1 ? "无" : "金属母线槽出线";
                         Field<System.Windows.Forms.ComboBox>(form, "cobSetcurrent").Text = "16";
                         Field<TextBox>(form, "txt_LoopName").Text = "WL9";
                         Field<ToolStripItem>(form, "tsmCreate").PerformClick();
                     })); };
+                }
+                else if (form.Text == "提示")
+                {
+                    form.BeginInvoke((MethodInvoker)form.Close);
                 }
                 else if (form is FormView)
                 {
                     form.BeginInvoke((MethodInvoker)(() => ((Button)form.AcceptButton).PerformClick()));
                 }
             });
+            Assert.Contains("生成系统图失败!", output);
             Assert.Contains("Result: Succeeded", output);
             var placed = JObject.Parse(File.ReadAllText(saved))["elements"].Where(e => (string)e["class"] == "FamilyInstance" && (long?)e["ownerView"] == 4).ToList();
             var frames = placed.Where(e => (string)e["family"] == "01.配电箱系统图框").ToList();
