@@ -371,14 +371,17 @@ namespace RMEOutput
                         else if (diagramStyle == "进线隔离")
                         {
                             this.outLoopFamilyName = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4322);
+                            this.outLoopSymbolName = string.Empty;
                         }
                         else if (diagramStyle == "母线槽(母排)")
                         {
                             this.outLoopFamilyName = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4344);
+                            this.outLoopSymbolName = string.Empty;
                         }
                         else if (diagramStyle == "电缆出线")
                         {
                             this.outLoopFamilyName = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4364);
+                            this.outLoopSymbolName = string.Empty;
                         }
                         outloop.FamilyName = this.outLoopFamilyName;
                         outloop.FamilySymbolName = this.outLoopSymbolName;
@@ -401,10 +404,9 @@ namespace RMEOutput
                     else
                     {
                         BackupLoop bakLoop = new BackupLoop();
-                        // This ID is never the one placed: GetOtherLegends names spare symbols
-                        // "BakLoop_" + SwitchBoxID + index, so parameter writing matches spare
-                        // loops only when the two strings happen to be equal.
-                        bakLoop.LoopStrID = "BakLoop_" + childsys.GetHashCode();
+                        // The same ID GetOtherLegends gives the placed spare symbol:
+                        // "BakLoop_" + SwitchBoxID + index among the spare loops.
+                        bakLoop.LoopStrID = "BakLoop_" + diagram.SwitchBoxID + diagram.BakLoops.Count;
                         bakLoop.Phase = SystemDiagramManager.GetPhaseSequence(childsys, ref backupPhaseIndex);
                         bakLoop.BreakerName = childsys.BreakerName;
                         bakLoop.LoopName = childsys.LoopName;

@@ -15,7 +15,7 @@ namespace RMEOutput.Tests
     public class AutoDiagramTests
     {
         // two 3P boards: AL1 (12 kVA) with three 1P circuits and one 3P circuit, AL2 (20 kVA) with a 3P and a 1P circuit;
-        // AL3 lies beyond the rectangle the test picks
+        // AL3 lies beyond the rectangle the test picks; 400 stands for a placed spare-loop symbol
         const string Model = @"{ ""activeView"": 2, ""elements"": [
   { ""id"": 1, ""class"": ""Level"", ""name"": ""1F"", ""elevation"": 0 },
   { ""id"": 2, ""class"": ""ViewPlan"", ""name"": ""1F"", ""level"": 1 },
@@ -28,6 +28,7 @@ namespace RMEOutput.Tests
   { ""id"": 100, ""class"": ""FamilyInstance"", ""typeId"": 11, ""category"": ""OST_ElectricalEquipment"", ""point"": [0, 0, 0], ""parameters"": { ""RBS_ELEC_PANEL_TOTALLOAD_PARAM"": 12000.0 } },
   { ""id"": 200, ""class"": ""FamilyInstance"", ""typeId"": 12, ""category"": ""OST_ElectricalEquipment"", ""point"": [30, 0, 0], ""parameters"": { ""RBS_ELEC_PANEL_TOTALLOAD_PARAM"": 20000.0 } },
   { ""id"": 300, ""class"": ""FamilyInstance"", ""category"": ""OST_ElectricalEquipment"", ""family"": ""配电箱-回路"", ""type"": ""AL3"", ""point"": [60, 0, 0] },
+  { ""id"": 400, ""class"": ""FamilyInstance"", ""category"": ""OST_DetailComponents"", ""family"": ""备用回路"", ""type"": ""备用"", ""parameters"": { ""回路ID"": """", ""配电断路器"": """" } },
   { ""id"": 3001, ""class"": ""ElectricalSystem"", ""name"": ""1"", ""panel"": 300, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""照明"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 1000.0 } },
   { ""id"": 1001, ""class"": ""ElectricalSystem"", ""name"": ""1"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""照明"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 1200.0 } },
   { ""id"": 1002, ""class"": ""ElectricalSystem"", ""name"": ""2"", ""panel"": 100, ""parameters"": { ""RBS_ELEC_CIRCUIT_NAME"": ""插座"", ""RBS_ELEC_NUMBER_OF_POLES"": 1, ""RBS_ELEC_APPARENT_LOAD"": 2000.0 } },
@@ -119,6 +120,30 @@ namespace RMEOutput.Tests
             service.SwitchBreakerPaln(1);
             service.RefreshSettingCurrent(al1.Children[0]);
             Assert.Equal("S201-C10", al1.Children[0].BreakerName);
+        }
+
+        [Fact]
+        public void LoopSymbolsFollowEachBoardsStyleAndSpareLoopsGetTheirValues()
+        {
+            Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(HostRun.Model("spare.json", Model));
+            var boards = new AutoSystemService(doc, 0).GetElectricalSystem(new List<FamilyInstance> { (FamilyInstance)doc.GetElement(new ElementId(100)), (FamilyInstance)doc.GetElement(new ElementId(200)) });
+            // AL1 with busbar outlets (a type of their own) and its 3P loop as a spare loop; AL2 with cable outlets
+            boards[0].DiagramStyle = "金属母线槽出线";
+            boards[0].Children[3].LoopType = 1;
+            var manager = new SystemDiagramManager();
+            var curves = new List<CurveData>(); var legends = new List<LegendData>(); var texts = new List<TextNoteData>();
+            manager.GetDrawDatas(boards, XYZ.Zero, ref curves, ref legends, ref texts);
+            // AL2's loops take the first type of their own family, not AL1's busbar type
+            Assert.Equal(new[] { "", "" }, legends.Where(l => l.ID == "2001" || l.ID == "2002").Select(l => l.SymbolName));
+            var spare = (FamilyInstance)doc.GetElement(new ElementId(400));
+            using (var t = new Transaction(doc, "spare"))
+            {
+                t.Start();
+                manager.SetSystemDiagramFamilyInstanceParameters(legends.Single(l => l.ID.StartsWith("BakLoop_")), spare);
+                t.Commit();
+            }
+            Assert.Equal("系统图4", spare.LookupParameter("回路ID").AsString());
+            Assert.Equal("C65N-C16/4P", spare.LookupParameter("配电断路器").AsString());
         }
 
         [Fact]
