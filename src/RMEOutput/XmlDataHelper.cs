@@ -56,14 +56,15 @@ namespace RMEOutput
 
             XmlDocument doc = new XmlDocument();
             doc.Load(xmlPath);
-            // 进行文件版本判断：和发布文件不同，是旧版本
-            if ((doc.FirstChild.NextSibling as XmlElement).GetAttribute("Version") != "20191010")
+            // 进行文件版本判断：和发布文件不同，是旧版本。只更新默认的工作文件，并重新读取
+            if (path == null && (doc.FirstChild.NextSibling as XmlElement).GetAttribute("Version") != "20191010")
             {
                 string simpleName = @"myXmlFile.xml";
                 string from = AssistFunc.GetAppRootPath() + @"\ReferenceFile\" + simpleName;
                 string to = Product.WorkingLocation + simpleName;
                 File.Delete(to);
                 File.Copy(from, to);
+                doc.Load(xmlPath);
             }
             XmlNode node1 = doc.DocumentElement;
             // Cached for WriteXml, which reuses this document when updating in place.

@@ -147,6 +147,27 @@ namespace RMEOutput.Tests
         }
 
         [Fact]
+        public void AnOldWorkingPlanFileIsRenewedAndAnImportLeavesItAlone()
+        {
+            string oldConfig = System.Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            System.Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "rme-user-" + System.Guid.NewGuid().ToString("N")));
+            try
+            {
+                string Plans(string version, string p1) => "<?xml version=\"1.0\" encoding=\"utf-8\"?><Root" + version + "><Config><BreakerZip Name=\"BreakerMatch\"><Item Index=\"1\" Name=\"Case1\">"
+                    + "<Item No=\"1\" Current=\"16\" P1=\"" + p1 + "\" P2Leak=\"\" P2=\"\" P4=\"\" Tutamen=\"\" /></Item></BreakerZip></Config></Root>";
+                string working = Path.Combine(WelviVio.LIB.Product.WorkingLocation, "myXmlFile.xml");
+                // a working file of an older version is replaced by the shipped one, which is then read
+                File.WriteAllText(working, Plans(" Version=\"1\"", "旧"));
+                Assert.Equal("C65N-C6/1P", XmlDataHelper.GetBreakerTypeSetInfo()[0][0].str1P);
+                // an exported plan file (it has no version) is read as it is; the user's working file stays
+                File.WriteAllText(working, Plans(" Version=\"20191010\"", "用户"));
+                Assert.Equal("导出", XmlDataHelper.GetBreakerTypeSetInfo(HostRun.Model("export.xml", Plans("", "导出")))[0][0].str1P);
+                Assert.Contains("用户", File.ReadAllText(working));
+            }
+            finally { System.Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig); }
+        }
+
+        [Fact]
         public void CableSizingFollowsSettingCurrentLayModeAndWireCount()
         {
             // in conduit 1.5 mm² carries 19 A, 2.5 mm² 26 A; on tray (CT) 1.5 mm² carries 23 A; two wires carry 15 % more
