@@ -281,6 +281,12 @@ namespace RMEOutput
                 comboBox_Case.Items.Clear();
             }
             int count = lst_Type.Count;
+            // Pulls an index one past the end back to the last scheme before it is marked and
+            // selected. An index further out of range still throws.
+            if (nIndex >= count)
+            {
+                nIndex--;
+            }
             if (m_bFlag)
             {
                 for (int i = 0; i < count; i++)
@@ -294,12 +300,6 @@ namespace RMEOutput
                     return;
                 }
                 comboBox_Case.SelectedIndex = nIndex;
-            }
-            // Pulls an index one past the end back to the last scheme. An index further out of
-            // range still throws on lst_Type.
-            if (nIndex >= count)
-            {
-                nIndex--;
             }
             foreach (BreakerTypeSet item2 in lst_Type[nIndex])
             {

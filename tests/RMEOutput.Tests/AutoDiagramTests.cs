@@ -168,6 +168,14 @@ namespace RMEOutput.Tests
         }
 
         [Fact]
+        public void BreakerPlanDialogOpensOnASavedIndexOnePastTheLastPlan()
+        {
+            int plans = XmlDataHelper.GetBreakerTypeSetInfo().Count;
+            using (var form = new CircuitBreakerForm(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(278), plans))
+                Assert.Equal(plans - 1, Field<System.Windows.Forms.ComboBox>(form, "comboBox_Case").SelectedIndex);
+        }
+
+        [Fact]
         public void CableSizingFollowsSettingCurrentLayModeAndWireCount()
         {
             // in conduit 1.5 mm² carries 19 A, 2.5 mm² 26 A; on tray (CT) 1.5 mm² carries 23 A; two wires carry 15 % more
