@@ -358,8 +358,10 @@ namespace RMEOutput
 
         private void DiagramStyle_Click(object sender, EventArgs e)
         {
-            var frm = new SystemDiagramStyleForm();
-            frm.ShowDialog();
+            using (var frm = new SystemDiagramStyleForm())
+            {
+                frm.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -384,6 +386,7 @@ namespace RMEOutput
             catch (Exception ex)
             {
                 HYDebugView.WriteDebugInfo(ex.Message, "AutoSystemCreateForm");
+                HYMessageBox.Show("读取配电箱回路失败!");
             }
         }
 
@@ -1068,6 +1071,7 @@ namespace RMEOutput
                 return;
             }
             combo.SelectedIndexChanged -= Polar_SelectedIndexChanged;
+            combo.Leave -= Polar_Leave;
         }
 
         private void SetCurrent_SelectedIndexChanged(object sender, EventArgs e)
@@ -1102,6 +1106,7 @@ namespace RMEOutput
                 return;
             }
             combo.SelectedIndexChanged -= SetCurrent_SelectedIndexChanged;
+            combo.Leave -= SetCurrent_Leave;
         }
 
         private void WireModel_SelectedIndexChanged(object sender, EventArgs e)
@@ -1138,6 +1143,7 @@ namespace RMEOutput
                 return;
             }
             combo.SelectedIndexChanged -= WireModel_SelectedIndexChanged;
+            combo.Leave -= WireModel_Leave;
         }
 
         private void WireNum_SelectedIndexChanged(object sender, EventArgs e)
@@ -1166,6 +1172,7 @@ namespace RMEOutput
                 return;
             }
             combo.SelectedIndexChanged -= WireNum_SelectedIndexChanged;
+            combo.Leave -= WireNum_Leave;
         }
 
         private void CrossSection_SelectedIndexChanged(object sender, EventArgs e)
@@ -1193,6 +1200,7 @@ namespace RMEOutput
                 return;
             }
             combo.SelectedIndexChanged -= CrossSection_SelectedIndexChanged;
+            combo.Leave -= CrossSection_Leave;
         }
 
         private void ConduitType_SelectedIndexChanged(object sender, EventArgs e)
@@ -1220,6 +1228,7 @@ namespace RMEOutput
                 return;
             }
             combo.SelectedIndexChanged -= ConduitType_SelectedIndexChanged;
+            combo.Leave -= ConduitType_Leave;
         }
 
         private void Pipe_SelectedIndexChanged(object sender, EventArgs e)
@@ -1243,6 +1252,7 @@ namespace RMEOutput
                 return;
             }
             combo.SelectedIndexChanged -= Pipe_SelectedIndexChanged;
+            combo.Leave -= Pipe_Leave;
         }
 
         private void dgv_Main_Scroll(object sender, ScrollEventArgs e)

@@ -170,6 +170,7 @@ namespace RMEOutput
                 comboBox_Case.Items.Add(m_strName);
                 comboBox_Case.SelectedIndex = comboBox_Case.Items.Count - 1;
             }
+            formNewCase.Dispose();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

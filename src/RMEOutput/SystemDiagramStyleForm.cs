@@ -61,9 +61,10 @@ namespace RMEOutput
         /// </summary>
         public void InitializeData()
         {
-            // Selecting index 1 fires SelectedIndexChanged, so the preview is built here before
-            // the saved size is applied.
-            this.lstImages.SelectedIndex = 1;
+            // Selecting the caller's style, else index 1, fires SelectedIndexChanged, so the
+            // preview is built here before the saved size is applied.
+            int index = this.lstImages.Items.IndexOf(diagram);
+            this.lstImages.SelectedIndex = index < 0 ? 1 : index;
             diagram = this.lstImages.Text;
         }
         /// <summary>
@@ -78,7 +79,9 @@ namespace RMEOutput
                 diagram = "二进制出线";
             }
 
+            Image oldImage = this.picBatchOut.Image;
             this.picBatchOut.Image = (Image)BuildImage(diagram);
+            oldImage?.Dispose();
         }
 
 

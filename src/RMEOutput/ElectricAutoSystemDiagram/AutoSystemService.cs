@@ -218,9 +218,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
                     var voltage = this.GetSingleParameterValue(electricalSystem.GetParameter(((BuiltInParameter)(-1140002))));
                     var polarType = this.GetPolarType(electricalSystem);
                     var power = this.GetSingleParameterValue(para) / 1000;
-                    // The power factor always comes from the first system in the collection, not
-                    // from the circuit being processed.
-                    var powerFactor = Math.Round(electricalSystems.First().PowerFactor, 2);
+                    var powerFactor = Math.Round(electricalSystem.PowerFactor, 2);
 
                     var info = new ElectricSystemDiagramInfo()
                     {
@@ -356,6 +354,10 @@ namespace RMEOutput.ElectricAutoSystemDiagram
                 {
                     trans.RollBack();
                 }
+            }
+            finally
+            {
+                trans.Dispose();
             }
             return view;
         }
