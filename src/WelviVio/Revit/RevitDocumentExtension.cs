@@ -125,31 +125,4 @@ namespace WelviVio.Revit
             }
         }
     }
-
-    /// <summary>
-    /// 长度单位
-    /// </summary>
-    public static class LengthUnit
-    {
-        public static class ForgeUnit
-        {
-            public const string MM = "mm";
-        }
-    }
-
-    /// <summary>
-    /// 单位换算:按单位名把长度换成宿主内部单位(英尺);不认识的单位按内部单位处理
-    /// </summary>
-    public static partial class UnitConvert
-    {
-        private static readonly Dictionary<string, double> Feet = new Dictionary<string, double>
-        {
-            { LengthUnit.ForgeUnit.MM, 1 / 304.8 }
-        };
-
-        public static double CovertToAPI(double value, string unit)
-        {
-            return Feet.TryGetValue(unit ?? "", out double factor) ? value * factor : value;
-        }
-    }
 }

@@ -8,7 +8,7 @@ namespace WelviVio.Revit
     /// <summary>
     /// 构件扩展：参数、族名、连接件
     /// </summary>
-    public static partial class RevitElementExtension
+    public static class RevitElementExtension
     {
         public static Parameter GetParameter(this Element element, BuiltInParameter parameter)
         {
