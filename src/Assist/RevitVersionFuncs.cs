@@ -4,7 +4,7 @@ using Autodesk.Revit.DB.Electrical;
 
 namespace Assist
 {
-    public static partial class RevitVersionFuncs
+    public static class RevitVersionFuncs
     {
         public static void SetViewName(ref View view, string name)
         {

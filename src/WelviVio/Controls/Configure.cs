@@ -3,7 +3,7 @@ namespace WelviVio.Controls
     /// <summary>
     /// 用户设置文件的约定
     /// </summary>
-    public static partial class Configure
+    public static class Configure
     {
         /// <summary>
         /// 设置文件扩展名

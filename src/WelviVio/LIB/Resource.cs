@@ -5,7 +5,7 @@ namespace WelviVio.LIB
     /// <summary>
     /// 资源：图标（占位）
     /// </summary>
-    public static partial class Resource
+    public static class Resource
     {
         public static Icon WelviVioIcon
         {

@@ -5,7 +5,7 @@ namespace WelviVio.Revit
     /// <summary>
     /// 协同文档工具
     /// </summary>
-    public static partial class CenterDocTools
+    public static class CenterDocTools
     {
         /// <summary>
         /// 与中心文件同步并释放借用的图元；宿主替身的文档都不是协同文档，无需处理

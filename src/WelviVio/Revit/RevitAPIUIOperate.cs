@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 
 namespace WelviVio.Revit
 {
-    public static partial class RevitAPIUIOperate
+    public static class RevitAPIUIOperate
     {
         /// <summary>
         /// 平面视图范围的实际标高 {底, 顶}；非平面视图不限高度

@@ -5,7 +5,7 @@ namespace WelviVio.Revit
     /// <summary>
     /// 各版本API的统一调用
     /// </summary>
-    public static partial class UnifiedModified
+    public static class UnifiedModified
     {
         public static Curve GetBoundarySegmentCurve(BoundarySegment segment)
         {
