@@ -23,7 +23,7 @@ static class Program
         var doc = app.OpenDocumentFile(args[0]);
         var uidoc = new UIDocument(doc);
         if (uidoc.ActiveView == null)
-            uidoc.ActiveView = (View)doc.OfType<ViewPlan>().FirstOrDefault() ?? doc.OfType<View>().FirstOrDefault();
+            uidoc.ActiveView = doc.OfType<ViewPlan>().FirstOrDefault() ?? doc.OfType<View>().FirstOrDefault();
         var uiapp = new UIApplication(app) { ActiveUIDocument = uidoc };
 
         var plugin = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RMEOutput.dll"));

@@ -87,7 +87,6 @@ namespace Autodesk.Revit.UI.Selection
         readonly UIDocument uidoc;
         internal Selection(UIDocument d) { uidoc = d; }
 
-
         static string Ask(string prompt)
         {
             Console.WriteLine(string.IsNullOrEmpty(prompt) ? "选择:" : prompt);
