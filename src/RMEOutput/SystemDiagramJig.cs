@@ -43,10 +43,10 @@ public class SystemDiagramJig : XUiJigBase
 	{
 		ResetPoint = EResetPoint.Center;
 		// Sizes are scaled from a 1:100 baseline, so at view scale 50 every size is halved.
-		double num = base.UiDoc.ActiveView.Scale / 100.0;
-		m_heightDown = heightDown * num;
-		m_heightUp = heightUp * num;
-		m_width = width * num;
+		double scale = base.UiDoc.ActiveView.Scale / 100.0;
+		m_heightDown = heightDown * scale;
+		m_heightUp = heightUp * scale;
+		m_width = width * scale;
 	}
 
 	public XYZ PickStartPoint(string strPrompt)
@@ -56,8 +56,8 @@ public class SystemDiagramJig : XUiJigBase
 			m_startPoint = base.UiDoc.Selection.PickPoint(strPrompt);
 			// The start point is moved up by the scaled lower height, so the rectangle's top edge
 			// sits at that height above the pick.
-			double num = UnitConvert.CovertToAPI(m_heightDown, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4084));
-			m_transformVector = m_startPoint.Add(num * XYZ.BasisY);
+			double offset = UnitConvert.CovertToAPI(m_heightDown, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4084));
+			m_transformVector = m_startPoint.Add(offset * XYZ.BasisY);
 		}
 		catch
 		{
@@ -70,19 +70,19 @@ public class SystemDiagramJig : XUiJigBase
 	{
 		base.Draw(paintEventArgs);
 		XGraphics xGraphics = new XGraphics(paintEventArgs.Graphics, base.JigPen);
-		double num = UnitConvert.CovertToAPI(m_width, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4084));
-		double num2 = UnitConvert.CovertToAPI(m_heightDown + m_heightUp, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4084));
-		XYZ xYZ = Client2Revit(m_ptCur);
+		double width = UnitConvert.CovertToAPI(m_width, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4084));
+		double height = UnitConvert.CovertToAPI(m_heightDown + m_heightUp, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4084));
+		XYZ cursor = Client2Revit(m_ptCur);
 		// Z is dropped so the rectangle stays in the view plane.
-		XYZ xYZ2 = new XYZ(xYZ.X, xYZ.Y, 0.0);
+		XYZ topLeft = new XYZ(cursor.X, cursor.Y, 0.0);
 		// Corners run from the cursor right by the width and down by the total height; the cursor
 		// is the top-left corner.
-		XYZ xYZ3 = xYZ2.Add(num * XYZ.BasisX);
-		XYZ xYZ4 = xYZ3.Subtract(num2 * XYZ.BasisY);
-		XYZ xYZ5 = xYZ2.Subtract(num2 * XYZ.BasisY);
-		new XLine2D(Revit2Client(xYZ2), Revit2Client(xYZ3)).Draw(xGraphics);
-		new XLine2D(Revit2Client(xYZ4), Revit2Client(xYZ3)).Draw(xGraphics);
-		new XLine2D(Revit2Client(xYZ2), Revit2Client(xYZ5)).Draw(xGraphics);
-		new XLine2D(Revit2Client(xYZ4), Revit2Client(xYZ5)).Draw(xGraphics);
+		XYZ topRight = topLeft.Add(width * XYZ.BasisX);
+		XYZ bottomRight = topRight.Subtract(height * XYZ.BasisY);
+		XYZ bottomLeft = topLeft.Subtract(height * XYZ.BasisY);
+		new XLine2D(Revit2Client(topLeft), Revit2Client(topRight)).Draw(xGraphics);
+		new XLine2D(Revit2Client(bottomRight), Revit2Client(topRight)).Draw(xGraphics);
+		new XLine2D(Revit2Client(topLeft), Revit2Client(bottomLeft)).Draw(xGraphics);
+		new XLine2D(Revit2Client(bottomRight), Revit2Client(bottomLeft)).Draw(xGraphics);
 	}
 }
