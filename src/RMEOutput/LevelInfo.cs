@@ -28,24 +28,22 @@ public class LevelInfo
 		{
 			if (m_level != null)
 			{
-				string text = m_level.Name;
+				string name = m_level.Name;
 				// Elevation is in internal feet; 304.8 converts to millimetres and /1000 to
 				// metres, rounded to 3 places, so 10 ft gives 3.048.
-				double num = Math.Round(m_level.Elevation * 304.8 / 1000.0, 3, MidpointRounding.AwayFromZero);
-				string text2 = "";
+				double elevation = Math.Round(m_level.Elevation * 304.8 / 1000.0, 3, MidpointRounding.AwayFromZero);
+				string prefix = "";
 				// Only zero and positive values get a prefix; negative values already carry their
 				// own minus sign.
-				if (num == 0.0)
+				if (elevation == 0.0)
 				{
-					text2 = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5896);
+					prefix = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5896);
 				}
-				else if (num > 0.0)
+				else if (elevation > 0.0)
 				{
-					text2 = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5902);
+					prefix = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5902);
 				}
-				string text3 = text;
-				text = text3 + Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5908) + text2 + num.ToString(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5914)) + Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5928);
-				return text;
+				return name + Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5908) + prefix + elevation.ToString(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5914)) + Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5928);
 			}
 			// Without a level the label is empty rather than null.
 			return string.Empty;
