@@ -374,7 +374,7 @@ namespace RMEOutput
                 subTransaction.Start();
 
                 //创建一个类型符合要求的文字样式
-                TextNoteType textNoteType = CreatOrGetTransaction(textNoteData);
+                TextNoteType textNoteType = CreatOrGetTextNoteType(textNoteData);
 
                 //设置文字对齐对齐风格
                 TextAlignFlags textAlignFlags = TextAlignStyle(textNoteData.HorizontalAlign);
@@ -565,13 +565,13 @@ namespace RMEOutput
         ///     获取当前视图的专业编号、父专业和子专业参数
         /// </summary>
         /// <param name="currentView">当前视图</param>
-        /// <param name="num">专业编号</param>
+        /// <param name="disciplineNum">专业编号</param>
         /// <param name="parentDiscipline">父专业</param>
         /// <param name="subDiscipline">子专业</param>
-        void GetViewParameters(View currentView, ref int num, ref string parentDiscipline, ref string subDiscipline)
+        void GetViewParameters(View currentView, ref int disciplineNum, ref string parentDiscipline, ref string subDiscipline)
         {
             var parameter = currentView.GetParameter(BuiltInParameter.VIEW_DISCIPLINE);
-            if (parameter != null && parameter.StorageType == StorageType.Integer) num = parameter.AsInteger();
+            if (parameter != null && parameter.StorageType == StorageType.Integer) disciplineNum = parameter.AsInteger();
             parameter = currentView.GetParameter("父专业");
             if (parameter != null && parameter.StorageType == StorageType.String) parentDiscipline = parameter.AsString();
             parameter = currentView.GetParameter("子专业");
@@ -733,7 +733,7 @@ namespace RMEOutput
         ///     获取文本样式
         /// </summary>
         /// <param name="textNoteData">文字标注数据</param>
-        TextNoteType CreatOrGetTransaction(TextNoteData textNoteData)
+        TextNoteType CreatOrGetTextNoteType(TextNoteData textNoteData)
         {
             TextNoteType textNoteType = null;
 
@@ -763,7 +763,7 @@ namespace RMEOutput
             try
             {
                 subTransaction.Start();
-                TextNoteType textNoteType = CreatOrGetTransaction(textNoteData);
+                TextNoteType textNoteType = CreatOrGetTextNoteType(textNoteData);
                 TextNote textNote = _doc.HYCreatTextNote(textNoteData.TextTypeName, textNoteData.TextValue,
                     textNoteData.LayPoint);
 
@@ -885,17 +885,17 @@ namespace RMEOutput
         {
             if (fi == null) return;
 
-            var fkf = new WelviVio.Revit.HYRotateFamilyInstance();
+            var rotator = new WelviVio.Revit.HYRotateFamilyInstance();
 
             //获取用于设置图例族放置的中心点
             var facilitySymbeLayPoint = (fi.Location as LocationPoint).Point;
             // The angle is given in radians and converted to degrees for RotateElem. For example,
             // π/2 becomes 90.
-            fkf.RotateElem(_doc, fi, angle / Math.PI * 180);
+            rotator.RotateElem(_doc, fi, angle / Math.PI * 180);
 
             //旋转后将图例移回期望的放置点
             XYZ moveVector = legendLayPoint.Subtract(facilitySymbeLayPoint);
-            fkf.MoveElem(moveVector, fi);
+            rotator.MoveElem(moveVector, fi);
         }
 
         /// <summary>
@@ -1026,10 +1026,10 @@ namespace RMEOutput
             if (uiView == null) return;
 
             // 缩放到固定的显示范围
-            var xYZ1 = new XYZ(-50, -50, -10);
-            var xYZ2 = new XYZ(50, 50, 10);
+            var min = new XYZ(-50, -50, -10);
+            var max = new XYZ(50, 50, 10);
 
-            uiView.ZoomAndCenterRectangle(xYZ1, xYZ2);
+            uiView.ZoomAndCenterRectangle(min, max);
         }
         #endregion
 
