@@ -1129,11 +1129,11 @@ namespace RMEOutput.ElectricDiagram
             int rowIndex = dataGridView.CurrentCell.OwningRow.Index;
             // A lighting use in column 9 locks the three cable columns, whichever column was
             // edited; otherwise they are unlocked and empty ones get their defaults.
-            bool polarNow = DataGridViewExtension.GetText(dataGridView.Rows[rowIndex].Cells[9]) == LStyleManager.kLight;
+            bool lighting = DataGridViewExtension.GetText(dataGridView.Rows[rowIndex].Cells[9]) == LStyleManager.kLight;
 
-            InstallGridViewText(dataGridView.Rows[rowIndex].Cells[6], polarNow, LStyleManager.kDefaultWireType);
-            InstallGridViewText(dataGridView.Rows[rowIndex].Cells[7], polarNow, LStyleManager.kDefaultProtect);
-            InstallGridViewText(dataGridView.Rows[rowIndex].Cells[8], polarNow, LStyleManager.kDefaultLayMode);
+            InstallGridViewText(dataGridView.Rows[rowIndex].Cells[6], lighting, LStyleManager.kDefaultWireType);
+            InstallGridViewText(dataGridView.Rows[rowIndex].Cells[7], lighting, LStyleManager.kDefaultProtect);
+            InstallGridViewText(dataGridView.Rows[rowIndex].Cells[8], lighting, LStyleManager.kDefaultLayMode);
 
             if (dataGridView.CurrentCell.OwningColumn.Name != LStyleManager.kColumnPolar)
             {
@@ -1155,10 +1155,10 @@ namespace RMEOutput.ElectricDiagram
             }
         }
 
-        private void InstallGridViewText(DataGridViewCell cell, bool now, string value)
+        private void InstallGridViewText(DataGridViewCell cell, bool readOnly, string value)
         {
-            cell.ReadOnly = now;
-            if (now)
+            cell.ReadOnly = readOnly;
+            if (readOnly)
             {
                 DataGridViewExtension.SetValue(cell, string.Empty);
             }
@@ -1220,16 +1220,16 @@ namespace RMEOutput.ElectricDiagram
                         else
                         {
                             //创建Drafting 视图
-                            int flag = tool.GetOrCreatDraftingView(form.ViewName, ScaleVlaue);
+                            int state = tool.GetOrCreatDraftingView(form.ViewName, ScaleVlaue);
                             // The return code 2 means the name is already in use and 1 means
                             // creation failed; other values go on to the drawing step.
-                            if (2 == flag) // 重名
+                            if (2 == state) // 重名
                             {
                                 HYMessageBox.Show(LStyleManager.LTipRepeat);
                                 return false;
                             }
 
-                            if (1 == flag) //失败
+                            if (1 == state) //失败
                             {
                                 return false;
                             }
@@ -1305,11 +1305,11 @@ namespace RMEOutput.ElectricDiagram
                 return;
             }
 
-            int k1 = service.GetInLoopComponent(_switchBox);
-            int lieCount = service.CountColumns(k1);
+            int inComponents = service.GetInLoopComponent(_switchBox);
+            int lieCount = service.CountColumns(inComponents);
 
-            int k2 = service.GetOutLoopComponent(_switchBox);
-            int lieCount2 = service.CountColumns(k2);
+            int outComponents = service.GetOutLoopComponent(_switchBox);
+            int lieCount2 = service.CountColumns(outComponents);
 
             List<string> _errorString = new List<string>();
 
@@ -1489,12 +1489,12 @@ namespace RMEOutput.ElectricDiagram
             // The property is found by the column name containing a property name; the first loop
             // property whose name appears in it wins, so a short name that is part of a longer one
             // can be matched wrongly.
-            System.Reflection.PropertyInfo temp = _switchBox.Loops[index].GetType().GetProperties().FirstOrDefault(i => controlName.Contains(i.Name));
-            if (null == temp)
+            System.Reflection.PropertyInfo property = _switchBox.Loops[index].GetType().GetProperties().FirstOrDefault(i => controlName.Contains(i.Name));
+            if (null == property)
             {
                 return;
             }
-            temp.SetValue(_switchBox.Loops[index], dataGridView.CurrentCell.Value);
+            property.SetValue(_switchBox.Loops[index], dataGridView.CurrentCell.Value);
         }
 
         private void dataGridView_CellLeave(object sender, DataGridViewCellEventArgs e)
