@@ -1125,7 +1125,6 @@ namespace RMEOutput.ElectricDiagram
             string curText = (sender as WelviVioComboBox).Text;
             DataGridViewExtension.SetValue(dataGridView.CurrentCell, curText);
 
-            int cellIndex = dataGridView.CurrentCell.OwningColumn.Index;
             int rowIndex = dataGridView.CurrentCell.OwningRow.Index;
             // A lighting use in column 9 locks the three cable columns, whichever column was
             // edited; otherwise they are unlocked and empty ones get their defaults.
