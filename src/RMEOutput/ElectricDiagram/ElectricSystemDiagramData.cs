@@ -22,9 +22,9 @@ namespace RMEOutput.ElectricDiagram
         /// </summary>
         double calcCurrent = 0;
         /// <summary>
-        /// Backs InstallHeight despite the field name; defaults to 1.8.
+        /// Backs InstallHeight; defaults to 1.8.
         /// </summary>
-        double institutionHeight = 1.8;
+        double installHeight = 1.8;
         string polar = "";
         string size = "";
         string switchBoxName = "";
@@ -50,7 +50,7 @@ namespace RMEOutput.ElectricDiagram
         /// <summary>
         /// 安装高度
         /// </summary>
-        public double InstallHeight { get => institutionHeight; set => institutionHeight = value; }
+        public double InstallHeight { get => installHeight; set => installHeight = value; }
         /// <summary>
         /// 安装方式
         /// </summary>
