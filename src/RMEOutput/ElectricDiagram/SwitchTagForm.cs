@@ -136,8 +136,8 @@ namespace RMEOutput.ElectricDiagram
 
         private void SwitchTagForm_Load(object sender, EventArgs e)
         {
-            this.btnAdd.Image = Resources.GetImage("添加.png");
-            this.btnDelete.Image = Resources.GetImage("删除.png");
+            this.btnAdd.Image = Resources.GetImage(LStyleManager.kAddImage);
+            this.btnDelete.Image = Resources.GetImage(LStyleManager.kDeleteImage);
             this.Icon = Resource.WelviVioIcon;
         }
 
