@@ -36,7 +36,7 @@ namespace RMEOutput.ElectricDiagram
 
 		private Label lab7;
 
-		private WelviVioComboBox cboWireBreakrSwitchBox3;
+		private WelviVioComboBox cboWireBreakrProtector;
 
 		private WelviVioComboBox cboWireBreakrLayMode;
 
@@ -50,7 +50,7 @@ namespace RMEOutput.ElectricDiagram
 
 		private Label lab5;
 
-		private WelviVioComboBox cboWireBreakrSwitchBox4;
+		private WelviVioComboBox cboWireBreakrSwitchBox3;
 
 		private Label lab3;
 
@@ -179,11 +179,9 @@ namespace RMEOutput.ElectricDiagram
 			cboWireBreakrPolar.Text = LoopInfo.Polar;
 			cboWireBreakrSwitchBox1.Text = LoopInfo.OutBreakerName1;
 			cboWireBreakrSwitchBox2.Text = LoopInfo.OutBreakerName2;
-			// cboWireBreakrSwitchBox4 holds outgoing breaker 3, and cboWireBreakrSwitchBox3 holds
-			// the protection method. Keep this mapping in step with SaveLoopInfo.
-			cboWireBreakrSwitchBox4.Text = LoopInfo.OutBreakerName3;
+			cboWireBreakrSwitchBox3.Text = LoopInfo.OutBreakerName3;
 			cboWireBreakrWireType.Text = LoopInfo.WireType;
-			cboWireBreakrSwitchBox3.Text = LoopInfo.Protector;
+			cboWireBreakrProtector.Text = LoopInfo.Protector;
 			cboWireBreakrLayMode.Text = LoopInfo.LayMode;
 			cboWireBreakrUsing.Text = LoopInfo.Using;
 		}
@@ -210,9 +208,9 @@ namespace RMEOutput.ElectricDiagram
 			LoopInfo.Polar = cboWireBreakrPolar.Text;
 			LoopInfo.OutBreakerName1 = cboWireBreakrSwitchBox1.Text;
 			LoopInfo.OutBreakerName2 = cboWireBreakrSwitchBox2.Text;
-			LoopInfo.OutBreakerName3 = cboWireBreakrSwitchBox4.Text;
+			LoopInfo.OutBreakerName3 = cboWireBreakrSwitchBox3.Text;
 			LoopInfo.WireType = cboWireBreakrWireType.Text;
-			LoopInfo.Protector = cboWireBreakrSwitchBox3.Text;
+			LoopInfo.Protector = cboWireBreakrProtector.Text;
 			LoopInfo.LayMode = cboWireBreakrLayMode.Text;
 			LoopInfo.Using = cboWireBreakrUsing.Text;
 		}
@@ -251,7 +249,7 @@ namespace RMEOutput.ElectricDiagram
 				return;
 			}
 			cboWireBreakrWireType.SelectedIndex = -1;
-			cboWireBreakrSwitchBox3.SelectedIndex = -1;
+			cboWireBreakrProtector.SelectedIndex = -1;
 			cboWireBreakrLayMode.SelectedIndex = -1;
 		}
 
@@ -275,14 +273,14 @@ namespace RMEOutput.ElectricDiagram
 			this.cboWireBreakrSwitchBox1 = new WelviVioComboBox();
 			this.lab6 = new System.Windows.Forms.Label();
 			this.lab7 = new System.Windows.Forms.Label();
-			this.cboWireBreakrSwitchBox3 = new WelviVioComboBox();
+			this.cboWireBreakrProtector = new WelviVioComboBox();
 			this.cboWireBreakrLayMode = new WelviVioComboBox();
 			this.cboWireBreakrUsing = new WelviVioComboBox();
 			this.lab2 = new System.Windows.Forms.Label();
 			this.cboWireBreakrPolar = new WelviVioComboBox();
 			this.cboWireBreakrSwitchBox2 = new WelviVioComboBox();
 			this.lab5 = new System.Windows.Forms.Label();
-			this.cboWireBreakrSwitchBox4 = new WelviVioComboBox();
+			this.cboWireBreakrSwitchBox3 = new WelviVioComboBox();
 			this.lab3 = new System.Windows.Forms.Label();
 			this.lab4 = new System.Windows.Forms.Label();
 			this.lab8 = new System.Windows.Forms.Label();
@@ -342,15 +340,15 @@ namespace RMEOutput.ElectricDiagram
 			this.lab7.Size = new System.Drawing.Size(65, 12);
 			this.lab7.TabIndex = 28;
 			this.lab7.Text = "敷设方式：";
-			this.cboWireBreakrSwitchBox3.BeRecord = true;
-			this.cboWireBreakrSwitchBox3.FormattingEnabled = true;
-			this.cboWireBreakrSwitchBox3.IsInt = default(WelviVioComboBox.NumberType);
-			this.cboWireBreakrSwitchBox3.IsNumber = default(WelviVioComboBox.InputSelection);
-			this.cboWireBreakrSwitchBox3.IsOnlyPositive = false;
-			this.cboWireBreakrSwitchBox3.Location = new System.Drawing.Point(78, 144);
-			this.cboWireBreakrSwitchBox3.Name = "cboWireBreakrProtector";
-			this.cboWireBreakrSwitchBox3.Size = new System.Drawing.Size(109, 20);
-			this.cboWireBreakrSwitchBox3.TabIndex = 30;
+			this.cboWireBreakrProtector.BeRecord = true;
+			this.cboWireBreakrProtector.FormattingEnabled = true;
+			this.cboWireBreakrProtector.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrProtector.IsNumber = default(WelviVioComboBox.InputSelection);
+			this.cboWireBreakrProtector.IsOnlyPositive = false;
+			this.cboWireBreakrProtector.Location = new System.Drawing.Point(78, 144);
+			this.cboWireBreakrProtector.Name = "cboWireBreakrProtector";
+			this.cboWireBreakrProtector.Size = new System.Drawing.Size(109, 20);
+			this.cboWireBreakrProtector.TabIndex = 30;
 			this.cboWireBreakrLayMode.BeRecord = true;
 			this.cboWireBreakrLayMode.FormattingEnabled = true;
 			this.cboWireBreakrLayMode.IsInt = default(WelviVioComboBox.NumberType);
@@ -401,15 +399,15 @@ namespace RMEOutput.ElectricDiagram
 			this.lab5.Size = new System.Drawing.Size(59, 12);
 			this.lab5.TabIndex = 38;
 			this.lab5.Text = "出线开关2";
-			this.cboWireBreakrSwitchBox4.BeRecord = true;
-			this.cboWireBreakrSwitchBox4.FormattingEnabled = true;
-			this.cboWireBreakrSwitchBox4.IsInt = default(WelviVioComboBox.NumberType);
-			this.cboWireBreakrSwitchBox4.IsNumber = default(WelviVioComboBox.InputSelection);
-			this.cboWireBreakrSwitchBox4.IsOnlyPositive = false;
-			this.cboWireBreakrSwitchBox4.Location = new System.Drawing.Point(78, 90);
-			this.cboWireBreakrSwitchBox4.Name = "cboWireBreakrOutBreakerName3";
-			this.cboWireBreakrSwitchBox4.Size = new System.Drawing.Size(109, 20);
-			this.cboWireBreakrSwitchBox4.TabIndex = 41;
+			this.cboWireBreakrSwitchBox3.BeRecord = true;
+			this.cboWireBreakrSwitchBox3.FormattingEnabled = true;
+			this.cboWireBreakrSwitchBox3.IsInt = default(WelviVioComboBox.NumberType);
+			this.cboWireBreakrSwitchBox3.IsNumber = default(WelviVioComboBox.InputSelection);
+			this.cboWireBreakrSwitchBox3.IsOnlyPositive = false;
+			this.cboWireBreakrSwitchBox3.Location = new System.Drawing.Point(78, 90);
+			this.cboWireBreakrSwitchBox3.Name = "cboWireBreakrOutBreakerName3";
+			this.cboWireBreakrSwitchBox3.Size = new System.Drawing.Size(109, 20);
+			this.cboWireBreakrSwitchBox3.TabIndex = 41;
 			this.lab3.AutoSize = true;
 			this.lab3.Location = new System.Drawing.Point(16, 94);
 			this.lab3.Name = "lab3";
@@ -435,7 +433,7 @@ namespace RMEOutput.ElectricDiagram
 			base.ClientSize = new System.Drawing.Size(199, 262);
 			base.Controls.Add(this.lab8);
 			base.Controls.Add(this.lab4);
-			base.Controls.Add(this.cboWireBreakrSwitchBox4);
+			base.Controls.Add(this.cboWireBreakrSwitchBox3);
 			base.Controls.Add(this.lab3);
 			base.Controls.Add(this.cboWireBreakrSwitchBox2);
 			base.Controls.Add(this.lab5);
@@ -443,7 +441,7 @@ namespace RMEOutput.ElectricDiagram
 			base.Controls.Add(this.cboWireBreakrPolar);
 			base.Controls.Add(this.cboWireBreakrLayMode);
 			base.Controls.Add(this.cboWireBreakrUsing);
-			base.Controls.Add(this.cboWireBreakrSwitchBox3);
+			base.Controls.Add(this.cboWireBreakrProtector);
 			base.Controls.Add(this.lab6);
 			base.Controls.Add(this.lab7);
 			base.Controls.Add(this.cboWireBreakrSwitchBox1);
