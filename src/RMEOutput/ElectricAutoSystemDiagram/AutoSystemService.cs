@@ -398,20 +398,20 @@ namespace RMEOutput.ElectricAutoSystemDiagram
             // Polarity is looked up first on the element, then on the family type's built-in
             // parameter, and then on the type's "极数" parameter. If none is found the result is 0,
             // which maps to an empty polarity name.
-            var num = (element.GetParameter((BuiltInParameter)(-1140001)));
-            if (num == null)
+            var polesParam = element.GetParameter((BuiltInParameter)(-1140001));
+            if (polesParam == null)
             {
                 var fi = element as FamilyInstance;
                 if (fi != null)
                 {
-                    num = (fi.Symbol.GetParameter((BuiltInParameter)(-1140147)));
-                    if (num == null)
+                    polesParam = fi.Symbol.GetParameter((BuiltInParameter)(-1140147));
+                    if (polesParam == null)
                     {
-                        num = fi.Symbol.GetParameter("极数");
+                        polesParam = fi.Symbol.GetParameter("极数");
                     }
                 }
             }
-            return num?.AsInteger() ?? 0;
+            return polesParam?.AsInteger() ?? 0;
         }
 
         /// <summary>
