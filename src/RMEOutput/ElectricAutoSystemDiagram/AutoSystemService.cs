@@ -73,7 +73,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
                 }
                 catch (Exception e)
                 {
-                    HYDebugView.WriteDebugInfo(e.Message, "FSbphBzsmE");
+                    HYDebugView.WriteDebugInfo(e.Message, "AutoSystemService");
                 }
             }
             return roots;
@@ -349,7 +349,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
             }
             catch (Exception ex)
             {
-                HYDebugView.WriteDebugInfo(ex.Message, "FSbphBzsmE");
+                HYDebugView.WriteDebugInfo(ex.Message, "AutoSystemService");
                 if (trans != null && trans.GetStatus() == TransactionStatus.Started)
                 {
                     trans.RollBack();
