@@ -460,16 +460,16 @@ namespace RMEOutput.ElectricAutoSystemDiagram
                         // therefore get a tutamen name but no breaker name.
                         if (info.DiagramStyle == "电缆出线")
                         {
-                            breakers.TutamenName = (item.strTutamen);
+                            breakers.TutamenName = item.strTutamen;
                         }
                         if (info.Polar == "1P")
                         {
-                            breakers.BreakerTypeName = (item.str2P);
+                            breakers.BreakerTypeName = item.str2P;
                             break;
                         }
                         else if (info.Polar == "3P")
                         {
-                            breakers.BreakerTypeName = (item.str4P);
+                            breakers.BreakerTypeName = item.str4P;
                             break;
                         }
                     }
@@ -477,7 +477,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
                     {
                         if (info.Polar == "3P")
                         {
-                            breakers.BreakerTypeName = (item.str4P);
+                            breakers.BreakerTypeName = item.str4P;
                             break;
                         }
                         else if (info.Polar == "1P")
@@ -487,17 +487,17 @@ namespace RMEOutput.ElectricAutoSystemDiagram
                             // must not be null, because Contains would throw.
                             if (info.LoopName.Contains("照明"))
                             {
-                                breakers.BreakerTypeName = (item.str1P);
+                                breakers.BreakerTypeName = item.str1P;
                                 break;
                             }
                             else if (info.LoopName.Contains("漏"))
                             {
-                                breakers.BreakerTypeName = (item.str2PLeak);
+                                breakers.BreakerTypeName = item.str2PLeak;
                                 break;
                             }
                             else
                             {
-                                breakers.BreakerTypeName = (item.str2P);
+                                breakers.BreakerTypeName = item.str2P;
                                 break;
                             }
                         }
