@@ -35,11 +35,10 @@ namespace RMEOutput
         private readonly ExternalCommandData m_cmdData;
         private int mSelectIndex;
         /// <summary>
-        /// Despite its name, this holds a view scale. It starts at 100 and takes the scale of the
-        /// last drafting view matched by name. That value is then the scale for a newly created
-        /// drafting view.
+        /// It starts at 100 and takes the scale of the last drafting view matched by name. That
+        /// value is then the scale for a newly created drafting view.
         /// </summary>
-        private int mOldMaxCurrent;
+        private int mViewScale;
         private List<ElectricSystemDiagramInfo> mSystemDiagramInfoLst;
         private Document mDoc;
         /// <summary>
@@ -69,7 +68,7 @@ namespace RMEOutput
             // Created before the designer code: the grid may scroll while it is laid out.
             mCommonComboBox = new WelviVioComboBox() { Name = "cobLayMode" };
             InitializeComponent();           
-            mOldMaxCurrent = 100;
+            mViewScale = 100;
             mSystemDiagramInfoLst = new List<ElectricSystemDiagramInfo>();
             PickItem = string.Empty;
         }
@@ -477,7 +476,7 @@ namespace RMEOutput
                                 draftingView = view as ViewDrafting;
                                 // The matched view's scale is kept so that later new views reuse
                                 // it.
-                                mOldMaxCurrent = draftingView.Scale;
+                                mViewScale = draftingView.Scale;
                                 uiDoc.ActiveView = draftingView;
                             }
                         }
@@ -485,7 +484,7 @@ namespace RMEOutput
                         {
                             // State 2 means the name is already taken. State 1 is treated as
                             // failure. Any other state continues drawing.
-                            int state = drawer.GetOrCreatDraftingView(viewName, mOldMaxCurrent);
+                            int state = drawer.GetOrCreatDraftingView(viewName, mViewScale);
                             if (state == 2)
                             {
                                 HYMessageBox.Show("视图名称已存在!");
