@@ -606,9 +606,9 @@ namespace RMEOutput
             }
             // GetMultiSameSysInfo sets this to true once at least one loop row is among the
             // selection. Batch edit applies only to loop rows.
-            bool first = false;
-            ElectricSystemDiagramInfo sameSysInfo = GetMultiSameSysInfo(ref first);
-            if (!first)
+            bool hasLoop = false;
+            ElectricSystemDiagramInfo sameSysInfo = GetMultiSameSysInfo(ref hasLoop);
+            if (!hasLoop)
             {
                 HYMessageBox.Show("请选择回路/出干线进行选择修改!");
                 return;
@@ -895,7 +895,7 @@ namespace RMEOutput
         /// <summary>
         /// 刷新干线的额定电流用于面积计算
         /// </summary>
-        private void RefreshParentInfo(ElectricSystemDiagramInfo info, TreeGridNode o)
+        private void RefreshParentInfo(ElectricSystemDiagramInfo info, TreeGridNode node)
         {
             if (ElectricSysType.EST_Loop != info.SysType)
             {
@@ -906,10 +906,10 @@ namespace RMEOutput
             // RefreshSettingCurrent before the breaker is shown. Each value shown comes from the
             // step just before it.
             m_Service.RefreshCalcCurrent(info.Parent);
-            o.Parent.Cells[DataCell.DiagramSetCurrentColumn].SetValue(info.Parent.SettingCurrent, 3);
+            node.Parent.Cells[DataCell.DiagramSetCurrentColumn].SetValue(info.Parent.SettingCurrent, 3);
 
             m_Service.RefreshSettingCurrent(info.Parent);
-            o.Parent.Cells[DataCell.DiagramBreakerColumn].SetValue(info.Parent.BreakerName);
+            node.Parent.Cells[DataCell.DiagramBreakerColumn].SetValue(info.Parent.BreakerName);
         }
 
         /// <summary>
