@@ -332,7 +332,7 @@ namespace RMEOutput
                 var loops = new List<OutLoopInfo>();
                 // One running counter numbers outgoing and spare loops together, so codes continue
                 // across both kinds, for example 系统图1..系统图5 then 系统图6 for the first spare.
-                int num = 1;
+                int loopNumber = 1;
                 // Outgoing and spare loops rotate through phases independently, each starting
                 // again from the first phase per switchboard.
                 int loopPhaseIndex = 0;
@@ -397,7 +397,7 @@ namespace RMEOutput
                         outloop.LoopID = childsys.Element?.Id.IntegerValue ?? childsys.GetHashCode();//回路ID
                         outloop.LoopName = childsys.LoopName;
                         outloop.Phase = SystemDiagramManager.GetPhaseSequence(childsys, ref loopPhaseIndex);
-                        outloop.LoopCode = loopCodePrefix + num++;
+                        outloop.LoopCode = loopCodePrefix + loopNumber++;
                         loops.Add(outloop);
                     }
                     //备用回路
@@ -410,7 +410,7 @@ namespace RMEOutput
                         bakLoop.Phase = SystemDiagramManager.GetPhaseSequence(childsys, ref backupPhaseIndex);
                         bakLoop.BreakerName = childsys.BreakerName;
                         bakLoop.LoopName = childsys.LoopName;
-                        bakLoop.LoopCode = loopCodePrefix + num++;
+                        bakLoop.LoopCode = loopCodePrefix + loopNumber++;
                         diagram.BakLoops.Add(bakLoop);
                     }
                 }

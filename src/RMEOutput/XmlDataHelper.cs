@@ -267,7 +267,7 @@ namespace RMEOutput
                 root1 = (XmlElement)doc.SelectSingleNode(xpath);
             }
             // Cases are numbered from 1, giving Index "1", Name "Case1" and so on, in list order.
-            int num = 1;
+            int caseNumber = 1;
             // An empty list writes no BreakerZip node; with bl true the existing one is then kept.
             if (lstBreakerCases.Count > 0)
             {
@@ -285,8 +285,8 @@ namespace RMEOutput
                 foreach (var caseList in lstBreakerCases)
                 {
                     XmlElement element = doc.CreateElement("Item");
-                    element.SetAttribute("Index", num.ToString());
-                    element.SetAttribute("Name", "Case" + num.ToString());
+                    element.SetAttribute("Index", caseNumber.ToString());
+                    element.SetAttribute("Name", "Case" + caseNumber.ToString());
                     root2.AppendChild(element);
                     for (int i = 0; i < caseList.Count; i++)
                     {
@@ -300,7 +300,7 @@ namespace RMEOutput
                         elementChild.SetAttribute("Tutamen", caseList[i].strTutamen);
                         element.AppendChild(elementChild);
                     }
-                    num++;
+                    caseNumber++;
                 }
             }
             // Saves to dir even when the content was loaded from the default working file.
