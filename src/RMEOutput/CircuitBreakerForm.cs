@@ -158,8 +158,8 @@ namespace RMEOutput
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_New_Click(object sender, EventArgs e)
         {
-            int num = comboBox_Case.Items.Count + 1;
-            FormNewCase formNewCase = new FormNewCase(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2278) + GetNewString(num.ToString()), comboBox_Case);
+            int caseNumber = comboBox_Case.Items.Count + 1;
+            FormNewCase formNewCase = new FormNewCase(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2278) + GetNewString(caseNumber.ToString()), comboBox_Case);
             if (formNewCase.ShowDialog() == DialogResult.OK)
             {
                 m_strName = formNewCase.strName;
@@ -225,18 +225,18 @@ namespace RMEOutput
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetNewString(string str)
         {
-            string text = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2286);
-            string value = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2310);
-            char[] array = str.ToCharArray();
-            for (int i = 0; i < array.Length; i++)
+            string fromChars = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2286);
+            string toChars = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2310);
+            char[] chars = str.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
             {
-                int num = text.IndexOf(array[i]);
-                if (num != -1)
+                int index = fromChars.IndexOf(chars[i]);
+                if (index != -1)
                 {
-                    array[i] = value[num];
+                    chars[i] = toChars[index];
                 }
             }
-            return new string(array);
+            return new string(chars);
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace RMEOutput
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_Load_Click(object sender, EventArgs e)
         {
-            int count = comboBox_Case.Items.Count;
+            int countBefore = comboBox_Case.Items.Count;
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.InitialDirectory = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2418);
             openFileDialog.Filter = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2428);
@@ -329,16 +329,16 @@ namespace RMEOutput
                 m_bFlag = true;
                 // The grid is rebuilt even when the import added nothing, so the marker is reset
                 // to scheme 0 in both cases.
-                int num = (isXmlSourceRead(path) ? 1 : 0);
+                bool read = isXmlSourceRead(path);
                 getTypeGrid(0);
                 m_bFlag = false;
-                if (num == 0)
+                if (!read)
                 {
                     WelviVio.Controls.HYMessageBox.Show(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2472));
                     return;
                 }
-                int count2 = comboBox_Case.Items.Count;
-                WelviVio.Controls.HYMessageBox.Show(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2498) + (count2 - count) + KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2510));
+                int countAfter = comboBox_Case.Items.Count;
+                WelviVio.Controls.HYMessageBox.Show(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2498) + (countAfter - countBefore) + KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2510));
             }
         }
 
@@ -367,24 +367,24 @@ namespace RMEOutput
         {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
-                string text = folderBrowserDialog1.SelectedPath;
-                text += KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2522);
-                if (text.Contains(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2566)))
+                string path = folderBrowserDialog1.SelectedPath;
+                path += KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2522);
+                if (path.Contains(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2566)))
                 {
-                    text = text.Replace(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2566), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2574));
+                    path = path.Replace(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2566), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2574));
                 }
-                if (text.Contains(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2580)))
+                if (path.Contains(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2580)))
                 {
-                    text = text.Replace(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2580), m_strCaseName);
+                    path = path.Replace(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2580), m_strCaseName);
                 }
                 // Removes an existing file first, so the write does not build on an earlier
                 // export.
-                if (File.Exists(text))
+                if (File.Exists(path))
                 {
-                    File.Delete(text);
+                    File.Delete(path);
                 }
-                XmlDataHelper.WriteXml(text, lst_Type, false);
-                WelviVio.Controls.HYMessageBox.Show(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2614) + text);
+                XmlDataHelper.WriteXml(path, lst_Type, false);
+                WelviVio.Controls.HYMessageBox.Show(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2614) + path);
             }
         }
 
@@ -396,15 +396,15 @@ namespace RMEOutput
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_Save_Click(object sender, EventArgs e)
         {
-            string text = Path.Combine(WelviVio.LIB.Product.WorkingLocation, KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642));
-            if (!File.Exists(text))
+            string path = Path.Combine(WelviVio.LIB.Product.WorkingLocation, KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642));
+            if (!File.Exists(path))
             {
-                string text2 = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642);
-                string sourceFileName = Assist.AssistFunc.GetAppRootPath() + KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2682) + text2;
-                string destFileName = WelviVio.LIB.Product.WorkingLocation + text2;
+                string fileName = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642);
+                string sourceFileName = Assist.AssistFunc.GetAppRootPath() + KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2682) + fileName;
+                string destFileName = WelviVio.LIB.Product.WorkingLocation + fileName;
                 File.Copy(sourceFileName, destFileName);
             }
-            XmlDataHelper.WriteXml(text, lst_Type, true);
+            XmlDataHelper.WriteXml(path, lst_Type, true);
             setComboBoxDefaut();
             WelviVio.Controls.HYMessageBox.Show(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2728));
         }
@@ -416,18 +416,18 @@ namespace RMEOutput
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void setComboBoxDefaut()
         {
-            int num = 0;
+            int defaultIndex = 0;
             for (int i = 0; i < comboBox_Case.Items.Count; i++)
             {
                 if (comboBox_Case.Items[i].ToString().Contains(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2334)))
                 {
-                    num = i;
+                    defaultIndex = i;
                     break;
                 }
             }
             if (m_strCaseName.Contains(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(278)))
             {
-                XmlDataHelper.UpdateUserData(num, 0, true, m_strCaseName);
+                XmlDataHelper.UpdateUserData(defaultIndex, 0, true, m_strCaseName);
             }
         }
 
@@ -438,15 +438,15 @@ namespace RMEOutput
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_Save_ex_Click(object sender, EventArgs e)
         {
-            string text = Path.Combine(WelviVio.LIB.Product.WorkingLocation, KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642));
-            if (!File.Exists(text))
+            string path = Path.Combine(WelviVio.LIB.Product.WorkingLocation, KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642));
+            if (!File.Exists(path))
             {
-                string text2 = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642);
-                string sourceFileName = Assist.AssistFunc.GetAppRootPath() + KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2682) + text2;
-                string destFileName = WelviVio.LIB.Product.WorkingLocation + text2;
+                string fileName = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642);
+                string sourceFileName = Assist.AssistFunc.GetAppRootPath() + KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2682) + fileName;
+                string destFileName = WelviVio.LIB.Product.WorkingLocation + fileName;
                 File.Copy(sourceFileName, destFileName);
             }
-            XmlDataHelper.WriteXml(text, lst_Type, true);
+            XmlDataHelper.WriteXml(path, lst_Type, true);
             setComboBoxDefaut();
             for (int i = 0; i < comboBox_Case.Items.Count; i++)
             {
@@ -487,10 +487,10 @@ namespace RMEOutput
         {
             WelviVio.Controls.XMLUserSetting xMLUserSetting = new WelviVio.Controls.XMLUserSetting();
             Dictionary<string, string> formSizeSetting = XmlDataHelper.GetFormSizeSetting(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(326) + this.GetType().Name);
-            int num = Convert.ToInt32(xMLUserSetting.GetValueFromDic(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(354), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2748), formSizeSetting));
-            int num2 = Convert.ToInt32(xMLUserSetting.GetValueFromDic(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(378), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2758), formSizeSetting));
-            base.Width = num;
-            base.Height = num2;
+            int width = Convert.ToInt32(xMLUserSetting.GetValueFromDic(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(354), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2748), formSizeSetting));
+            int height = Convert.ToInt32(xMLUserSetting.GetValueFromDic(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(378), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2758), formSizeSetting));
+            base.Width = width;
+            base.Height = height;
         }
 
         /// <summary>
