@@ -8,7 +8,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
-using System.Runtime.CompilerServices;
 
 namespace RMEOutput
 {
@@ -63,19 +62,16 @@ namespace RMEOutput
 
         public int NSelectIndex
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return nSelectIndex;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 nSelectIndex = value;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public CircuitBreakerForm()
         {
             m_strCaseName = "";
@@ -89,7 +85,6 @@ namespace RMEOutput
         /// getTypeGrid so the combo is filled from lst_Type. It is cleared afterwards so later user
         /// selections reload the grid.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public CircuitBreakerForm(string title, int nIndex, ExternalCommandData m_commandData = null)
             : this()
         {
@@ -112,7 +107,6 @@ namespace RMEOutput
         /// Moves the default marker onto the selected scheme and strips it from every other name.
         /// The items are rebuilt rather than edited in place.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_SetDefault_Click(object sender, EventArgs e)
         {
             int selectedIndex = comboBox_Case.SelectedIndex;
@@ -155,7 +149,6 @@ namespace RMEOutput
         /// the number is "4", passed through GetNewString. The current grid rows become the new
         /// scheme's starting table.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_New_Click(object sender, EventArgs e)
         {
             int caseNumber = comboBox_Case.Items.Count + 1;
@@ -173,7 +166,6 @@ namespace RMEOutput
             formNewCase.Dispose();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Defaut()
         {
             if (m_strCaseName.Equals(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(278)))
@@ -187,7 +179,6 @@ namespace RMEOutput
         /// whose Value is null throws and yields an empty list. Callers treat empty as "nothing
         /// read".
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<BreakerTypeSet> GetBreakerType(bool isAdd = true)
         {
             try
@@ -222,7 +213,6 @@ namespace RMEOutput
         /// position in the second. Characters not found pass through unchanged, so the output is
         /// always the same length as str.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetNewString(string str)
         {
             string fromChars = KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2286);
@@ -242,7 +232,6 @@ namespace RMEOutput
         /// <summary>
         /// The default button is enabled only for a scheme whose name lacks the marker.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void comboBox_Case_SelectedIndexChanged(object sender, EventArgs e)
         {
             int selectedIndex = comboBox_Case.SelectedIndex;
@@ -267,7 +256,6 @@ namespace RMEOutput
         /// marker. With an empty lst_Type it returns after clearing the names and leaves the grid
         /// as it was.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void getTypeGrid(int nIndex)
         {
             DataTable dataTable = new DataTable();
@@ -314,7 +302,6 @@ namespace RMEOutput
         /// everything by position, imported schemes take numbered names, and scheme 0 becomes the
         /// marked one.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_Load_Click(object sender, EventArgs e)
         {
             int countBefore = comboBox_Case.Items.Count;
@@ -347,7 +334,6 @@ namespace RMEOutput
         /// It returns false only when this dialog's title matches and nothing was appended. For any
         /// other title it returns true without reading.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool isXmlSourceRead(string path = null)
         {
             if (m_strCaseName.Equals(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(278)))
@@ -362,7 +348,6 @@ namespace RMEOutput
             return true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_OutPut_Click(object sender, EventArgs e)
         {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
@@ -393,7 +378,6 @@ namespace RMEOutput
         /// save. WriteXml then always has a file to update. The source and destination paths are
         /// built by plain concatenation, not Path.Combine.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_Save_Click(object sender, EventArgs e)
         {
             string path = Path.Combine(WelviVio.LIB.Product.WorkingLocation, KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642));
@@ -413,7 +397,6 @@ namespace RMEOutput
         /// Stores the index of the first item carrying the marker, or 0 when none does, in the user
         /// data.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void setComboBoxDefaut()
         {
             int defaultIndex = 0;
@@ -435,7 +418,6 @@ namespace RMEOutput
         /// Same save as btn_Save_Click, then records the marked index in NSelectIndex and closes
         /// with OK so the caller can read it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btn_Save_ex_Click(object sender, EventArgs e)
         {
             string path = Path.Combine(WelviVio.LIB.Product.WorkingLocation, KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(2642));
@@ -464,7 +446,6 @@ namespace RMEOutput
         /// Writes the edited grid back to the selected scheme. An empty read, such as a row with a
         /// null cell, leaves the stored rows untouched.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             int selectedIndex = comboBox_Case.SelectedIndex;
@@ -482,7 +463,6 @@ namespace RMEOutput
         /// Restores the last saved width and height. Convert.ToInt32 throws if a stored value is
         /// not numeric.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Dialog_Load(object sender, EventArgs e)
         {
             WelviVio.Controls.XMLUserSetting xMLUserSetting = new WelviVio.Controls.XMLUserSetting();
@@ -496,7 +476,6 @@ namespace RMEOutput
         /// <summary>
         /// Saves the size under the same key that Dialog_Load reads, so it is restored next time.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Dialog_FormClosed(object sender, FormClosedEventArgs e)
         {
             WelviVio.Controls.XMLUserSetting xMLUserSetting = new WelviVio.Controls.XMLUserSetting();
@@ -506,7 +485,6 @@ namespace RMEOutput
             xMLUserSetting.WriteFormLocationSetting(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(326) + this.GetType().Name, dictionary);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -516,7 +494,6 @@ namespace RMEOutput
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             label1 = new Label();
