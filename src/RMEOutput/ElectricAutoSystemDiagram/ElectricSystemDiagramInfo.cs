@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
 
 using System.Windows.Forms;
 
@@ -52,102 +51,99 @@ namespace RMEOutput.ElectricAutoSystemDiagram
         private List<ElectricSystemDiagramInfo> children;
         private Element element;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int GetErrorState() => errorState;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetErrorState(int value) => errorState = value;
 
         /// <summary>
         /// 系统名字
         /// </summary>
-        public string SysName { [MethodImpl(MethodImplOptions.NoInlining)] get => sysName; [MethodImpl(MethodImplOptions.NoInlining)] set => sysName = value; }
+        public string SysName { get => sysName; set => sysName = value; }
         /// <summary>
         /// 系统类型
         /// </summary>
-        public ElectricSysType SysType { [MethodImpl(MethodImplOptions.NoInlining)] get => sysType; [MethodImpl(MethodImplOptions.NoInlining)] set => sysType = value; }
+        public ElectricSysType SysType { get => sysType; set => sysType = value; }
         /// <summary>
         /// 图例名字
         /// </summary>
-        public string DiagramStyle { [MethodImpl(MethodImplOptions.NoInlining)] get => diagramStyle; [MethodImpl(MethodImplOptions.NoInlining)] set => diagramStyle= value; }
+        public string DiagramStyle { get => diagramStyle; set => diagramStyle= value; }
         /// <summary>
         /// 相
         /// </summary>
-        public string Polar { [MethodImpl(MethodImplOptions.NoInlining)] get => polar; [MethodImpl(MethodImplOptions.NoInlining)] set => polar= value; }
+        public string Polar { get => polar; set => polar= value; }
         /// <summary>
         /// 断路器整定值
         /// </summary>
-        public double SettingCurrent { [MethodImpl(MethodImplOptions.NoInlining)] get => settingCurrent; [MethodImpl(MethodImplOptions.NoInlining)] set => settingCurrent= value; }
+        public double SettingCurrent { get => settingCurrent; set => settingCurrent= value; }
         /// <summary>
         /// 断路器型号
         /// </summary>
-        public string BreakerName { [MethodImpl(MethodImplOptions.NoInlining)] get => breakerName; [MethodImpl(MethodImplOptions.NoInlining)] set => breakerName= value; }
+        public string BreakerName { get => breakerName; set => breakerName= value; }
         /// <summary>
         /// 小母线型号
         /// </summary>
-        public string TurtamanName { [MethodImpl(MethodImplOptions.NoInlining)] get => turtamanName; [MethodImpl(MethodImplOptions.NoInlining)] set => turtamanName= value; }
+        public string TurtamanName { get => turtamanName; set => turtamanName= value; }
         /// <summary>
         /// 电线类型（铜芯聚氯乙烯绝缘电线BV 铜芯聚氯乙烯绝缘护套柔性电线BVR 阻燃电线ZR）
         /// </summary>
-        public string WireType { [MethodImpl(MethodImplOptions.NoInlining)] get => wireType; [MethodImpl(MethodImplOptions.NoInlining)] set => wireType= value; }
+        public string WireType { get => wireType; set => wireType= value; }
         /// <summary>
         /// 导线（相）数
         /// </summary>
-        public double WireNum { [MethodImpl(MethodImplOptions.NoInlining)] get => wireNum; [MethodImpl(MethodImplOptions.NoInlining)] set => wireNum= value; }
+        public double WireNum { get => wireNum; set => wireNum= value; }
         /// <summary>
         /// 导线（相）截面
         /// </summary>
-        public double CrossSection { [MethodImpl(MethodImplOptions.NoInlining)] get => crossSection; [MethodImpl(MethodImplOptions.NoInlining)] set => crossSection= value; }
+        public double CrossSection { get => crossSection; set => crossSection= value; }
         /// <summary>
         /// 穿管类型
         /// </summary>
-        public string ConduitType { [MethodImpl(MethodImplOptions.NoInlining)] get => conduitType; [MethodImpl(MethodImplOptions.NoInlining)] set => conduitType= value; }
+        public string ConduitType { get => conduitType; set => conduitType= value; }
         /// <summary>
         /// 管径
         /// </summary>
-        public double Diameter { [MethodImpl(MethodImplOptions.NoInlining)] get => diameter; [MethodImpl(MethodImplOptions.NoInlining)] set => diameter= value; }
+        public double Diameter { get => diameter; set => diameter= value; }
         /// <summary>
         /// 敷设方式
         /// </summary>
-        public string LayMode { [MethodImpl(MethodImplOptions.NoInlining)] get => layMode; [MethodImpl(MethodImplOptions.NoInlining)] set => layMode= value; }
+        public string LayMode { get => layMode; set => layMode= value; }
         /// <summary>
         /// 回路编号
         /// </summary>
-        public string LoopName { [MethodImpl(MethodImplOptions.NoInlining)] get => loopName; [MethodImpl(MethodImplOptions.NoInlining)] set => loopName= value; }
+        public string LoopName { get => loopName; set => loopName= value; }
         /// <summary>
         /// 回路类型
         /// </summary>
-        public int LoopType { [MethodImpl(MethodImplOptions.NoInlining)] get => loopType; [MethodImpl(MethodImplOptions.NoInlining)] set => loopType= value; }
+        public int LoopType { get => loopType; set => loopType= value; }
         /// <summary>
         /// 电压
         /// </summary>
-        public double Voltage { [MethodImpl(MethodImplOptions.NoInlining)] get => voltage; [MethodImpl(MethodImplOptions.NoInlining)] set => voltage= value; }
+        public double Voltage { get => voltage; set => voltage= value; }
         /// <summary>
         /// 功率因数
         /// </summary>
-        public double PowerFactor { [MethodImpl(MethodImplOptions.NoInlining)] get => powerFactor; [MethodImpl(MethodImplOptions.NoInlining)] set => powerFactor= value; }
+        public double PowerFactor { get => powerFactor; set => powerFactor= value; }
         /// <summary>
         /// 该回路的总功率
         /// </summary>
-        public double Power { [MethodImpl(MethodImplOptions.NoInlining)] get => power; [MethodImpl(MethodImplOptions.NoInlining)] set => power= value; }
+        public double Power { get => power; set => power= value; }
         /// <summary>
         /// 计算电流
         /// </summary>
-        public double CalculateCurrent { [MethodImpl(MethodImplOptions.NoInlining)] get => calculateCurrent; [MethodImpl(MethodImplOptions.NoInlining)] set => calculateCurrent= value; }
+        public double CalculateCurrent { get => calculateCurrent; set => calculateCurrent= value; }
         /// <summary>
         /// 父节点
         /// </summary>
-        public ElectricSystemDiagramInfo Parent { [MethodImpl(MethodImplOptions.NoInlining)] get => parent; [MethodImpl(MethodImplOptions.NoInlining)] set => parent= value; }
+        public ElectricSystemDiagramInfo Parent { get => parent; set => parent= value; }
         /// <summary>
         /// 子节点
         /// </summary>
-        public List<ElectricSystemDiagramInfo> Children { [MethodImpl(MethodImplOptions.NoInlining)] get => children; [MethodImpl(MethodImplOptions.NoInlining)] set => children= value; }
+        public List<ElectricSystemDiagramInfo> Children { get => children; set => children= value; }
         /// <summary>
         /// 源对象
         /// </summary>
-        public Element Element { [MethodImpl(MethodImplOptions.NoInlining)] get => element; [MethodImpl(MethodImplOptions.NoInlining)] set => element= value; }
+        public Element Element { get => element; set => element= value; }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ElectricSystemDiagramInfo()
         {
             this.SetErrorState(0);
@@ -182,9 +178,7 @@ namespace RMEOutput.ElectricAutoSystemDiagram
             // Element stays null when the node does not come from a Revit element.
             this.Element = null;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool HasError() => this.GetErrorState() == 1;
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ElectricSystemDiagramInfo SetError(int state = 1)
         {
             this.SetErrorState(state);
