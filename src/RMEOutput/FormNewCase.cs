@@ -34,7 +34,7 @@ namespace RMEOutput
 			combo = cb;
 		}
 
-		private void btnOK_Click(object i, EventArgs o)
+		private void btnOK_Click(object sender, EventArgs e)
 		{
 			strName = textBox1.Text;
 			if (strName == null || strName.Length == 0 || strName == "")
@@ -46,8 +46,8 @@ namespace RMEOutput
 			{
 				// Hyphens are stripped only from the list entry, not from the typed name, so an
 				// entry "A-1" refuses both "A-1" and "A1".
-				string text = item.ToString().Replace("-", "");
-				if (strName.Equals(item.ToString()) || strName.Equals(text))
+				string unhyphenated = item.ToString().Replace("-", "");
+				if (strName.Equals(item.ToString()) || strName.Equals(unhyphenated))
 				{
 					HYMessageBox.Show("名称重复");
 					return;
@@ -59,7 +59,7 @@ namespace RMEOutput
 			Close();
 		}
 
-		private void btnCanel_Click(object i, EventArgs o)
+		private void btnCanel_Click(object sender, EventArgs e)
 		{
 			Close();
 		}
