@@ -80,7 +80,7 @@ namespace RMEOutput
             }
 
             Image oldImage = this.picBatchOut.Image;
-            this.picBatchOut.Image = (Image)BuildImage(diagram);
+            this.picBatchOut.Image = BuildImage(diagram);
             oldImage?.Dispose();
         }
 
@@ -88,13 +88,13 @@ namespace RMEOutput
         /// <summary>
         /// 将对应系统图的资料图片resize到picBatchOut
         /// </summary>
-        /// <param name="i">系统图名称</param>
+        /// <param name="diagramName">系统图名称</param>
         /// <returns></returns>
-        private Bitmap BuildImage(string i)
+        private Bitmap BuildImage(string diagramName)
         {
             // The file name is the list text plus ".jpg" under the Image resource folder; a
             // missing file makes Image.FromFile throw.
-            using (Image original = Image.FromFile(Path.Combine(Path.Combine(WelviVio.LIB.Product.ResLocation, @"Image"), i + ".jpg")))
+            using (Image original = Image.FromFile(Path.Combine(Path.Combine(WelviVio.LIB.Product.ResLocation, @"Image"), diagramName + ".jpg")))
             {
                 // The bitmap matches the current picture box size, so the diagram is stretched
                 // without keeping its aspect ratio.
