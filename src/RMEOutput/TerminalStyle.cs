@@ -44,7 +44,6 @@ public class TerminalStyle
 	{
 		get
 		{
-			string empty = string.Empty;
 			string styleName = m_styleName;
 			if (styleName == Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5934))
 			{
@@ -91,7 +90,7 @@ public class TerminalStyle
 				return Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6340);
 			}
 			// Any style not listed, or a null StyleName, yields an empty string.
-			return empty;
+			return string.Empty;
 		}
 	}
 
