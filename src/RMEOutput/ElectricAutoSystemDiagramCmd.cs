@@ -92,14 +92,14 @@ namespace RMEOutput
                         SwitchBoxFilter filter = new SwitchBoxFilter();
 
                         Reference reference = null;
-                        FamilyInstance Colum = null;
+                        FamilyInstance board = null;
                         try
                         {
                             // A cancelled or failed pick is handled the same way as in box
                             // selection.
                             reference = base.UiDoc.Selection.PickObject(ObjectType.Element, filter, "选择配电箱");
 
-                            Colum = base.Doc.GetElement(reference) as FamilyInstance;
+                            board = base.Doc.GetElement(reference) as FamilyInstance;
 
                         }
                         catch
@@ -112,9 +112,9 @@ namespace RMEOutput
                             }
                             break;
                         }
-                        // Runs only when the pick succeeds. Colum is null if the picked element is
+                        // Runs only when the pick succeeds. board is null if the picked element is
                         // not a FamilyInstance.
-                        form.SingleSelect(new List<FamilyInstance> { Colum });
+                        form.SingleSelect(new List<FamilyInstance> { board });
                     }
                     #endregion
 
