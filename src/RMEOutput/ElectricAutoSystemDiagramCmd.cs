@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using Autodesk.Revit.Exceptions;
 using Exception = System.Exception;
 using Application = Autodesk.Revit.ApplicationServices.Application;
-using Autodesk.Revit.UI.Selection;
 
 namespace RMEOutput
 {
