@@ -79,8 +79,8 @@ namespace HYElectricCalculation.SectionalAreaCalculation
             }
             var sections = Split(wire, "Section");
             var currents = Split(wire, layMode == "CT" ? "CurrentCT" : "Current");
-            double.TryParse(wireNum, out double num);
-            double factor = num > 0 && num <= 2 ? 1.15 : 1.0;
+            double.TryParse(wireNum, out double count);
+            double factor = count > 0 && count <= 2 ? 1.15 : 1.0;
             for (int i = 0; i < sections.Count; i++)
             {
                 if (double.Parse(currents[i]) * factor >= settingCurrent)
