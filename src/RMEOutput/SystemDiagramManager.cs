@@ -230,9 +230,9 @@ namespace RMEOutput
                 LegendData inLoopLegend = new LegendData(inLoopPoint, "InLoop" + item.Key.SwitchBoxID.ToString(), 0, inLoopFamilyName, true, true) { FamilyFolder = "05_电气\\06_系统图" };
                 lstLegendData.Add(inLoopLegend);
             }
-            foreach (var item1 in item.Value)
+            foreach (var outLoop in item.Value)
             {
-                LegendData outLoopLegend = new LegendData(outLoopPoint, item1.LoopID.ToString(), 0, item1.FamilyName, item1.FamilySymbolName, true, true) { FamilyFolder = "05_电气\\06_系统图" };
+                LegendData outLoopLegend = new LegendData(outLoopPoint, outLoop.LoopID.ToString(), 0, outLoop.FamilyName, outLoop.FamilySymbolName, true, true) { FamilyFolder = "05_电气\\06_系统图" };
                 lstLegendData.Add(outLoopLegend);
                 outLoopPoint = outLoopPoint.Subtract(XYZ.BasisY * loopDistance);
             }
@@ -469,16 +469,16 @@ namespace RMEOutput
                 }
                 else if (data.ID == "InLoop" + item.Key.SwitchBoxID.ToString())
                 {
-                    Parameter insertPower = fi.GetParameter("断路器");
-                    SetParameter(insertPower, item.Key.InLoopBreakerName);
-                    Parameter p_Power = fi.GetParameter("漏电参数");
-                    if (p_Power == null)
+                    Parameter p_Breaker = fi.GetParameter("断路器");
+                    SetParameter(p_Breaker, item.Key.InLoopBreakerName);
+                    Parameter p_Leakage = fi.GetParameter("漏电参数");
+                    if (p_Leakage == null)
                     {
                         // Families without a leakage parameter still get their breaker name
                         // written above.
                         break;
                     }
-                    SetParameter(p_Power, item.Key.TurtamanName);
+                    SetParameter(p_Leakage, item.Key.TurtamanName);
                     break;
                 }
                 foreach (var swictchLoop in item.Value)
