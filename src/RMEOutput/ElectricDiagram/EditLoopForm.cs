@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace RMEOutput.ElectricDiagram
@@ -60,12 +59,10 @@ namespace RMEOutput.ElectricDiagram
 
 		public ElectricSystemDiagramLoopInfo LoopInfo
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return loopInfo;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				loopInfo = value;
@@ -74,12 +71,10 @@ namespace RMEOutput.ElectricDiagram
 
 		public ElectricSystemDiagramSwitchBoxInfo SwitchBox
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return switchBox;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				switchBox = value;
@@ -88,12 +83,10 @@ namespace RMEOutput.ElectricDiagram
 
 		public LoopComboBoxData ComboBoxData
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private get
 			{
 				return comboBoxData;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				comboBoxData = value;
@@ -102,19 +95,16 @@ namespace RMEOutput.ElectricDiagram
 
 		public Dictionary<string, List<string>> DicComboBoxUserData
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return dicComboBoxUserData;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				dicComboBoxUserData = value;
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public EditLoopForm()
 		{
 			InitializeComponent();
@@ -123,7 +113,6 @@ namespace RMEOutput.ElectricDiagram
 			LoopInfo = new ElectricSystemDiagramLoopInfo();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void EditLoopForm_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Escape)
@@ -132,7 +121,6 @@ namespace RMEOutput.ElectricDiagram
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void EditLoopForm_Load(object sender, EventArgs e)
 		{
 			// SwitchBox has to be set before the form is shown. Here the panel's polarity is
@@ -147,7 +135,6 @@ namespace RMEOutput.ElectricDiagram
 			ShowLoopInfo();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LoadComboBoxUserData()
 		{
 			foreach (Control control in Controls)
@@ -173,7 +160,6 @@ namespace RMEOutput.ElectricDiagram
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ShowLoopInfo()
 		{
 			cboWireBreakrPolar.Text = LoopInfo.Polar;
@@ -186,7 +172,6 @@ namespace RMEOutput.ElectricDiagram
 			cboWireBreakrUsing.Text = LoopInfo.Using;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			// The loop fields are written before the remembered lists are stored. Both happen only
@@ -196,13 +181,11 @@ namespace RMEOutput.ElectricDiagram
 			base.DialogResult = DialogResult.OK;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
 			base.DialogResult = DialogResult.Cancel;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SaveLoopInfo()
 		{
 			LoopInfo.Polar = cboWireBreakrPolar.Text;
@@ -215,7 +198,6 @@ namespace RMEOutput.ElectricDiagram
 			LoopInfo.Using = cboWireBreakrUsing.Text;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SaveComboBoxUserData()
 		{
 			foreach (Control control in Controls)
@@ -239,7 +221,6 @@ namespace RMEOutput.ElectricDiagram
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void cboWireBreakrUsing_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// When the usage text equals the name of BreakerPolar.Common, the selections for wire
@@ -253,7 +234,6 @@ namespace RMEOutput.ElectricDiagram
 			cboWireBreakrLayMode.SelectedIndex = -1;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && components != null)
@@ -263,7 +243,6 @@ namespace RMEOutput.ElectricDiagram
 			base.Dispose(disposing);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
 			this.cboWireBreakrWireType = new WelviVioComboBox();
