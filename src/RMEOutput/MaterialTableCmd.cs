@@ -183,7 +183,7 @@ namespace RMEOutput
                     #region 生成材料表
                     else if (tableResult == DialogResult.OK)
                     {
-                        Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY manager = new Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY(commandData, tableForm.MaterialTableSetting, tableForm.TableSetting);
+                        MaterialTableManager manager = new MaterialTableManager(commandData, tableForm.MaterialTableSetting, tableForm.TableSetting);
                         // Builds, converts and shows the table in one step, then leaves the loop.
                         List<ExportRowData> listAllData = manager.GetExportRows(tableForm.MaterialTableSetting.SelectElements);
                         HyCommonTableTool.MateStatisticsTableData model = manager.GetStatisticsTableData<ExportRowData>(listAllData);

@@ -8,11 +8,11 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using WelviVio.Revit;
-using TUslNBhPnjHFJuBx1K = System.Func<Autodesk.Revit.DB.Element, Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD, System.Collections.Generic.IEnumerable<Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD>>;
+using TUslNBhPnjHFJuBx1K = System.Func<Autodesk.Revit.DB.Element, RMEOutput.MaterialTable.MaterialTableManager.HXBWpwncSxi717egiD, System.Collections.Generic.IEnumerable<RMEOutput.MaterialTable.MaterialTableManager.HXBWpwncSxi717egiD>>;
 
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
-    internal partial class bou3RteayhJMe5JoKY
+    internal partial class MaterialTableManager
     {
         /// <summary>
         /// Yields rows for every element whose row key has a registered, non-null extractor;

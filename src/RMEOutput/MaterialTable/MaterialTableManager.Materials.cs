@@ -8,9 +8,9 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 
 #nullable disable
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
-  internal partial class bou3RteayhJMe5JoKY
+  internal partial class MaterialTableManager
   {
     [MethodImpl(MethodImplOptions.NoInlining)]
     private HXBWpwncSxi717egiD DuctInsulationMaterial(

@@ -2,11 +2,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Autodesk.Revit.DB;
-using RMEOutput.MaterialTable;
 
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
-    internal partial class bou3RteayhJMe5JoKY
+    internal partial class MaterialTableManager
     {
         /// <summary>
         /// Debugger summary of the item's fields, to make grouping easier to inspect while

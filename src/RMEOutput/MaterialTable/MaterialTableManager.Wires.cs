@@ -5,25 +5,25 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
     /// <summary>
     /// 导出主材表
     /// </summary>
-    internal partial class bou3RteayhJMe5JoKY
+    internal partial class MaterialTableManager
     {
         /// <summary>
         /// Collector shape: given an element and a statistics entry to fill, yields the entries
         /// produced for that element.
         /// </summary>
-        private delegate System.Collections.Generic.IEnumerable<bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD> StatisticsCollector(Autodesk.Revit.DB.Element element, bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD stat);
+        private delegate System.Collections.Generic.IEnumerable<MaterialTableManager.HXBWpwncSxi717egiD> StatisticsCollector(Autodesk.Revit.DB.Element element, MaterialTableManager.HXBWpwncSxi717egiD stat);
 
         private struct WireScope
         {
             public Autodesk.Revit.DB.Electrical.Wire Wire;
         }
 
-        private sealed partial class af : System.Collections.Generic.IEnumerable<bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD>, System.IDisposable, System.Collections.IEnumerator
+        private sealed partial class af : System.Collections.Generic.IEnumerable<MaterialTableManager.HXBWpwncSxi717egiD>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<MaterialTableManager.HXBWpwncSxi717egiD>, System.IDisposable, System.Collections.IEnumerator
         {
             /// <summary>
             /// Hand-written iterator state machine: state 0 runs the body once, 1 means one entry
@@ -69,7 +69,7 @@ namespace Jfl6XjmpOhsFvcamcJ
                 return false;
             }
 
-            bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD System.Collections.Generic.IEnumerator<bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD>.Current
+            MaterialTableManager.HXBWpwncSxi717egiD System.Collections.Generic.IEnumerator<MaterialTableManager.HXBWpwncSxi717egiD>.Current
             {
                 get { return hx; }
             }
@@ -84,9 +84,9 @@ namespace Jfl6XjmpOhsFvcamcJ
                 get { return hx; }
             }
 
-            System.Collections.Generic.IEnumerator<bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD>.GetEnumerator()
+            System.Collections.Generic.IEnumerator<MaterialTableManager.HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<MaterialTableManager.HXBWpwncSxi717egiD>.GetEnumerator()
             {
-                bou3RteayhJMe5JoKY.af enumerator;
+                MaterialTableManager.af enumerator;
                 // The instance is reused only on first enumeration by its creating thread (state
                 // -2); any other call gets a fresh enumerator so two loops do not share state.
                 if (hw == -2 && hy == System.Environment.CurrentManagedThreadId)
@@ -96,7 +96,7 @@ namespace Jfl6XjmpOhsFvcamcJ
                 }
                 else
                 {
-                    enumerator = new bou3RteayhJMe5JoKY.af(0);
+                    enumerator = new MaterialTableManager.af(0);
                 }
                 // Arguments are copied from their captured fields on each GetEnumerator, so every
                 // enumeration starts from the original element and stat.
@@ -107,7 +107,7 @@ namespace Jfl6XjmpOhsFvcamcJ
 
             System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((System.Collections.Generic.IEnumerable<bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((System.Collections.Generic.IEnumerable<MaterialTableManager.HXBWpwncSxi717egiD>)this).GetEnumerator();
             }
         }
     }

@@ -3,14 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using RMEOutput.MaterialTable;
 
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
     /// <summary>
     /// 材料统计类的同名成员：混淆名与可读名指向同一实现
     /// </summary>
-    internal partial class bou3RteayhJMe5JoKY
+    internal partial class MaterialTableManager
     {
         private MaterialTableSetting D7VBWQ3LcH => _materialSetting;
         private Dictionary<BuiltInCategory, Func<Element, HXBWpwncSxi717egiD, IEnumerable<HXBWpwncSxi717egiD>>> qCsBnDKrtS => _statisticsHandlers;
@@ -89,7 +88,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             private int initialThreadId;
             private HXBWpwncSxi717egiD stat;
             public HXBWpwncSxi717egiD ex;
-            public bou3RteayhJMe5JoKY ey;
+            public MaterialTableManager ey;
             private Element element;
             public Element ez;
 

@@ -5,11 +5,10 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using KGh1BaPHExljaKZDpNQ;
 using WelviVio.Revit;
-using Jfl6XjmpOhsFvcamcJ;
 
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
-    internal partial class bou3RteayhJMe5JoKY
+    internal partial class MaterialTableManager
     {
         #region 创建材料统计
         /// <summary>

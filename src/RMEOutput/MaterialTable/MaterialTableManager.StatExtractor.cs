@@ -10,12 +10,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Line = Autodesk.Revit.DB.Line;
-using StatModel = Jfl6XjmpOhsFvcamcJ.bou3RteayhJMe5JoKY.HXBWpwncSxi717egiD;
+using StatModel = RMEOutput.MaterialTable.MaterialTableManager.HXBWpwncSxi717egiD;
 
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
     //统计处理器
-    internal partial class bou3RteayhJMe5JoKY
+    internal partial class MaterialTableManager
     {
         /// <summary>
         /// Pipes are counted by length, one row per element.

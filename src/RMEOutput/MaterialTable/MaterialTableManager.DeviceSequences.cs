@@ -5,9 +5,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
-    internal partial class bou3RteayhJMe5JoKY
+    internal partial class MaterialTableManager
     {
         private sealed partial class q : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
         {
@@ -36,7 +36,7 @@ namespace Jfl6XjmpOhsFvcamcJ
 
             public HXBWpwncSxi717egiD fa;
 
-            public bou3RteayhJMe5JoKY fb;
+            public MaterialTableManager fb;
 
             private Autodesk.Revit.DB.Element element;
 
@@ -61,7 +61,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                bou3RteayhJMe5JoKY owner = fb;
+                MaterialTableManager owner = fb;
                 Parameter first;
                 Parameter second;
                 switch (i)
@@ -173,7 +173,7 @@ namespace Jfl6XjmpOhsFvcamcJ
 
             public HXBWpwncSxi717egiD fg;
 
-            public bou3RteayhJMe5JoKY fh;
+            public MaterialTableManager fh;
 
             private Autodesk.Revit.DB.Element element;
 
@@ -195,7 +195,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                bou3RteayhJMe5JoKY owner = fh;
+                MaterialTableManager owner = fh;
                 Parameter first;
                 Parameter second;
                 switch (i)
@@ -286,7 +286,7 @@ namespace Jfl6XjmpOhsFvcamcJ
 
             public HXBWpwncSxi717egiD fn;
 
-            public bou3RteayhJMe5JoKY fo;
+            public MaterialTableManager fo;
 
             private Autodesk.Revit.DB.Element element;
 
@@ -308,7 +308,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                bou3RteayhJMe5JoKY owner = fo;
+                MaterialTableManager owner = fo;
                 Parameter first;
                 Parameter second;
                 switch (i)
@@ -394,7 +394,7 @@ namespace Jfl6XjmpOhsFvcamcJ
 
             private int initialThreadId;
 
-            public bou3RteayhJMe5JoKY ft;
+            public MaterialTableManager ft;
 
             private Autodesk.Revit.DB.Element element;
 
@@ -420,7 +420,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                bou3RteayhJMe5JoKY owner = ft;
+                MaterialTableManager owner = ft;
                 switch (i)
                 {
                     case 0:
@@ -499,7 +499,7 @@ namespace Jfl6XjmpOhsFvcamcJ
 
             private int initialThreadId;
 
-            public bou3RteayhJMe5JoKY fz;
+            public MaterialTableManager fz;
 
             private Autodesk.Revit.DB.Element element;
 
@@ -525,7 +525,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                bou3RteayhJMe5JoKY owner = fz;
+                MaterialTableManager owner = fz;
                 switch (i)
                 {
                     case 0:
@@ -602,7 +602,7 @@ namespace Jfl6XjmpOhsFvcamcJ
 
             private int initialThreadId;
 
-            public bou3RteayhJMe5JoKY gf;
+            public MaterialTableManager gf;
 
             private Autodesk.Revit.DB.Element element;
 
@@ -628,7 +628,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                bou3RteayhJMe5JoKY owner = gf;
+                MaterialTableManager owner = gf;
                 switch (i)
                 {
                     case 0:
@@ -710,7 +710,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             /// </summary>
             private int gk;
 
-            public bou3RteayhJMe5JoKY gl;
+            public MaterialTableManager gl;
 
             private Autodesk.Revit.DB.Element element;
 
@@ -736,7 +736,7 @@ namespace Jfl6XjmpOhsFvcamcJ
             bool IEnumerator.MoveNext()
             {
                 int i = gi;
-                bou3RteayhJMe5JoKY owner = gl;
+                MaterialTableManager owner = gl;
                 switch (i)
                 {
                     case 0:

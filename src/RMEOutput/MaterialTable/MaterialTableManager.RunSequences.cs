@@ -5,16 +5,16 @@ using System.Diagnostics;
 using Autodesk.Revit.DB;
 using WelviVio.Revit;
 
-namespace Jfl6XjmpOhsFvcamcJ;
+namespace RMEOutput.MaterialTable;
 
-internal partial class bou3RteayhJMe5JoKY
+internal partial class MaterialTableManager
 {
   private sealed partial class y : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
   {
     [DebuggerHidden]
     IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
     {
-      bou3RteayhJMe5JoKY.y enumerator;
+      MaterialTableManager.y enumerator;
       // A state of -2 marks an enumerable not yet enumerated; only the creating thread may reuse
       // this object as its own enumerator, any other call gets a fresh copy so two enumerations
       // never share state.
@@ -24,7 +24,7 @@ internal partial class bou3RteayhJMe5JoKY
         enumerator = this;
       }
       else
-        enumerator = new bou3RteayhJMe5JoKY.y(0)
+        enumerator = new MaterialTableManager.y(0)
         {
           gl = this.gl
         };
@@ -51,7 +51,7 @@ internal partial class bou3RteayhJMe5JoKY
     private int state;
     private HXBWpwncSxi717egiD current;
     private int initialThreadId;
-    public bou3RteayhJMe5JoKY gr;
+    public MaterialTableManager gr;
     private Element element;
     public Element gs;
     private HXBWpwncSxi717egiD stat;
@@ -79,7 +79,7 @@ internal partial class bou3RteayhJMe5JoKY
     bool IEnumerator.MoveNext()
     {
       int state = this.state;
-      bou3RteayhJMe5JoKY owner = this.gr;
+      MaterialTableManager owner = this.gr;
       switch (state)
       {
         case 0:
@@ -121,14 +121,14 @@ internal partial class bou3RteayhJMe5JoKY
     [DebuggerHidden]
     IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
     {
-      bou3RteayhJMe5JoKY.z enumerator;
+      MaterialTableManager.z enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new bou3RteayhJMe5JoKY.z(0)
+        enumerator = new MaterialTableManager.z(0)
         {
           gr = this.gr
         };
@@ -149,7 +149,7 @@ internal partial class bou3RteayhJMe5JoKY
     private int state;
     private HXBWpwncSxi717egiD current;
     private int initialThreadId;
-    public bou3RteayhJMe5JoKY gx;
+    public MaterialTableManager gx;
     private Element element;
     public Element gy;
     private HXBWpwncSxi717egiD stat;
@@ -170,7 +170,7 @@ internal partial class bou3RteayhJMe5JoKY
     bool IEnumerator.MoveNext()
     {
       int state = this.state;
-      bou3RteayhJMe5JoKY owner = this.gx;
+      MaterialTableManager owner = this.gx;
       switch (state)
       {
         case 0:
@@ -208,14 +208,14 @@ internal partial class bou3RteayhJMe5JoKY
     [DebuggerHidden]
     IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
     {
-      bou3RteayhJMe5JoKY.aa enumerator;
+      MaterialTableManager.aa enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new bou3RteayhJMe5JoKY.aa(0)
+        enumerator = new MaterialTableManager.aa(0)
         {
           gx = this.gx
         };
@@ -314,14 +314,14 @@ internal partial class bou3RteayhJMe5JoKY
     [DebuggerHidden]
     IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
     {
-      bou3RteayhJMe5JoKY.ab enumerator;
+      MaterialTableManager.ab enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new bou3RteayhJMe5JoKY.ab(0);
+        enumerator = new MaterialTableManager.ab(0);
       enumerator.element = this.hd;
       enumerator.stat = this.he;
       return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
@@ -345,7 +345,7 @@ internal partial class bou3RteayhJMe5JoKY
     private int initialThreadId;
     private HXBWpwncSxi717egiD stat;
     public HXBWpwncSxi717egiD hi;
-    public bou3RteayhJMe5JoKY hj;
+    public MaterialTableManager hj;
     private Element element;
     public Element hk;
 
@@ -364,7 +364,7 @@ internal partial class bou3RteayhJMe5JoKY
     bool IEnumerator.MoveNext()
     {
       int state = this.state;
-      bou3RteayhJMe5JoKY owner = this.hj;
+      MaterialTableManager owner = this.hj;
       switch (state)
       {
         case 0:
@@ -408,14 +408,14 @@ internal partial class bou3RteayhJMe5JoKY
     [DebuggerHidden]
     IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
     {
-      bou3RteayhJMe5JoKY.ac enumerator;
+      MaterialTableManager.ac enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new bou3RteayhJMe5JoKY.ac(0)
+        enumerator = new MaterialTableManager.ac(0)
         {
           hj = this.hj
         };
@@ -503,14 +503,14 @@ internal partial class bou3RteayhJMe5JoKY
     [DebuggerHidden]
     IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
     {
-      bou3RteayhJMe5JoKY.ad enumerator;
+      MaterialTableManager.ad enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new bou3RteayhJMe5JoKY.ad(0);
+        enumerator = new MaterialTableManager.ad(0);
       enumerator.element = this.ho;
       enumerator.stat = this.hp;
       return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
@@ -530,7 +530,7 @@ internal partial class bou3RteayhJMe5JoKY
     private int initialThreadId;
     private HXBWpwncSxi717egiD stat;
     public HXBWpwncSxi717egiD ht;
-    public bou3RteayhJMe5JoKY hu;
+    public MaterialTableManager hu;
     private Element element;
     public Element hv;
 
@@ -549,7 +549,7 @@ internal partial class bou3RteayhJMe5JoKY
     bool IEnumerator.MoveNext()
     {
       int state = this.state;
-      bou3RteayhJMe5JoKY owner = this.hu;
+      MaterialTableManager owner = this.hu;
       switch (state)
       {
         case 0:
@@ -591,14 +591,14 @@ internal partial class bou3RteayhJMe5JoKY
     [DebuggerHidden]
     IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
     {
-      bou3RteayhJMe5JoKY.ae enumerator;
+      MaterialTableManager.ae enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new bou3RteayhJMe5JoKY.ae(0)
+        enumerator = new MaterialTableManager.ae(0)
         {
           hu = this.hu
         };

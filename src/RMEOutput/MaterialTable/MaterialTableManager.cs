@@ -7,15 +7,14 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using WelviVio.Revit;
 using HyCommonTableTool;
-using RMEOutput.MaterialTable;
 
-namespace Jfl6XjmpOhsFvcamcJ
+namespace RMEOutput.MaterialTable
 {
     /// <summary>
     /// 获取材料统计表数据类
     /// 负责从Revit模型中收集、处理和统计各种构件的材料数据
     /// </summary>
-    partial class bou3RteayhJMe5JoKY
+    partial class MaterialTableManager
     {
         /// <summary>
         /// 材料处理函数字典，键为构件类别，值为对应的处理函数
@@ -47,7 +46,7 @@ namespace Jfl6XjmpOhsFvcamcJ
         /// <param name="materialSetting">材料表设置，包含导出配置</param>
         /// <param name="tableSetting">表格设置，包含表格样式配置</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bou3RteayhJMe5JoKY(ExternalCommandData commandData, MaterialTableSetting materialSetting, TableSetting tableSetting)
+        public MaterialTableManager(ExternalCommandData commandData, MaterialTableSetting materialSetting, TableSetting tableSetting)
         {
             _materialSetting = materialSetting;
             _tableSetting = tableSetting;
