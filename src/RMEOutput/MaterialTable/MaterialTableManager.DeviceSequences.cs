@@ -9,14 +9,14 @@ namespace RMEOutput.MaterialTable
 {
     internal partial class MaterialTableManager
     {
-        private sealed partial class q : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        private sealed partial class q : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             [System.Diagnostics.DebuggerHidden]
             System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
                 // The non-generic enumeration forwards to the generic one, so both receive the
                 // same thread and state handling.
-                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((IEnumerable<MaterialInfo>)this).GetEnumerator();
             }
         }
 
@@ -24,17 +24,17 @@ namespace RMEOutput.MaterialTable
         /// Single-entry sequence that fills the entry's Size from the calculated size parameter
         /// plus a second named parameter.
         /// </summary>
-        private sealed class r : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        private sealed class r : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
-            private HXBWpwncSxi717egiD current;
+            private MaterialInfo current;
 
             private int initialThreadId;
 
-            private HXBWpwncSxi717egiD stat;
+            private MaterialInfo stat;
 
-            public HXBWpwncSxi717egiD fa;
+            public MaterialInfo fa;
 
             public MaterialTableManager fb;
 
@@ -97,7 +97,7 @@ namespace RMEOutput.MaterialTable
                 return false;
             }
 
-            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            MaterialInfo IEnumerator<MaterialInfo>.Current
             {
                 [System.Diagnostics.DebuggerHidden]
                 get
@@ -124,7 +124,7 @@ namespace RMEOutput.MaterialTable
             }
 
             [System.Diagnostics.DebuggerHidden]
-            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
                 r i;
                 // A fresh instance holds state -2 and is handed out as its own enumerator only on
@@ -153,7 +153,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((IEnumerable<MaterialInfo>)this).GetEnumerator();
             }
         }
 
@@ -161,17 +161,17 @@ namespace RMEOutput.MaterialTable
         /// Single-entry sequence like r, but both size parts come from named parameters and both
         /// are read with AsValueString. Their text therefore follows the document's display units.
         /// </summary>
-        private sealed class t : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        private sealed class t : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
-            private HXBWpwncSxi717egiD current;
+            private MaterialInfo current;
 
             private int initialThreadId;
 
-            private HXBWpwncSxi717egiD stat;
+            private MaterialInfo stat;
 
-            public HXBWpwncSxi717egiD fg;
+            public MaterialInfo fg;
 
             public MaterialTableManager fh;
 
@@ -218,7 +218,7 @@ namespace RMEOutput.MaterialTable
                 return false;
             }
 
-            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            MaterialInfo IEnumerator<MaterialInfo>.Current
             {
                 [System.Diagnostics.DebuggerHidden]
                 get
@@ -243,7 +243,7 @@ namespace RMEOutput.MaterialTable
             }
 
             [System.Diagnostics.DebuggerHidden]
-            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
                 t i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
@@ -265,7 +265,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((IEnumerable<MaterialInfo>)this).GetEnumerator();
             }
         }
 
@@ -274,17 +274,17 @@ namespace RMEOutput.MaterialTable
         /// parameter with the same prefixes. A change to the size text in one of these two classes
         /// has to be made in the other as well.
         /// </summary>
-        private sealed class u : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        private sealed class u : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
-            private HXBWpwncSxi717egiD current;
+            private MaterialInfo current;
 
             private int initialThreadId;
 
-            private HXBWpwncSxi717egiD stat;
+            private MaterialInfo stat;
 
-            public HXBWpwncSxi717egiD fn;
+            public MaterialInfo fn;
 
             public MaterialTableManager fo;
 
@@ -331,7 +331,7 @@ namespace RMEOutput.MaterialTable
                 return false;
             }
 
-            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            MaterialInfo IEnumerator<MaterialInfo>.Current
             {
                 [System.Diagnostics.DebuggerHidden]
                 get
@@ -356,7 +356,7 @@ namespace RMEOutput.MaterialTable
             }
 
             [System.Diagnostics.DebuggerHidden]
-            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
                 u i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
@@ -378,7 +378,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((IEnumerable<MaterialInfo>)this).GetEnumerator();
             }
         }
 
@@ -386,11 +386,11 @@ namespace RMEOutput.MaterialTable
         /// Single-entry sequence that only passes the entry through G3ZBQ4CLXI. No Size text is
         /// built, so Size keeps whatever G3ZBQ4CLXI leaves in it.
         /// </summary>
-        private sealed class v : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        private sealed class v : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
-            private HXBWpwncSxi717egiD current;
+            private MaterialInfo current;
 
             private int initialThreadId;
 
@@ -400,9 +400,9 @@ namespace RMEOutput.MaterialTable
 
             public Autodesk.Revit.DB.Element fu;
 
-            private HXBWpwncSxi717egiD stat;
+            private MaterialInfo stat;
 
-            public HXBWpwncSxi717egiD fv;
+            public MaterialInfo fv;
 
             [System.Diagnostics.DebuggerHidden]
             public v(int i)
@@ -437,7 +437,7 @@ namespace RMEOutput.MaterialTable
                 return false;
             }
 
-            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            MaterialInfo IEnumerator<MaterialInfo>.Current
             {
                 [System.Diagnostics.DebuggerHidden]
                 get
@@ -462,7 +462,7 @@ namespace RMEOutput.MaterialTable
             }
 
             [System.Diagnostics.DebuggerHidden]
-            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
                 v i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
@@ -484,18 +484,18 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((IEnumerable<MaterialInfo>)this).GetEnumerator();
             }
         }
 
         /// <summary>
         /// Same pass-through as v: one entry from G3ZBQ4CLXI and no Size text.
         /// </summary>
-        private sealed class w : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        private sealed class w : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
-            private HXBWpwncSxi717egiD current;
+            private MaterialInfo current;
 
             private int initialThreadId;
 
@@ -505,9 +505,9 @@ namespace RMEOutput.MaterialTable
 
             public Autodesk.Revit.DB.Element ga;
 
-            private HXBWpwncSxi717egiD stat;
+            private MaterialInfo stat;
 
-            public HXBWpwncSxi717egiD gb;
+            public MaterialInfo gb;
 
             [System.Diagnostics.DebuggerHidden]
             public w(int i)
@@ -540,7 +540,7 @@ namespace RMEOutput.MaterialTable
                 return false;
             }
 
-            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            MaterialInfo IEnumerator<MaterialInfo>.Current
             {
                 [System.Diagnostics.DebuggerHidden]
                 get
@@ -565,7 +565,7 @@ namespace RMEOutput.MaterialTable
             }
 
             [System.Diagnostics.DebuggerHidden]
-            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
                 w i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
@@ -587,18 +587,18 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((IEnumerable<MaterialInfo>)this).GetEnumerator();
             }
         }
 
         /// <summary>
         /// Same pass-through as v and w: one entry from G3ZBQ4CLXI and no Size text.
         /// </summary>
-        private sealed class x : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        private sealed class x : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
-            private HXBWpwncSxi717egiD current;
+            private MaterialInfo current;
 
             private int initialThreadId;
 
@@ -608,9 +608,9 @@ namespace RMEOutput.MaterialTable
 
             public Autodesk.Revit.DB.Element gg;
 
-            private HXBWpwncSxi717egiD stat;
+            private MaterialInfo stat;
 
-            public HXBWpwncSxi717egiD gh;
+            public MaterialInfo gh;
 
             [System.Diagnostics.DebuggerHidden]
             public x(int i)
@@ -643,7 +643,7 @@ namespace RMEOutput.MaterialTable
                 return false;
             }
 
-            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            MaterialInfo IEnumerator<MaterialInfo>.Current
             {
                 [System.Diagnostics.DebuggerHidden]
                 get
@@ -668,7 +668,7 @@ namespace RMEOutput.MaterialTable
             }
 
             [System.Diagnostics.DebuggerHidden]
-            IEnumerator<HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+            IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
                 x i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
@@ -690,11 +690,11 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((IEnumerable<HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((IEnumerable<MaterialInfo>)this).GetEnumerator();
             }
         }
 
-        private sealed partial class y : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+        private sealed partial class y : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             /// <summary>
             /// gi plays the role of state in the other classes: 0 before the first step, 1 after
@@ -702,7 +702,7 @@ namespace RMEOutput.MaterialTable
             /// </summary>
             private int gi;
 
-            private HXBWpwncSxi717egiD gj;
+            private MaterialInfo gj;
 
             /// <summary>
             /// gk stores the thread that created the instance, in the same way as initialThreadId
@@ -716,9 +716,9 @@ namespace RMEOutput.MaterialTable
 
             public Autodesk.Revit.DB.Element gm;
 
-            private HXBWpwncSxi717egiD stat;
+            private MaterialInfo stat;
 
-            public HXBWpwncSxi717egiD gn;
+            public MaterialInfo gn;
 
             [System.Diagnostics.DebuggerHidden]
             public y(int i)
@@ -753,7 +753,7 @@ namespace RMEOutput.MaterialTable
                 return false;
             }
 
-            HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+            MaterialInfo IEnumerator<MaterialInfo>.Current
             {
                 [System.Diagnostics.DebuggerHidden]
                 get

@@ -8,7 +8,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using WelviVio.Revit;
-using TUslNBhPnjHFJuBx1K = System.Func<Autodesk.Revit.DB.Element, RMEOutput.MaterialTable.MaterialTableManager.HXBWpwncSxi717egiD, System.Collections.Generic.IEnumerable<RMEOutput.MaterialTable.MaterialTableManager.HXBWpwncSxi717egiD>>;
+using StatisticsHandler = System.Func<Autodesk.Revit.DB.Element, RMEOutput.MaterialTable.MaterialTableManager.MaterialInfo, System.Collections.Generic.IEnumerable<RMEOutput.MaterialTable.MaterialTableManager.MaterialInfo>>;
 
 namespace RMEOutput.MaterialTable
 {
@@ -16,20 +16,20 @@ namespace RMEOutput.MaterialTable
     {
         /// <summary>
         /// Yields rows for every element whose row key has a registered, non-null extractor;
-        /// elements with no extractor produce nothing, and rows for which so5ogcT3q5 is true are
+        /// elements with no extractor produce nothing, and rows for which IsInvalid is true are
         /// dropped.
         /// </summary>
-        public IEnumerable<HXBWpwncSxi717egiD> CRwBpncXBy1(IEnumerable<Element> elements)
+        public IEnumerable<MaterialInfo> CRwBpncXBy1(IEnumerable<Element> elements)
         {
             foreach (var element in elements)
             {
                 var material = this.CLnB6I38x5(element);
-                TUslNBhPnjHFJuBx1K extractor;
-                if (this.qCsBnDKrtS.TryGetValue(material.VSVoZccwe2(), out extractor) && extractor != null)
+                StatisticsHandler extractor;
+                if (this.qCsBnDKrtS.TryGetValue(material.Category, out extractor) && extractor != null)
                 {
                     foreach (var e in extractor(element, material))
                     {
-                        if (!e.so5ogcT3q5())
+                        if (!e.IsInvalid())
                         {
                             yield return e;
                         }
@@ -38,11 +38,11 @@ namespace RMEOutput.MaterialTable
             }
         }
 
-        public IEnumerable<HXBWpwncSxi717egiD> IbuBeJkvL6(Element element, HXBWpwncSxi717egiD stat)
+        public IEnumerable<MaterialInfo> IbuBeJkvL6(Element element, MaterialInfo stat)
         {
-            // Returns nothing when vyqBHRS0a5 marks the row through so5ogcT3q5.
+            // Returns nothing when vyqBHRS0a5 marks the row through IsInvalid.
             stat = this.vyqBHRS0a5(element, stat);
-            if (stat.so5ogcT3q5())
+            if (stat.IsInvalid())
             {
                 yield break;
             }
@@ -56,14 +56,14 @@ namespace RMEOutput.MaterialTable
             stat.Thickness = this.sw6BYWldN9(len);
             stat.Quantity = this.sw6BYWldN9(areaParameter);
             stat.Unit = "m²";
-            stat.uQrorili1J(length);
-            // Insulation and lining rows take their quantity from the duct row's Ms5oucCqdP, so
+            stat.Length = length;
+            // Insulation and lining rows take their quantity from the duct row's Length, so
             // stat must be filled above before these rows are built.
             if (this.D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_DuctInsulations))
             {
                 var mechanicalConnection = this.CLnB6I38x5(element);
                 mechanicalConnection = this.ascB3EONc2(element, mechanicalConnection);
-                mechanicalConnection.Quantity = stat.Ms5oucCqdP();
+                mechanicalConnection.Quantity = stat.Length;
                 yield return mechanicalConnection;
             }
 
@@ -71,7 +71,7 @@ namespace RMEOutput.MaterialTable
             {
                 var mechanicalConnection = this.CLnB6I38x5(element);
                 mechanicalConnection = this.kfuBMovPAR(element, mechanicalConnection);
-                mechanicalConnection.Quantity = stat.Ms5oucCqdP();
+                mechanicalConnection.Quantity = stat.Length;
                 yield return mechanicalConnection;
             }
 
@@ -83,7 +83,7 @@ namespace RMEOutput.MaterialTable
             }
         }
 
-        public IEnumerable<HXBWpwncSxi717egiD> NOtBCk9CoG(Element element, HXBWpwncSxi717egiD stat)
+        public IEnumerable<MaterialInfo> NOtBCk9CoG(Element element, MaterialInfo stat)
         {
             if (!this.D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_DuctFitting))
             {
@@ -168,16 +168,16 @@ namespace RMEOutput.MaterialTable
                         material.Size = string.Format("第一条直径={0:0},第二条直径={1:0}", firstDiameter, vsDiameter);
                         break;
                     default:
-                        // Unknown profiles yield an extra row from g8HoVEuQ34 and then fall
+                        // Unknown profiles yield an extra row from Invalid and then fall
                         // through, so the same row object is still filled and yielded below.
-                        yield return material.g8HoVEuQ34();
+                        yield return material.Invalid();
                         break;
                 }
 
                 material.SystemType = systemMate;
                 material.Unit = "m²";
                 material.Quantity = sum;
-                material.uQrorili1J(capacity);
+                material.Length = capacity;
                 yield return material;
             }
         }

@@ -12,7 +12,7 @@ namespace RMEOutput.MaterialTable
         /// stepping.
         /// </summary>
         [DebuggerDisplay("名称={Name},系统类型={SystemType},规格={Size},壁厚={Thickness},数量={Quantity},单位={Unit},图例={Instance},面积={Area},安装信息={Installation}")]
-        internal sealed partial class HXBWpwncSxi717egiD
+        internal sealed partial class MaterialInfo
         {
             public FamilyInstance Instance { get; set; }
 
@@ -51,7 +51,7 @@ namespace RMEOutput.MaterialTable
             /// <summary>
             /// Returns the same item so marking can be chained inside an expression.
             /// </summary>
-            public HXBWpwncSxi717egiD Mark()
+            public MaterialInfo Mark()
             {
                 MarkFlag = 1;
                 return this;
@@ -114,7 +114,7 @@ namespace RMEOutput.MaterialTable
             /// column with the matching name is selected, and otherwise stay empty or zero so items
             /// differing only there fall into one group.
             /// </summary>
-            public MaterialGroupKey(HXBWpwncSxi717egiD item, Dictionary<BuiltInCategory, int> categoryOrders, List<ExportColumn> columns)
+            public MaterialGroupKey(MaterialInfo item, Dictionary<BuiltInCategory, int> categoryOrders, List<ExportColumn> columns)
                 : this()
             {
                 // Categories missing from the order map fall back to their enum value, so they

@@ -13,9 +13,9 @@ namespace RMEOutput.MaterialTable
   internal partial class MaterialTableManager
   {
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private HXBWpwncSxi717egiD DuctInsulationMaterial(
+    private MaterialInfo DuctInsulationMaterial(
       Autodesk.Revit.DB.Element item,
-      HXBWpwncSxi717egiD a)
+      MaterialInfo a)
     {
       a = this.SetBasicInfo(item, a);
       if (a.IsInvalid())
@@ -48,9 +48,9 @@ namespace RMEOutput.MaterialTable
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private HXBWpwncSxi717egiD DuctLiningMaterial(
+    private MaterialInfo DuctLiningMaterial(
       Autodesk.Revit.DB.Element item,
-      HXBWpwncSxi717egiD a)
+      MaterialInfo a)
     {
       a = this.SetBasicInfo(item, a);
       if (a.IsInvalid())
@@ -78,7 +78,7 @@ namespace RMEOutput.MaterialTable
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private HXBWpwncSxi717egiD SetPipeSystemInfo(Autodesk.Revit.DB.Element item, HXBWpwncSxi717egiD a)
+    private MaterialInfo SetPipeSystemInfo(Autodesk.Revit.DB.Element item, MaterialInfo a)
     {
       if (item == null)
         return a.Invalid();
@@ -97,9 +97,9 @@ namespace RMEOutput.MaterialTable
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private HXBWpwncSxi717egiD PipeInsulationMaterial(
+    private MaterialInfo PipeInsulationMaterial(
       Autodesk.Revit.DB.Element item,
-      HXBWpwncSxi717egiD a)
+      MaterialInfo a)
     {
       // Pipe insulation passes through the pipe system filter; duct insulation and lining use
       // SetBasicInfo instead.
@@ -129,9 +129,9 @@ namespace RMEOutput.MaterialTable
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private HXBWpwncSxi717egiD DistributionBoxMaterial(
+    private MaterialInfo DistributionBoxMaterial(
       Autodesk.Revit.DB.Element item,
-      HXBWpwncSxi717egiD a)
+      MaterialInfo a)
     {
       if (item == null)
         return a.Invalid();
@@ -206,7 +206,7 @@ namespace RMEOutput.MaterialTable
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private MaterialGroupKey CreateRow(HXBWpwncSxi717egiD i)
+    private MaterialGroupKey CreateRow(MaterialInfo i)
     {
       return new MaterialGroupKey(i, this.wRCBlTtptB, this.Fr5BL0jNWb.Cols);
     }

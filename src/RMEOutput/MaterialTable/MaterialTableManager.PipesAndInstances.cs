@@ -15,14 +15,14 @@ namespace RMEOutput.MaterialTable
         /// Yields exactly one row per element, with Instance set to the element as a
         /// FamilyInstance, or null when it is not one.
         /// </summary>
-        public IEnumerable<HXBWpwncSxi717egiD> SizedInstanceStats(Element element, HXBWpwncSxi717egiD stat)
+        public IEnumerable<MaterialInfo> SizedInstanceStats(Element element, MaterialInfo stat)
         {
             stat = vyqBHRS0a5(element, stat);
             stat.Instance = element as FamilyInstance;
 
             // The Size override applies only to this one kind of row; any other row keeps the size
             // set by vyqBHRS0a5.
-            if (stat.HW0owJFPxk() == Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13940))
+            if (stat.FamilyName == Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13940))
             {
                 Parameter Diameter = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13950));
                 Parameter Flow = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4444));
@@ -34,19 +34,19 @@ namespace RMEOutput.MaterialTable
             yield return stat;
         }
 
-        public IEnumerable<HXBWpwncSxi717egiD> InstanceStats(Element element, HXBWpwncSxi717egiD stat)
+        public IEnumerable<MaterialInfo> InstanceStats(Element element, MaterialInfo stat)
         {
             stat = vyqBHRS0a5(element, stat);
             stat.Instance = element as FamilyInstance;
             yield return stat;
         }
 
-        public IEnumerable<HXBWpwncSxi717egiD> CurveStats(Element element, HXBWpwncSxi717egiD stat)
+        public IEnumerable<MaterialInfo> CurveStats(Element element, MaterialInfo stat)
         {
             stat = vyqBHRS0a5(element, stat);
-            // Rows flagged by so5ogcT3q5 yield nothing, so that element adds no length to the
+            // Rows flagged by IsInvalid yield nothing, so that element adds no length to the
             // totals.
-            if (stat.so5ogcT3q5()) yield break;
+            if (stat.IsInvalid()) yield break;
             double len = RevitElementExtension.GetCurveLength(element, BuiltInParameter.CURVE_ELEM_LENGTH); //管长
 
             stat.Quantity = len;
@@ -55,14 +55,14 @@ namespace RMEOutput.MaterialTable
             yield return stat;
         }
 
-        public IEnumerable<HXBWpwncSxi717egiD> PipeStats(Element element, HXBWpwncSxi717egiD stat)
+        public IEnumerable<MaterialInfo> PipeStats(Element element, MaterialInfo stat)
         {
             // Elements whose id is listed in GYOBpJnyRo are skipped entirely, with no pipe row and
             // no insulation row.
             if (GYOBpJnyRo.Any(i => i == element.Id.IntegerValue))
                 yield break;
             stat = QInBvibooS(element, stat);
-            if (stat.so5ogcT3q5())
+            if (stat.IsInvalid())
                 yield break;
             Parameter IsHangerNesess = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
             double value = RevitElementExtension.GetCurveLength(element, BuiltInParameter.CURVE_ELEM_LENGTH); //管长
@@ -73,7 +73,7 @@ namespace RMEOutput.MaterialTable
             // the value read from the built-in parameter in b.
             if (D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeInsulations))
             {
-                HXBWpwncSxi717egiD stat_add = CLnB6I38x5(element);
+                MaterialInfo stat_add = CLnB6I38x5(element);
                 stat_add = K5wBAN9Cve(element, stat_add);
                 stat_add.Quantity = b;
                 yield return stat_add;
@@ -88,11 +88,11 @@ namespace RMEOutput.MaterialTable
 
             // The pipe row receives the same b value as the insulation row, so both rows rest on
             // one reading.
-            stat.uQrorili1J(b);
+            stat.Length = b;
             yield return stat;
         }
 
-        public IEnumerable<HXBWpwncSxi717egiD> PipeFittingStats(Element element, HXBWpwncSxi717egiD stat)
+        public IEnumerable<MaterialInfo> PipeFittingStats(Element element, MaterialInfo stat)
         {
             // Fittings yield nothing unless the pipe-fitting category is selected.
             if (!D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeFitting))
@@ -101,7 +101,7 @@ namespace RMEOutput.MaterialTable
             yield return QInBvibooS(element, stat);
         }
 
-        public IEnumerable<HXBWpwncSxi717egiD> PipeInstanceStats(Element element, HXBWpwncSxi717egiD stat)
+        public IEnumerable<MaterialInfo> PipeInstanceStats(Element element, MaterialInfo stat)
         {
             stat = QInBvibooS(element, stat);
             stat.Instance = element as FamilyInstance;

@@ -9,10 +9,10 @@ namespace RMEOutput.MaterialTable;
 
 internal partial class MaterialTableManager
 {
-  private sealed partial class y : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+  private sealed partial class y : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     [DebuggerHidden]
-    IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+    IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
       MaterialTableManager.y enumerator;
       // A state of -2 marks an enumerable not yet enumerated; only the creating thread may reuse
@@ -32,13 +32,13 @@ internal partial class MaterialTableManager
       // to those fields before enumeration starts are picked up.
       enumerator.element = this.gm;
       enumerator.stat = this.gn;
-      return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
+      return (IEnumerator<MaterialInfo>) enumerator;
     }
 
     [DebuggerHidden]
     IEnumerator IEnumerable.GetEnumerator()
     {
-      return ((IEnumerable<HXBWpwncSxi717egiD>) this).GetEnumerator();
+      return ((IEnumerable<MaterialInfo>) this).GetEnumerator();
     }
   }
 
@@ -46,16 +46,16 @@ internal partial class MaterialTableManager
   /// One-item sequence that turns a single element into a quantity item through the owner's
   /// G3ZBQ4CLXI.
   /// </summary>
-  private sealed class z : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+  private sealed class z : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
-    private HXBWpwncSxi717egiD current;
+    private MaterialInfo current;
     private int initialThreadId;
     public MaterialTableManager gr;
     private Element element;
     public Element gs;
-    private HXBWpwncSxi717egiD stat;
-    public HXBWpwncSxi717egiD gt;
+    private MaterialInfo stat;
+    public MaterialInfo gt;
 
     [DebuggerHidden]
     public z(int state)
@@ -96,7 +96,7 @@ internal partial class MaterialTableManager
       return false;
     }
 
-    HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+    MaterialInfo IEnumerator<MaterialInfo>.Current
     {
       [DebuggerHidden] get
       {
@@ -119,7 +119,7 @@ internal partial class MaterialTableManager
     }
 
     [DebuggerHidden]
-    IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+    IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
       MaterialTableManager.z enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
@@ -134,26 +134,26 @@ internal partial class MaterialTableManager
         };
       enumerator.element = this.gs;
       enumerator.stat = this.gt;
-      return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
+      return (IEnumerator<MaterialInfo>) enumerator;
     }
 
     [DebuggerHidden]
     IEnumerator IEnumerable.GetEnumerator()
     {
-      return ((IEnumerable<HXBWpwncSxi717egiD>) this).GetEnumerator();
+      return ((IEnumerable<MaterialInfo>) this).GetEnumerator();
     }
   }
 
-  private sealed class aa : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+  private sealed class aa : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
-    private HXBWpwncSxi717egiD current;
+    private MaterialInfo current;
     private int initialThreadId;
     public MaterialTableManager gx;
     private Element element;
     public Element gy;
-    private HXBWpwncSxi717egiD stat;
-    public HXBWpwncSxi717egiD gz;
+    private MaterialInfo stat;
+    public MaterialInfo gz;
 
     [DebuggerHidden]
     public aa(int state)
@@ -186,7 +186,7 @@ internal partial class MaterialTableManager
       return false;
     }
 
-    HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+    MaterialInfo IEnumerator<MaterialInfo>.Current
     {
       [DebuggerHidden] get
       {
@@ -206,7 +206,7 @@ internal partial class MaterialTableManager
     }
 
     [DebuggerHidden]
-    IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+    IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
       MaterialTableManager.aa enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
@@ -221,13 +221,13 @@ internal partial class MaterialTableManager
         };
       enumerator.element = this.gy;
       enumerator.stat = this.gz;
-      return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
+      return (IEnumerator<MaterialInfo>) enumerator;
     }
 
     [DebuggerHidden]
     IEnumerator IEnumerable.GetEnumerator()
     {
-      return ((IEnumerable<HXBWpwncSxi717egiD>) this).GetEnumerator();
+      return ((IEnumerable<MaterialInfo>) this).GetEnumerator();
     }
   }
 
@@ -235,15 +235,15 @@ internal partial class MaterialTableManager
   /// One-item sequence for runs: builds the name from size and type and a length in metres, writing
   /// into the given stat item.
   /// </summary>
-  private sealed class ab : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+  private sealed class ab : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
-    private HXBWpwncSxi717egiD current;
+    private MaterialInfo current;
     private int initialThreadId;
     private Element element;
     public Element hd;
-    private HXBWpwncSxi717egiD stat;
-    public HXBWpwncSxi717egiD he;
+    private MaterialInfo stat;
+    public MaterialInfo he;
 
     [DebuggerHidden]
     public ab(int state)
@@ -292,7 +292,7 @@ internal partial class MaterialTableManager
       return false;
     }
 
-    HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+    MaterialInfo IEnumerator<MaterialInfo>.Current
     {
       [DebuggerHidden] get
       {
@@ -312,7 +312,7 @@ internal partial class MaterialTableManager
     }
 
     [DebuggerHidden]
-    IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+    IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
       MaterialTableManager.ab enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
@@ -324,27 +324,27 @@ internal partial class MaterialTableManager
         enumerator = new MaterialTableManager.ab(0);
       enumerator.element = this.hd;
       enumerator.stat = this.he;
-      return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
+      return (IEnumerator<MaterialInfo>) enumerator;
     }
 
     [DebuggerHidden]
     IEnumerator IEnumerable.GetEnumerator()
     {
-      return ((IEnumerable<HXBWpwncSxi717egiD>) this).GetEnumerator();
+      return ((IEnumerable<MaterialInfo>) this).GetEnumerator();
     }
   }
 
   /// <summary>
   /// One-item sequence for fixtures: builds the item through the owner, then clears its instance
-  /// and its YM2okbdOvt value.
+  /// and its Installation value.
   /// </summary>
-  private sealed class ac : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+  private sealed class ac : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
-    private HXBWpwncSxi717egiD current;
+    private MaterialInfo current;
     private int initialThreadId;
-    private HXBWpwncSxi717egiD stat;
-    public HXBWpwncSxi717egiD hi;
+    private MaterialInfo stat;
+    public MaterialInfo hi;
     public MaterialTableManager hj;
     private Element element;
     public Element hk;
@@ -372,10 +372,10 @@ internal partial class MaterialTableManager
           // stat is replaced by what G3ZBQ4CLXI returns, and the clearing below acts on that
           // result, not on the object passed in.
           this.stat = owner.G3ZBQ4CLXI(this.element, this.stat);
-          // Instance and the YM2okbdOvt value are cleared after G3ZBQ4CLXI runs, so anything it
+          // Instance and the Installation value are cleared after G3ZBQ4CLXI runs, so anything it
           // set for them never reaches the yielded item.
           this.stat.Instance = (FamilyInstance) null;
-          this.stat.YM2okbdOvt(string.Empty);
+          this.stat.Installation = string.Empty;
           this.current = this.stat;
           this.state = 1;
           return true;
@@ -386,7 +386,7 @@ internal partial class MaterialTableManager
       return false;
     }
 
-    HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+    MaterialInfo IEnumerator<MaterialInfo>.Current
     {
       [DebuggerHidden] get
       {
@@ -406,7 +406,7 @@ internal partial class MaterialTableManager
     }
 
     [DebuggerHidden]
-    IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+    IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
       MaterialTableManager.ac enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
@@ -421,25 +421,25 @@ internal partial class MaterialTableManager
         };
       enumerator.element = this.hk;
       enumerator.stat = this.hi;
-      return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
+      return (IEnumerator<MaterialInfo>) enumerator;
     }
 
     [DebuggerHidden]
     IEnumerator IEnumerable.GetEnumerator()
     {
-      return ((IEnumerable<HXBWpwncSxi717egiD>) this).GetEnumerator();
+      return ((IEnumerable<MaterialInfo>) this).GetEnumerator();
     }
   }
 
-  private sealed class ad : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+  private sealed class ad : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
-    private HXBWpwncSxi717egiD current;
+    private MaterialInfo current;
     private int initialThreadId;
     private Element element;
     public Element ho;
-    private HXBWpwncSxi717egiD stat;
-    public HXBWpwncSxi717egiD hp;
+    private MaterialInfo stat;
+    public MaterialInfo hp;
 
     [DebuggerHidden]
     public ad(int state)
@@ -481,7 +481,7 @@ internal partial class MaterialTableManager
       return false;
     }
 
-    HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+    MaterialInfo IEnumerator<MaterialInfo>.Current
     {
       [DebuggerHidden] get
       {
@@ -501,7 +501,7 @@ internal partial class MaterialTableManager
     }
 
     [DebuggerHidden]
-    IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+    IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
       MaterialTableManager.ad enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
@@ -513,23 +513,23 @@ internal partial class MaterialTableManager
         enumerator = new MaterialTableManager.ad(0);
       enumerator.element = this.ho;
       enumerator.stat = this.hp;
-      return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
+      return (IEnumerator<MaterialInfo>) enumerator;
     }
 
     [DebuggerHidden]
     IEnumerator IEnumerable.GetEnumerator()
     {
-      return ((IEnumerable<HXBWpwncSxi717egiD>) this).GetEnumerator();
+      return ((IEnumerable<MaterialInfo>) this).GetEnumerator();
     }
   }
 
-  private sealed class ae : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+  private sealed class ae : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
-    private HXBWpwncSxi717egiD current;
+    private MaterialInfo current;
     private int initialThreadId;
-    private HXBWpwncSxi717egiD stat;
-    public HXBWpwncSxi717egiD ht;
+    private MaterialInfo stat;
+    public MaterialInfo ht;
     public MaterialTableManager hu;
     private Element element;
     public Element hv;
@@ -557,7 +557,7 @@ internal partial class MaterialTableManager
           // Same steps as class ac with the two clearing calls swapped; both run before the item
           // is yielded, so the order is not visible to the consumer.
           this.stat = owner.G3ZBQ4CLXI(this.element, this.stat);
-          this.stat.YM2okbdOvt(string.Empty);
+          this.stat.Installation = string.Empty;
           this.stat.Instance = (FamilyInstance) null;
           this.current = this.stat;
           this.state = 1;
@@ -569,7 +569,7 @@ internal partial class MaterialTableManager
       return false;
     }
 
-    HXBWpwncSxi717egiD IEnumerator<HXBWpwncSxi717egiD>.Current
+    MaterialInfo IEnumerator<MaterialInfo>.Current
     {
       [DebuggerHidden] get
       {
@@ -589,7 +589,7 @@ internal partial class MaterialTableManager
     }
 
     [DebuggerHidden]
-    IEnumerator<HXBWpwncSxi717egiD> IEnumerable<HXBWpwncSxi717egiD>.GetEnumerator()
+    IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
       MaterialTableManager.ae enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
@@ -604,29 +604,29 @@ internal partial class MaterialTableManager
         };
       enumerator.element = this.hv;
       enumerator.stat = this.ht;
-      return (IEnumerator<HXBWpwncSxi717egiD>) enumerator;
+      return (IEnumerator<MaterialInfo>) enumerator;
     }
 
     [DebuggerHidden]
     IEnumerator IEnumerable.GetEnumerator()
     {
-      return ((IEnumerable<HXBWpwncSxi717egiD>) this).GetEnumerator();
+      return ((IEnumerable<MaterialInfo>) this).GetEnumerator();
     }
   }
 
-  private sealed partial class af : IEnumerable<HXBWpwncSxi717egiD>, IEnumerable, IEnumerator<HXBWpwncSxi717egiD>, IDisposable, IEnumerator
+  private sealed partial class af : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     /// <summary>
     /// hw holds the iterator state and hy the creating thread, matching state and initialThreadId
     /// in the sibling classes.
     /// </summary>
     private int hw;
-    private HXBWpwncSxi717egiD hx;
+    private MaterialInfo hx;
     private int hy;
     private Element element;
     public Element hz;
-    private HXBWpwncSxi717egiD stat;
-    public HXBWpwncSxi717egiD ia;
+    private MaterialInfo stat;
+    public MaterialInfo ia;
 
     [DebuggerHidden]
     public af(int state)

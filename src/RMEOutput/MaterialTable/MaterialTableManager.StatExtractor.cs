@@ -10,7 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Line = Autodesk.Revit.DB.Line;
-using StatModel = RMEOutput.MaterialTable.MaterialTableManager.HXBWpwncSxi717egiD;
+using StatModel = RMEOutput.MaterialTable.MaterialTableManager.MaterialInfo;
 
 namespace RMEOutput.MaterialTable
 {

@@ -16,14 +16,14 @@ namespace RMEOutput.MaterialTable
         /// Collector shape: given an element and a statistics entry to fill, yields the entries
         /// produced for that element.
         /// </summary>
-        private delegate System.Collections.Generic.IEnumerable<MaterialTableManager.HXBWpwncSxi717egiD> StatisticsCollector(Autodesk.Revit.DB.Element element, MaterialTableManager.HXBWpwncSxi717egiD stat);
+        private delegate System.Collections.Generic.IEnumerable<MaterialInfo> StatisticsCollector(Autodesk.Revit.DB.Element element, MaterialInfo stat);
 
         private struct WireScope
         {
             public Autodesk.Revit.DB.Electrical.Wire Wire;
         }
 
-        private sealed partial class af : System.Collections.Generic.IEnumerable<MaterialTableManager.HXBWpwncSxi717egiD>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<MaterialTableManager.HXBWpwncSxi717egiD>, System.IDisposable, System.Collections.IEnumerator
+        private sealed partial class af : System.Collections.Generic.IEnumerable<MaterialInfo>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<MaterialInfo>, System.IDisposable, System.Collections.IEnumerator
         {
             /// <summary>
             /// Hand-written iterator state machine: state 0 runs the body once, 1 means one entry
@@ -58,7 +58,7 @@ namespace RMEOutput.MaterialTable
                         stat.Size = size?.AsValueString() ?? KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6846);
                         // The same stat instance passed in is filled and yielded, not a new copy,
                         // so callers that keep it share it.
-                        stat.IEGoI0uF3B(1);
+                        stat.Status = 1;
                         hx = stat;
                         hw = 1;
                         return true;
@@ -69,7 +69,7 @@ namespace RMEOutput.MaterialTable
                 return false;
             }
 
-            MaterialTableManager.HXBWpwncSxi717egiD System.Collections.Generic.IEnumerator<MaterialTableManager.HXBWpwncSxi717egiD>.Current
+            MaterialInfo System.Collections.Generic.IEnumerator<MaterialInfo>.Current
             {
                 get { return hx; }
             }
@@ -84,7 +84,7 @@ namespace RMEOutput.MaterialTable
                 get { return hx; }
             }
 
-            System.Collections.Generic.IEnumerator<MaterialTableManager.HXBWpwncSxi717egiD> System.Collections.Generic.IEnumerable<MaterialTableManager.HXBWpwncSxi717egiD>.GetEnumerator()
+            System.Collections.Generic.IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
                 MaterialTableManager.af enumerator;
                 // The instance is reused only on first enumeration by its creating thread (state
@@ -107,7 +107,7 @@ namespace RMEOutput.MaterialTable
 
             System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((System.Collections.Generic.IEnumerable<MaterialTableManager.HXBWpwncSxi717egiD>)this).GetEnumerator();
+                return ((System.Collections.Generic.IEnumerable<MaterialInfo>)this).GetEnumerator();
             }
         }
     }

@@ -19,7 +19,7 @@ namespace RMEOutput.MaterialTable
         /// <summary>
         /// 材料处理函数字典，键为构件类别，值为对应的处理函数
         /// </summary>
-        private readonly Dictionary<BuiltInCategory, Func<Element, HXBWpwncSxi717egiD, IEnumerable<HXBWpwncSxi717egiD>>> _statisticsHandlers;
+        private readonly Dictionary<BuiltInCategory, Func<Element, MaterialInfo, IEnumerable<MaterialInfo>>> _statisticsHandlers;
         
         /// <summary>
         /// 构件类别索引字典，值为类别在处理函数字典中的序号
@@ -53,7 +53,7 @@ namespace RMEOutput.MaterialTable
             _numbers = new List<int>();
             // Insulation and lining categories map to null handlers, so callers must check for
             // null before invoking one.
-            _statisticsHandlers = new Dictionary<BuiltInCategory, Func<Element, HXBWpwncSxi717egiD, IEnumerable<HXBWpwncSxi717egiD>>>
+            _statisticsHandlers = new Dictionary<BuiltInCategory, Func<Element, MaterialInfo, IEnumerable<MaterialInfo>>>
             {
                 { BuiltInCategory.OST_DuctCurves, zZMBBQasTL },
                 { BuiltInCategory.OST_DuctFitting, fZGB4AS6EU },
@@ -160,37 +160,37 @@ namespace RMEOutput.MaterialTable
         /// <param name="items">统计数据枚举</param>
         /// <returns>导出行数据枚举</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private IEnumerable<ExportRowData> BuildExportRows(IEnumerable<HXBWpwncSxi717egiD> items)
+        private IEnumerable<ExportRowData> BuildExportRows(IEnumerable<MaterialInfo> items)
         {
             items = items.ToList();
-            IEnumerable<HXBWpwncSxi717egiD> result = items;
+            IEnumerable<MaterialInfo> result = items;
             if (_materialSetting.IsMergeFitting)
             {
                 // Duct items form the starting merge list; every other item is folded into it by
                 // matching name, size and category.
-                List<HXBWpwncSxi717egiD> mergedItems = items.Where(x => x.Category == BuiltInCategory.OST_DuctCurves).ToList();
-                foreach (HXBWpwncSxi717egiD item in items.Where(x => x.Category != BuiltInCategory.OST_DuctCurves))
+                List<MaterialInfo> mergedItems = items.Where(x => x.Category == BuiltInCategory.OST_DuctCurves).ToList();
+                foreach (MaterialInfo item in items.Where(x => x.Category != BuiltInCategory.OST_DuctCurves))
                 {
                     // Matching also checks category, so after the first non-duct item is re-tagged
                     // as a duct, later items with the same name and size still fold into it.
-                    HXBWpwncSxi717egiD existing = mergedItems.FirstOrDefault(x => x.Name == item.Name && x.Size == item.Size && x.Category == item.Category);
+                    MaterialInfo existing = mergedItems.FirstOrDefault(x => x.Name == item.Name && x.Size == item.Size && x.Category == item.Category);
                     if (existing != null)
                     {
                         existing.Quantity += item.Quantity;
                         // Lengths add up along with quantities, so the merged entry carries the
                         // combined length.
-                        existing.uQrorili1J(existing.Ms5oucCqdP() + item.Ms5oucCqdP());
+                        existing.Length += item.Length;
                         continue;
                     }
                     // An item with no match is re-tagged as a duct and added, and later items with
                     // the same name and size merge into it.
-                    item.JgaoqQfvlG(BuiltInCategory.OST_DuctCurves);
+                    item.Category = BuiltInCategory.OST_DuctCurves;
                     mergedItems.Add(item);
                 }
-                IEnumerable<HXBWpwncSxi717egiD> mergedPart = mergedItems.AsEnumerable();
+                IEnumerable<MaterialInfo> mergedPart = mergedItems.AsEnumerable();
                 // The source was listed once above, so re-tagged items are the same objects and
                 // drop out here.
-                IEnumerable<HXBWpwncSxi717egiD> otherPart = items.Where(x => x.Category != BuiltInCategory.OST_DuctCurves);
+                IEnumerable<MaterialInfo> otherPart = items.Where(x => x.Category != BuiltInCategory.OST_DuctCurves);
                 result = mergedPart.Concat(otherPart);
             }
             // Grouping uses the key built from each item, so rows are ordered by group size first,
@@ -208,7 +208,7 @@ namespace RMEOutput.MaterialTable
                        FamilyName = grouping.FirstOrDefault().FamilyName,
                        Size = grouping.FirstOrDefault().Size,
                        Thickness = grouping.FirstOrDefault().Thickness > 0 ? grouping.FirstOrDefault().Thickness.ToString("0.##") : string.Empty,
-                       Length = grouping.Sum(x => x.Ms5oucCqdP()),
+                       Length = grouping.Sum(x => x.Length),
                        Source = grouping.FirstOrDefault().Source,
                        SystemType = grouping.FirstOrDefault().SystemType,
                        Instance = grouping.FirstOrDefault().Instance,
@@ -223,7 +223,7 @@ namespace RMEOutput.MaterialTable
         /// <param name="element">Revit元素对象</param>
         /// <returns>初始化的统计数据实例</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private HXBWpwncSxi717egiD CreateStatisticsItem(Element element)
+        private MaterialInfo CreateStatisticsItem(Element element)
         {
             // The category's hash code is taken as its built-in category number; if parsing fails,
             // the category is left at the enum's default value.
@@ -231,20 +231,20 @@ namespace RMEOutput.MaterialTable
             Parameter sizeParameter = element.GetParameter(BuiltInParameter.RBS_CALCULATED_SIZE);
             Parameter typeParameter = element.GetParameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM);
             string familyName = element.GetFamilyName();
-            HXBWpwncSxi717egiD item = new HXBWpwncSxi717egiD
+            MaterialInfo item = new MaterialInfo
             {
                 Instance = null,
             };
-            item.JgaoqQfvlG(category);
-            item.hdDof48boq(familyName);
+            item.Category = category;
+            item.FamilyName = familyName;
             // One fixed text is replaced by another in the family and type name, so names built
             // from a missing parameter end up empty.
             item.Name = (typeParameter?.AsValueString() ?? "").Replace(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6378), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(5834));
             item.Size = sizeParameter?.AsString() ?? string.Empty;
             // Thickness and length start at zero, and the category handlers fill them in later.
             item.Thickness = 0.0;
-            item.uQrorili1J(0.0);
-            item.YM2okbdOvt(string.Empty);
+            item.Length = 0.0;
+            item.Installation = string.Empty;
             return item;
         }
 
@@ -255,12 +255,12 @@ namespace RMEOutput.MaterialTable
         /// <param name="item">待设置的统计数据实例</param>
         /// <returns>设置完成的统计数据实例，如果不满足条件则返回初始化状态的实例</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private HXBWpwncSxi717egiD ApplySystemType(Element system, HXBWpwncSxi717egiD item)
+        private MaterialInfo ApplySystemType(Element system, MaterialInfo item)
         {
             if (system == null)
             {
                 // An element with no system gets the reset form of the item.
-                return item.g8HoVEuQ34();
+                return item.Invalid();
             }
             Parameter classification = system.GetParameter(BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM);
             item.SystemType = classification?.AsValueString() ?? string.Empty;
@@ -273,7 +273,7 @@ namespace RMEOutput.MaterialTable
             // types pass.
             if (_materialSetting.SelectDuctSystem.Count != 0 && !_materialSetting.SelectDuctSystem.Contains(item.SystemType))
             {
-                return item.g8HoVEuQ34();
+                return item.Invalid();
             }
             // Each element that passes counts as one unit before grouping adds the counts
             // together.
