@@ -25,7 +25,7 @@ namespace RMEOutput.MaterialTable
             {
                 var material = this.CLnB6I38x5(element);
                 StatisticsHandler extractor;
-                if (this.qCsBnDKrtS.TryGetValue(material.Category, out extractor) && extractor != null)
+                if (this._statisticsHandlers.TryGetValue(material.Category, out extractor) && extractor != null)
                 {
                     foreach (var e in extractor(element, material))
                     {
@@ -59,7 +59,7 @@ namespace RMEOutput.MaterialTable
             stat.Length = length;
             // Insulation and lining rows take their quantity from the duct row's Length, so
             // stat must be filled above before these rows are built.
-            if (this.D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_DuctInsulations))
+            if (this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctInsulations))
             {
                 var mechanicalConnection = this.CLnB6I38x5(element);
                 mechanicalConnection = this.ascB3EONc2(element, mechanicalConnection);
@@ -67,7 +67,7 @@ namespace RMEOutput.MaterialTable
                 yield return mechanicalConnection;
             }
 
-            if (this.D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_DuctLinings))
+            if (this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctLinings))
             {
                 var mechanicalConnection = this.CLnB6I38x5(element);
                 mechanicalConnection = this.kfuBMovPAR(element, mechanicalConnection);
@@ -77,7 +77,7 @@ namespace RMEOutput.MaterialTable
 
             // The duct row itself is yielded last and only when duct curves are selected;
             // insulation and lining rows come out independently of that.
-            if (this.D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_DuctCurves))
+            if (this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctCurves))
             {
                 yield return stat;
             }
@@ -85,7 +85,7 @@ namespace RMEOutput.MaterialTable
 
         public IEnumerable<MaterialInfo> NOtBCk9CoG(Element element, MaterialInfo stat)
         {
-            if (!this.D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_DuctFitting))
+            if (!this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctFitting))
             {
                 yield break;
             }
@@ -97,7 +97,7 @@ namespace RMEOutput.MaterialTable
 
             // Without merging, the fitting becomes one row via vyqBHRS0a5 with no per-connector
             // split.
-            if (!this.D7VBWQ3LcH.IsMergeFitting)
+            if (!this._materialSetting.IsMergeFitting)
             {
                 stat = this.vyqBHRS0a5(element, stat);
                 yield return stat;
@@ -121,7 +121,7 @@ namespace RMEOutput.MaterialTable
             }
 
             // An empty system filter lets every fitting through.
-            if (this.D7VBWQ3LcH.SelectDuctSystem.Count != 0 && !this.D7VBWQ3LcH.SelectDuctSystem.Contains(systemMate))
+            if (this._materialSetting.SelectDuctSystem.Count != 0 && !this._materialSetting.SelectDuctSystem.Contains(systemMate))
             {
                 yield break;
             }

@@ -11,13 +11,6 @@ namespace RMEOutput.MaterialTable
     /// </summary>
     internal partial class MaterialTableManager
     {
-        private MaterialTableSetting D7VBWQ3LcH => _materialSetting;
-        private Dictionary<BuiltInCategory, Func<Element, MaterialInfo, IEnumerable<MaterialInfo>>> qCsBnDKrtS => _statisticsHandlers;
-        private List<int> GYOBpJnyRo => _numbers;
-        private List<int> _llzIds => _numbers;
-        private Dictionary<BuiltInCategory, int> wRCBlTtptB => _categoryIndexes;
-        private TableSetting Fr5BL0jNWb => _tableSetting;
-
         private IEnumerable<MaterialInfo> wmEBm7Y5YO(List<Element> elements) => CRwBpncXBy1(elements);
         private MaterialGroupKey efuB9RUFNa(MaterialInfo item) => CreateRow(item);
         private MaterialInfo CLnB6I38x5(Element element) => CreateStatisticsItem(element);
@@ -54,7 +47,7 @@ namespace RMEOutput.MaterialTable
         private IEnumerable<MaterialInfo> ph4BKyO3L2(Element e, MaterialInfo s) => SizedInstanceStats(e, s);
         private IEnumerable<MaterialInfo> WYdBEfoQjh(Element e, MaterialInfo s) => CurveStats(e, s);
         private IEnumerable<MaterialInfo> MevB0i3jLX(Element e, MaterialInfo s) => PipeStats(e, s);
-        private IEnumerable<MaterialInfo> T16BFNFbuj(Element e, MaterialInfo s) => D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeFitting) ? GetPipeFittingStats(e, s) : PipeFittingStats(e, s);
+        private IEnumerable<MaterialInfo> T16BFNFbuj(Element e, MaterialInfo s) => _materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeFitting) ? GetPipeFittingStats(e, s) : PipeFittingStats(e, s);
         private IEnumerable<MaterialInfo> joiBoiFmg8(Element e, MaterialInfo s) => PipeInstanceStats(e, s);
         private IEnumerable<MaterialInfo> SHjBG7Ayna(Element e, MaterialInfo s) => GetPipeStats(e, s);
         private IEnumerable<MaterialInfo> rNgBeRTfNl(Element e, MaterialInfo s) => GetInstanceStats(e, s);

@@ -89,7 +89,7 @@ namespace RMEOutput.MaterialTable
         a.SystemType = string.Empty;
       // An empty selection lets every pipe system through; otherwise only systems in the selection
       // are kept, and an empty system type matches only if it was selected.
-      if (this.D7VBWQ3LcH.SelectPipeSystem.Count != 0 && !this.D7VBWQ3LcH.SelectPipeSystem.Contains(a.SystemType))
+      if (this._materialSetting.SelectPipeSystem.Count != 0 && !this._materialSetting.SelectPipeSystem.Contains(a.SystemType))
         return a.Invalid();
       a.Quantity = 1.0;
       a.Unit = "套";
@@ -208,7 +208,7 @@ namespace RMEOutput.MaterialTable
     [MethodImpl(MethodImplOptions.NoInlining)]
     private MaterialGroupKey CreateRow(MaterialInfo i)
     {
-      return new MaterialGroupKey(i, this.wRCBlTtptB, this.Fr5BL0jNWb.Cols);
+      return new MaterialGroupKey(i, this._categoryIndexes, this._tableSetting.Cols);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

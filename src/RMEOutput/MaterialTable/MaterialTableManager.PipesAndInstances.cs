@@ -57,9 +57,9 @@ namespace RMEOutput.MaterialTable
 
         public IEnumerable<MaterialInfo> PipeStats(Element element, MaterialInfo stat)
         {
-            // Elements whose id is listed in GYOBpJnyRo are skipped entirely, with no pipe row and
+            // Elements whose id is listed in _llzIds are skipped entirely, with no pipe row and
             // no insulation row.
-            if (GYOBpJnyRo.Any(i => i == element.Id.IntegerValue))
+            if (_llzIds.Any(i => i == element.Id.IntegerValue))
                 yield break;
             stat = QInBvibooS(element, stat);
             if (stat.IsInvalid())
@@ -71,7 +71,7 @@ namespace RMEOutput.MaterialTable
             double b = sw6BYWldN9(IsPipeSupportExist);
             // An insulation row is yielded first, built separately from stat, and its quantity is
             // the value read from the built-in parameter in b.
-            if (D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeInsulations))
+            if (_materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeInsulations))
             {
                 MaterialInfo stat_add = CLnB6I38x5(element);
                 stat_add = K5wBAN9Cve(element, stat_add);
@@ -80,7 +80,7 @@ namespace RMEOutput.MaterialTable
             }
             // With pipe insulation selected but pipes not selected, only the insulation row comes
             // out.
-            if (!D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeCurves))
+            if (!_materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeCurves))
                 yield break;
             stat.Thickness = sw6BYWldN9(IsHangerNesess);
             stat.Quantity = value;
@@ -95,7 +95,7 @@ namespace RMEOutput.MaterialTable
         public IEnumerable<MaterialInfo> PipeFittingStats(Element element, MaterialInfo stat)
         {
             // Fittings yield nothing unless the pipe-fitting category is selected.
-            if (!D7VBWQ3LcH.SelectCategory.Contains(BuiltInCategory.OST_PipeFitting))
+            if (!_materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeFitting))
                 yield break;
 
             yield return QInBvibooS(element, stat);

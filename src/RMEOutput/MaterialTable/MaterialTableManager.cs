@@ -26,7 +26,10 @@ namespace RMEOutput.MaterialTable
         /// </summary>
         private readonly Dictionary<BuiltInCategory, int> _categoryIndexes;
         
-        private readonly List<int> _numbers;
+        /// <summary>
+        /// Ids of the pipes and fittings already counted with a fitting chain that ends at a sprinkler
+        /// </summary>
+        private readonly List<int> _llzIds;
         
         /// <summary>
         /// 材料表设置对象，包含导出设置等配置信息
@@ -50,7 +53,7 @@ namespace RMEOutput.MaterialTable
         {
             _materialSetting = materialSetting;
             _tableSetting = tableSetting;
-            _numbers = new List<int>();
+            _llzIds = new List<int>();
             // Insulation and lining categories map to null handlers, so callers must check for
             // null before invoking one.
             _statisticsHandlers = new Dictionary<BuiltInCategory, Func<Element, MaterialInfo, IEnumerable<MaterialInfo>>>
