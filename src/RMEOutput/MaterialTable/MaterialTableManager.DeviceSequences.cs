@@ -71,18 +71,18 @@ namespace RMEOutput.MaterialTable
                         // throws, a later MoveNext falls through to false instead of running the
                         // same step again.
                         state = -1;
-                        // G3ZBQ4CLXI takes the incoming entry and returns the one that is used
+                        // SetElectricalInfo takes the incoming entry and returns the one that is used
                         // from here on. The Size text below is written to the returned entry, not
                         // to the entry that was passed in.
-                        stat = owner.G3ZBQ4CLXI(element, stat);
+                        stat = owner.SetElectricalInfo(element, stat);
                         // The first size part comes from the element's calculated size. It is read
                         // with AsString, so it is the stored text and not a unit-formatted value.
                         first = element.GetParameter(BuiltInParameter.RBS_CALCULATED_SIZE);
                         second = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14028));
                         // Each part is a fixed prefix followed by the parameter text. A missing
-                        // parameter adds only its prefix, never a null, so d2JB7MhlE6 always
+                        // parameter adds only its prefix, never a null, so JoinLines always
                         // receives two non-null strings.
-                        stat.Size = owner.d2JB7MhlE6(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14040) + (first?.AsString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14054) + (second?.AsValueString() ?? string.Empty) });
+                        stat.Size = owner.JoinLines(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14040) + (first?.AsString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14054) + (second?.AsValueString() ?? string.Empty) });
                         current = stat;
                         // This sequence yields exactly one entry. The next MoveNext sees state 1
                         // and ends it.
@@ -202,12 +202,12 @@ namespace RMEOutput.MaterialTable
                 {
                     case 0:
                         state = -1;
-                        stat = owner.G3ZBQ4CLXI(element, stat);
+                        stat = owner.SetElectricalInfo(element, stat);
                         first = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14068));
                         second = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14080));
                         // Same layout as in r. A null parameter leaves only its prefix, and the
                         // order of the two parts is fixed by the array.
-                        stat.Size = owner.d2JB7MhlE6(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14092) + (first?.AsValueString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14106) + (second?.AsValueString() ?? string.Empty) });
+                        stat.Size = owner.JoinLines(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14092) + (first?.AsValueString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14106) + (second?.AsValueString() ?? string.Empty) });
                         current = stat;
                         state = 1;
                         return true;
@@ -315,12 +315,12 @@ namespace RMEOutput.MaterialTable
                 {
                     case 0:
                         state = -1;
-                        stat = owner.G3ZBQ4CLXI(element, stat);
+                        stat = owner.SetElectricalInfo(element, stat);
                         first = element.GetParameter(BuiltInParameter.RBS_CALCULATED_SIZE);
                         second = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14028));
                         // Must stay in step with the matching line in r, because both build the
                         // Size text for their entries in the same way.
-                        stat.Size = owner.d2JB7MhlE6(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14040) + (first?.AsString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14054) + (second?.AsValueString() ?? string.Empty) });
+                        stat.Size = owner.JoinLines(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14040) + (first?.AsString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14054) + (second?.AsValueString() ?? string.Empty) });
                         current = stat;
                         state = 1;
                         return true;
@@ -383,8 +383,8 @@ namespace RMEOutput.MaterialTable
         }
 
         /// <summary>
-        /// Single-entry sequence that only passes the entry through G3ZBQ4CLXI. No Size text is
-        /// built, so Size keeps whatever G3ZBQ4CLXI leaves in it.
+        /// Single-entry sequence that only passes the entry through SetElectricalInfo. No Size text is
+        /// built, so Size keeps whatever SetElectricalInfo leaves in it.
         /// </summary>
         private sealed class v : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
@@ -425,9 +425,9 @@ namespace RMEOutput.MaterialTable
                 {
                     case 0:
                         state = -1;
-                        // The result of G3ZBQ4CLXI is yielded directly. The working stat field is
+                        // The result of SetElectricalInfo is yielded directly. The working stat field is
                         // not updated here, unlike in r, t and u.
-                        current = owner.G3ZBQ4CLXI(element, stat);
+                        current = owner.SetElectricalInfo(element, stat);
                         state = 1;
                         return true;
                     case 1:
@@ -489,7 +489,7 @@ namespace RMEOutput.MaterialTable
         }
 
         /// <summary>
-        /// Same pass-through as v: one entry from G3ZBQ4CLXI and no Size text.
+        /// Same pass-through as v: one entry from SetElectricalInfo and no Size text.
         /// </summary>
         private sealed class w : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
@@ -530,7 +530,7 @@ namespace RMEOutput.MaterialTable
                 {
                     case 0:
                         state = -1;
-                        current = owner.G3ZBQ4CLXI(element, stat);
+                        current = owner.SetElectricalInfo(element, stat);
                         state = 1;
                         return true;
                     case 1:
@@ -592,7 +592,7 @@ namespace RMEOutput.MaterialTable
         }
 
         /// <summary>
-        /// Same pass-through as v and w: one entry from G3ZBQ4CLXI and no Size text.
+        /// Same pass-through as v and w: one entry from SetElectricalInfo and no Size text.
         /// </summary>
         private sealed class x : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
@@ -633,7 +633,7 @@ namespace RMEOutput.MaterialTable
                 {
                     case 0:
                         state = -1;
-                        current = owner.G3ZBQ4CLXI(element, stat);
+                        current = owner.SetElectricalInfo(element, stat);
                         state = 1;
                         return true;
                     case 1:
@@ -741,9 +741,9 @@ namespace RMEOutput.MaterialTable
                 {
                     case 0:
                         gi = -1;
-                        // Yields the entry returned by G3ZBQ4CLXI, with no Size text, in the same
+                        // Yields the entry returned by SetElectricalInfo, with no Size text, in the same
                         // way as v.
-                        gj = owner.G3ZBQ4CLXI(element, stat);
+                        gj = owner.SetElectricalInfo(element, stat);
                         gi = 1;
                         return true;
                     case 1:

@@ -19,11 +19,11 @@ namespace RMEOutput.MaterialTable
         /// elements with no extractor produce nothing, and rows for which IsInvalid is true are
         /// dropped.
         /// </summary>
-        public IEnumerable<MaterialInfo> CRwBpncXBy1(IEnumerable<Element> elements)
+        public IEnumerable<MaterialInfo> GetStatistics(IEnumerable<Element> elements)
         {
             foreach (var element in elements)
             {
-                var material = this.CLnB6I38x5(element);
+                var material = this.CreateStatisticsItem(element);
                 StatisticsHandler extractor;
                 if (this._statisticsHandlers.TryGetValue(material.Category, out extractor) && extractor != null)
                 {
@@ -38,10 +38,10 @@ namespace RMEOutput.MaterialTable
             }
         }
 
-        public IEnumerable<MaterialInfo> IbuBeJkvL6(Element element, MaterialInfo stat)
+        public IEnumerable<MaterialInfo> DuctStats(Element element, MaterialInfo stat)
         {
-            // Returns nothing when vyqBHRS0a5 marks the row through IsInvalid.
-            stat = this.vyqBHRS0a5(element, stat);
+            // Returns nothing when ApplySystemType marks the row through IsInvalid.
+            stat = this.ApplySystemType(element, stat);
             if (stat.IsInvalid())
             {
                 yield break;
@@ -53,24 +53,24 @@ namespace RMEOutput.MaterialTable
             var len = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
             var areaParameter = element.GetParameter(BuiltInParameter.RBS_CURVE_SURFACE_AREA);
             var length = element.GetCurveLength(BuiltInParameter.CURVE_ELEM_LENGTH);
-            stat.Thickness = this.sw6BYWldN9(len);
-            stat.Quantity = this.sw6BYWldN9(areaParameter);
+            stat.Thickness = this.GetDisplayValue(len);
+            stat.Quantity = this.GetDisplayValue(areaParameter);
             stat.Unit = "m²";
             stat.Length = length;
             // Insulation and lining rows take their quantity from the duct row's Length, so
             // stat must be filled above before these rows are built.
             if (this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctInsulations))
             {
-                var mechanicalConnection = this.CLnB6I38x5(element);
-                mechanicalConnection = this.ascB3EONc2(element, mechanicalConnection);
+                var mechanicalConnection = this.CreateStatisticsItem(element);
+                mechanicalConnection = this.DuctInsulationMaterial(element, mechanicalConnection);
                 mechanicalConnection.Quantity = stat.Length;
                 yield return mechanicalConnection;
             }
 
             if (this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctLinings))
             {
-                var mechanicalConnection = this.CLnB6I38x5(element);
-                mechanicalConnection = this.kfuBMovPAR(element, mechanicalConnection);
+                var mechanicalConnection = this.CreateStatisticsItem(element);
+                mechanicalConnection = this.DuctLiningMaterial(element, mechanicalConnection);
                 mechanicalConnection.Quantity = stat.Length;
                 yield return mechanicalConnection;
             }
@@ -83,7 +83,7 @@ namespace RMEOutput.MaterialTable
             }
         }
 
-        public IEnumerable<MaterialInfo> NOtBCk9CoG(Element element, MaterialInfo stat)
+        public IEnumerable<MaterialInfo> DuctFittingStats(Element element, MaterialInfo stat)
         {
             if (!this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctFitting))
             {
@@ -95,11 +95,11 @@ namespace RMEOutput.MaterialTable
                 yield break;
             }
 
-            // Without merging, the fitting becomes one row via vyqBHRS0a5 with no per-connector
+            // Without merging, the fitting becomes one row via ApplySystemType with no per-connector
             // split.
             if (!this._materialSetting.IsMergeFitting)
             {
-                stat = this.vyqBHRS0a5(element, stat);
+                stat = this.ApplySystemType(element, stat);
                 yield return stat;
                 yield break;
             }
@@ -143,9 +143,9 @@ namespace RMEOutput.MaterialTable
                     locationPoint = (connectors.First().Origin + connectors.Last().Origin) / 2.0;
                 }
 
-                var capacity = this.dUkBUAqmhm(connector, locationPoint);
-                var sum = this.CKSBsQbYJA(connector, locationPoint);
-                var material = this.CLnB6I38x5(element);
+                var capacity = this.GetLength(connector, locationPoint);
+                var sum = this.GetSurfaceArea(connector, locationPoint);
+                var material = this.CreateStatisticsItem(element);
                 switch (connector.Shape)
                 {
                     case ConnectorProfileType.Round:

@@ -17,18 +17,18 @@ namespace RMEOutput.MaterialTable
         /// </summary>
         public IEnumerable<MaterialInfo> SizedInstanceStats(Element element, MaterialInfo stat)
         {
-            stat = vyqBHRS0a5(element, stat);
+            stat = ApplySystemType(element, stat);
             stat.Instance = element as FamilyInstance;
 
             // The Size override applies only to this one kind of row; any other row keeps the size
-            // set by vyqBHRS0a5.
+            // set by ApplySystemType.
             if (stat.FamilyName == Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13940))
             {
                 Parameter Diameter = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13950));
                 Parameter Flow = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(4444));
                 Parameter velocity = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13958));
 
-                stat.Size = string.Format(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13966), sw6BYWldN9(Diameter), sw6BYWldN9(Flow), sw6BYWldN9(velocity));
+                stat.Size = string.Format(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13966), GetDisplayValue(Diameter), GetDisplayValue(Flow), GetDisplayValue(velocity));
             }
 
             yield return stat;
@@ -36,14 +36,14 @@ namespace RMEOutput.MaterialTable
 
         public IEnumerable<MaterialInfo> InstanceStats(Element element, MaterialInfo stat)
         {
-            stat = vyqBHRS0a5(element, stat);
+            stat = ApplySystemType(element, stat);
             stat.Instance = element as FamilyInstance;
             yield return stat;
         }
 
         public IEnumerable<MaterialInfo> CurveStats(Element element, MaterialInfo stat)
         {
-            stat = vyqBHRS0a5(element, stat);
+            stat = ApplySystemType(element, stat);
             // Rows flagged by IsInvalid yield nothing, so that element adds no length to the
             // totals.
             if (stat.IsInvalid()) yield break;
@@ -61,20 +61,20 @@ namespace RMEOutput.MaterialTable
             // no insulation row.
             if (_llzIds.Any(i => i == element.Id.IntegerValue))
                 yield break;
-            stat = QInBvibooS(element, stat);
+            stat = SetPipeSystemInfo(element, stat);
             if (stat.IsInvalid())
                 yield break;
             Parameter IsHangerNesess = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
             double value = RevitElementExtension.GetCurveLength(element, BuiltInParameter.CURVE_ELEM_LENGTH); //管长
 
             Parameter IsPipeSupportExist = RevitElementExtension.GetParameter(element, (BuiltInParameter)(-1114120));
-            double b = sw6BYWldN9(IsPipeSupportExist);
+            double b = GetDisplayValue(IsPipeSupportExist);
             // An insulation row is yielded first, built separately from stat, and its quantity is
             // the value read from the built-in parameter in b.
             if (_materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeInsulations))
             {
-                MaterialInfo stat_add = CLnB6I38x5(element);
-                stat_add = K5wBAN9Cve(element, stat_add);
+                MaterialInfo stat_add = CreateStatisticsItem(element);
+                stat_add = PipeInsulationMaterial(element, stat_add);
                 stat_add.Quantity = b;
                 yield return stat_add;
             }
@@ -82,7 +82,7 @@ namespace RMEOutput.MaterialTable
             // out.
             if (!_materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeCurves))
                 yield break;
-            stat.Thickness = sw6BYWldN9(IsHangerNesess);
+            stat.Thickness = GetDisplayValue(IsHangerNesess);
             stat.Quantity = value;
             stat.Unit = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13812);
 
@@ -98,12 +98,12 @@ namespace RMEOutput.MaterialTable
             if (!_materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeFitting))
                 yield break;
 
-            yield return QInBvibooS(element, stat);
+            yield return SetPipeSystemInfo(element, stat);
         }
 
         public IEnumerable<MaterialInfo> PipeInstanceStats(Element element, MaterialInfo stat)
         {
-            stat = QInBvibooS(element, stat);
+            stat = SetPipeSystemInfo(element, stat);
             stat.Instance = element as FamilyInstance;
             yield return stat;
         }

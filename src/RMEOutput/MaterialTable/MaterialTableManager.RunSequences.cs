@@ -44,7 +44,7 @@ internal partial class MaterialTableManager
 
   /// <summary>
   /// One-item sequence that turns a single element into a quantity item through the owner's
-  /// G3ZBQ4CLXI.
+  /// SetElectricalInfo.
   /// </summary>
   private sealed class z : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
@@ -84,9 +84,9 @@ internal partial class MaterialTableManager
       {
         case 0:
           this.state = -1;
-          // The item comes entirely from G3ZBQ4CLXI on the owner, so gr must be set before
+          // The item comes entirely from SetElectricalInfo on the owner, so gr must be set before
           // enumeration or this throws on a null owner.
-          this.current = owner.G3ZBQ4CLXI(this.element, this.stat);
+          this.current = owner.SetElectricalInfo(this.element, this.stat);
           this.state = 1;
           return true;
         case 1:
@@ -176,7 +176,7 @@ internal partial class MaterialTableManager
         case 0:
           this.state = -1;
           // Same single-item pattern as class z; gx must be set before enumeration.
-          this.current = owner.G3ZBQ4CLXI(this.element, this.stat);
+          this.current = owner.SetElectricalInfo(this.element, this.stat);
           this.state = 1;
           return true;
         case 1:
@@ -369,10 +369,10 @@ internal partial class MaterialTableManager
       {
         case 0:
           this.state = -1;
-          // stat is replaced by what G3ZBQ4CLXI returns, and the clearing below acts on that
+          // stat is replaced by what SetElectricalInfo returns, and the clearing below acts on that
           // result, not on the object passed in.
-          this.stat = owner.G3ZBQ4CLXI(this.element, this.stat);
-          // Instance and the Installation value are cleared after G3ZBQ4CLXI runs, so anything it
+          this.stat = owner.SetElectricalInfo(this.element, this.stat);
+          // Instance and the Installation value are cleared after SetElectricalInfo runs, so anything it
           // set for them never reaches the yielded item.
           this.stat.Instance = (FamilyInstance) null;
           this.stat.Installation = string.Empty;
@@ -556,7 +556,7 @@ internal partial class MaterialTableManager
           this.state = -1;
           // Same steps as class ac with the two clearing calls swapped; both run before the item
           // is yielded, so the order is not visible to the consumer.
-          this.stat = owner.G3ZBQ4CLXI(this.element, this.stat);
+          this.stat = owner.SetElectricalInfo(this.element, this.stat);
           this.stat.Installation = string.Empty;
           this.stat.Instance = (FamilyInstance) null;
           this.current = this.stat;

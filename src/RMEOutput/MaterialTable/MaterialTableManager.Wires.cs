@@ -48,7 +48,7 @@ namespace RMEOutput.MaterialTable
 
                         var circuits = scope.Wire.GetParameter(BuiltInParameter.RBS_ELEC_WIRE_CIRCUITS);
                         var type = scope.Wire.GetParameter(BuiltInParameter.ELEM_TYPE_PARAM);
-                        double length = UblBdMTRhp(ref scope);
+                        double length = GetWireLength(ref scope);
                         var size = scope.Wire.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14120));
                         // A missing circuits or type value becomes an empty string, so the name is
                         // still built rather than failing.

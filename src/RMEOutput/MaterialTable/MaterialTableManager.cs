@@ -58,37 +58,37 @@ namespace RMEOutput.MaterialTable
             // null before invoking one.
             _statisticsHandlers = new Dictionary<BuiltInCategory, Func<Element, MaterialInfo, IEnumerable<MaterialInfo>>>
             {
-                { BuiltInCategory.OST_DuctCurves, zZMBBQasTL },
-                { BuiltInCategory.OST_DuctFitting, fZGB4AS6EU },
-                { BuiltInCategory.OST_DuctAccessory, bscBiQSyk6 },
-                { BuiltInCategory.OST_DuctTerminal, ph4BKyO3L2 },
-                { BuiltInCategory.OST_FlexDuctCurves, WYdBEfoQjh },
+                { BuiltInCategory.OST_DuctCurves, DuctStats },
+                { BuiltInCategory.OST_DuctFitting, DuctFittingStats },
+                { BuiltInCategory.OST_DuctAccessory, InstanceStats },
+                { BuiltInCategory.OST_DuctTerminal, SizedInstanceStats },
+                { BuiltInCategory.OST_FlexDuctCurves, CurveStats },
                 { BuiltInCategory.OST_DuctInsulations, null },
                 { BuiltInCategory.OST_DuctLinings, null },
-                { BuiltInCategory.OST_PipeCurves, MevB0i3jLX },
-                { BuiltInCategory.OST_PipeFitting, T16BFNFbuj },
-                { BuiltInCategory.OST_PipeAccessory, joiBoiFmg8 },
-                { BuiltInCategory.OST_FlexPipeCurves, SHjBG7Ayna },
+                { BuiltInCategory.OST_PipeCurves, PipeStats },
+                { BuiltInCategory.OST_PipeFitting, SelectPipeFittingStats },
+                { BuiltInCategory.OST_PipeAccessory, PipeInstanceStats },
+                { BuiltInCategory.OST_FlexPipeCurves, GetPipeStats },
                 { BuiltInCategory.OST_PipeInsulations, null },
-                { BuiltInCategory.OST_MechanicalEquipment, rNgBeRTfNl },
-                { BuiltInCategory.OST_PlumbingFixtures, rGKBc6KmPm },
-                { BuiltInCategory.OST_Sprinklers, CLVBJvb4T3 },
-                { BuiltInCategory.OST_ElectricalEquipment, pSfBxG1fi1 },
-                { BuiltInCategory.OST_LightingFixtures, Nb6BPueODH },
-                { BuiltInCategory.OST_LightingDevices, YGuBg7JHCY },
-                { BuiltInCategory.OST_ElectricalFixtures, Fc7B1IAbte },
-                { BuiltInCategory.OST_FireAlarmDevices, GCnBtClfef },
-                { BuiltInCategory.OST_DataDevices, QmjBVDVnn1 },
-                { BuiltInCategory.OST_CommunicationDevices, YtRB2MntQk },
-                { BuiltInCategory.OST_TelephoneDevices, y2YBXEgSpn },
-                { BuiltInCategory.OST_SecurityDevices, PXcBRvM2aJ },
-                { BuiltInCategory.OST_NurseCallDevices, OYFBje0JDC },
-                { BuiltInCategory.OST_GenericModel, sjsBNolZlr },
-                { BuiltInCategory.OST_CableTray, GhBBZCoAtV },
-                { BuiltInCategory.OST_CableTrayFitting, TKyBq73w9E },
-                { BuiltInCategory.OST_Wire, TslBfEIrC3 },
-                { BuiltInCategory.OST_Conduit, MwMByKKjbV },
-                { BuiltInCategory.OST_ConduitFitting, g2CBwASAVs }
+                { BuiltInCategory.OST_MechanicalEquipment, GetInstanceStats },
+                { BuiltInCategory.OST_PlumbingFixtures, PipeInstanceStats },
+                { BuiltInCategory.OST_Sprinklers, PipeInstanceStats },
+                { BuiltInCategory.OST_ElectricalEquipment, ElectricalEquipmentStats },
+                { BuiltInCategory.OST_LightingFixtures, LightingFixtureStats },
+                { BuiltInCategory.OST_LightingDevices, GetStats },
+                { BuiltInCategory.OST_ElectricalFixtures, ElectricalFixtureStats },
+                { BuiltInCategory.OST_FireAlarmDevices, FireAlarmDeviceStats },
+                { BuiltInCategory.OST_DataDevices, DataDeviceStats },
+                { BuiltInCategory.OST_CommunicationDevices, CommunicationDeviceStats },
+                { BuiltInCategory.OST_TelephoneDevices, TelephoneDeviceStats },
+                { BuiltInCategory.OST_SecurityDevices, SecurityDeviceStats },
+                { BuiltInCategory.OST_NurseCallDevices, NurseCallDeviceStats },
+                { BuiltInCategory.OST_GenericModel, GenericModelStats },
+                { BuiltInCategory.OST_CableTray, CableTrayStats },
+                { BuiltInCategory.OST_CableTrayFitting, CableTrayFittingStats },
+                { BuiltInCategory.OST_Wire, WireStats },
+                { BuiltInCategory.OST_Conduit, ConduitStats },
+                { BuiltInCategory.OST_ConduitFitting, ConduitFittingStats }
             };
             // Each category's index is its position in the handler table, so reordering entries in
             // that initializer changes every index.
@@ -154,7 +154,7 @@ namespace RMEOutput.MaterialTable
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ExportRowData> GetExportRows(List<Element> elements)
         {
-            return BuildExportRows(wmEBm7Y5YO(elements)).ToList();
+            return BuildExportRows(GetStatistics(elements)).ToList();
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace RMEOutput.MaterialTable
             // Grouping uses the key built from each item, so rows are ordered by group size first,
             // then category, then name, not alphabetically.
             return from item in result
-                   group item by efuB9RUFNa(item) into grouping
+                   group item by CreateRow(item) into grouping
                    orderby grouping.Count(), grouping.Key.Category, grouping.Key.Name
                    select new ExportRowData
                    {
