@@ -9,7 +9,7 @@ namespace RMEOutput.MaterialTable
 {
     internal partial class MaterialTableManager
     {
-        private sealed partial class q : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+        private sealed partial class ElectricalEquipmentIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             [System.Diagnostics.DebuggerHidden]
             System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
@@ -24,7 +24,7 @@ namespace RMEOutput.MaterialTable
         /// Single-entry sequence that fills the entry's Size from the calculated size parameter
         /// plus a second named parameter.
         /// </summary>
-        private sealed class r : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+        private sealed class LightingFixtureIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
@@ -34,16 +34,16 @@ namespace RMEOutput.MaterialTable
 
             private MaterialInfo stat;
 
-            public MaterialInfo fa;
+            public MaterialInfo statArgument;
 
-            public MaterialTableManager fb;
+            public MaterialTableManager manager;
 
             private Autodesk.Revit.DB.Element element;
 
-            public Autodesk.Revit.DB.Element fc;
+            public Autodesk.Revit.DB.Element elementArgument;
 
             [System.Diagnostics.DebuggerHidden]
-            public r(int i)
+            public LightingFixtureIterator(int i)
             {
                 // Called before the state is set, in every constructor of these sequences.
                 v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
@@ -61,7 +61,7 @@ namespace RMEOutput.MaterialTable
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                MaterialTableManager owner = fb;
+                MaterialTableManager owner = manager;
                 Parameter first;
                 Parameter second;
                 switch (i)
@@ -126,7 +126,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
-                r i;
+                LightingFixtureIterator i;
                 // A fresh instance holds state -2 and is handed out as its own enumerator only on
                 // the thread that built it. Any other thread, or a second GetEnumerator call, gets
                 // a new instance starting at state 0, so two loops over the same sequence never
@@ -138,15 +138,15 @@ namespace RMEOutput.MaterialTable
                 }
                 else
                 {
-                    i = new r(0);
-                    i.fb = fb;
+                    i = new LightingFixtureIterator(0);
+                    i.manager = manager;
                 }
 
                 // The public fields are copied into the private working fields on every
                 // GetEnumerator call. Each enumerator therefore starts from the inputs set by the
                 // owner, even after an earlier run has replaced its own stat.
-                i.element = fc;
-                i.stat = fa;
+                i.element = elementArgument;
+                i.stat = statArgument;
                 return i;
             }
 
@@ -158,10 +158,10 @@ namespace RMEOutput.MaterialTable
         }
 
         /// <summary>
-        /// Single-entry sequence like r, but both size parts come from named parameters and both
+        /// Single-entry sequence like LightingFixtureIterator, but both size parts come from named parameters and both
         /// are read with AsValueString. Their text therefore follows the document's display units.
         /// </summary>
-        private sealed class t : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+        private sealed class ElectricalFixtureIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
@@ -171,16 +171,16 @@ namespace RMEOutput.MaterialTable
 
             private MaterialInfo stat;
 
-            public MaterialInfo fg;
+            public MaterialInfo statArgument;
 
-            public MaterialTableManager fh;
+            public MaterialTableManager manager;
 
             private Autodesk.Revit.DB.Element element;
 
-            public Autodesk.Revit.DB.Element fj;
+            public Autodesk.Revit.DB.Element elementArgument;
 
             [System.Diagnostics.DebuggerHidden]
-            public t(int i)
+            public ElectricalFixtureIterator(int i)
             {
                 v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
                 state = i;
@@ -195,7 +195,7 @@ namespace RMEOutput.MaterialTable
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                MaterialTableManager owner = fh;
+                MaterialTableManager owner = manager;
                 Parameter first;
                 Parameter second;
                 switch (i)
@@ -205,7 +205,7 @@ namespace RMEOutput.MaterialTable
                         stat = owner.SetElectricalInfo(element, stat);
                         first = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14068));
                         second = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14080));
-                        // Same layout as in r. A null parameter leaves only its prefix, and the
+                        // Same layout as in LightingFixtureIterator. A null parameter leaves only its prefix, and the
                         // order of the two parts is fixed by the array.
                         stat.Size = owner.JoinLines(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14092) + (first?.AsValueString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14106) + (second?.AsValueString() ?? string.Empty) });
                         current = stat;
@@ -245,7 +245,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
-                t i;
+                ElectricalFixtureIterator i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
                 {
                     state = 0;
@@ -253,12 +253,12 @@ namespace RMEOutput.MaterialTable
                 }
                 else
                 {
-                    i = new t(0);
-                    i.fh = fh;
+                    i = new ElectricalFixtureIterator(0);
+                    i.manager = manager;
                 }
 
-                i.element = fj;
-                i.stat = fg;
+                i.element = elementArgument;
+                i.stat = statArgument;
                 return i;
             }
 
@@ -270,11 +270,11 @@ namespace RMEOutput.MaterialTable
         }
 
         /// <summary>
-        /// Same steps as r: the calculated size read as a string, plus the same second named
+        /// Same steps as LightingFixtureIterator: the calculated size read as a string, plus the same second named
         /// parameter with the same prefixes. A change to the size text in one of these two classes
         /// has to be made in the other as well.
         /// </summary>
-        private sealed class u : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+        private sealed class FireAlarmDeviceIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
@@ -284,16 +284,16 @@ namespace RMEOutput.MaterialTable
 
             private MaterialInfo stat;
 
-            public MaterialInfo fn;
+            public MaterialInfo statArgument;
 
-            public MaterialTableManager fo;
+            public MaterialTableManager manager;
 
             private Autodesk.Revit.DB.Element element;
 
-            public Autodesk.Revit.DB.Element fp;
+            public Autodesk.Revit.DB.Element elementArgument;
 
             [System.Diagnostics.DebuggerHidden]
-            public u(int i)
+            public FireAlarmDeviceIterator(int i)
             {
                 v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
                 state = i;
@@ -308,7 +308,7 @@ namespace RMEOutput.MaterialTable
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                MaterialTableManager owner = fo;
+                MaterialTableManager owner = manager;
                 Parameter first;
                 Parameter second;
                 switch (i)
@@ -318,7 +318,7 @@ namespace RMEOutput.MaterialTable
                         stat = owner.SetElectricalInfo(element, stat);
                         first = element.GetParameter(BuiltInParameter.RBS_CALCULATED_SIZE);
                         second = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14028));
-                        // Must stay in step with the matching line in r, because both build the
+                        // Must stay in step with the matching line in LightingFixtureIterator, because both build the
                         // Size text for their entries in the same way.
                         stat.Size = owner.JoinLines(new string[] { KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14040) + (first?.AsString() ?? string.Empty), KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14054) + (second?.AsValueString() ?? string.Empty) });
                         current = stat;
@@ -358,7 +358,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
-                u i;
+                FireAlarmDeviceIterator i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
                 {
                     state = 0;
@@ -366,12 +366,12 @@ namespace RMEOutput.MaterialTable
                 }
                 else
                 {
-                    i = new u(0);
-                    i.fo = fo;
+                    i = new FireAlarmDeviceIterator(0);
+                    i.manager = manager;
                 }
 
-                i.element = fp;
-                i.stat = fn;
+                i.element = elementArgument;
+                i.stat = statArgument;
                 return i;
             }
 
@@ -386,7 +386,7 @@ namespace RMEOutput.MaterialTable
         /// Single-entry sequence that only passes the entry through SetElectricalInfo. No Size text is
         /// built, so Size keeps whatever SetElectricalInfo leaves in it.
         /// </summary>
-        private sealed class v : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+        private sealed class DataDeviceIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
@@ -394,18 +394,18 @@ namespace RMEOutput.MaterialTable
 
             private int initialThreadId;
 
-            public MaterialTableManager ft;
+            public MaterialTableManager manager;
 
             private Autodesk.Revit.DB.Element element;
 
-            public Autodesk.Revit.DB.Element fu;
+            public Autodesk.Revit.DB.Element elementArgument;
 
             private MaterialInfo stat;
 
-            public MaterialInfo fv;
+            public MaterialInfo statArgument;
 
             [System.Diagnostics.DebuggerHidden]
-            public v(int i)
+            public DataDeviceIterator(int i)
             {
                 v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
                 state = i;
@@ -420,13 +420,14 @@ namespace RMEOutput.MaterialTable
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                MaterialTableManager owner = ft;
+                MaterialTableManager owner = manager;
                 switch (i)
                 {
                     case 0:
                         state = -1;
                         // The result of SetElectricalInfo is yielded directly. The working stat field is
-                        // not updated here, unlike in r, t and u.
+                        // not updated here, unlike in LightingFixtureIterator,
+                        // ElectricalFixtureIterator and FireAlarmDeviceIterator.
                         current = owner.SetElectricalInfo(element, stat);
                         state = 1;
                         return true;
@@ -464,7 +465,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
-                v i;
+                DataDeviceIterator i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
                 {
                     state = 0;
@@ -472,12 +473,12 @@ namespace RMEOutput.MaterialTable
                 }
                 else
                 {
-                    i = new v(0);
-                    i.ft = ft;
+                    i = new DataDeviceIterator(0);
+                    i.manager = manager;
                 }
 
-                i.element = fu;
-                i.stat = fv;
+                i.element = elementArgument;
+                i.stat = statArgument;
                 return i;
             }
 
@@ -489,9 +490,9 @@ namespace RMEOutput.MaterialTable
         }
 
         /// <summary>
-        /// Same pass-through as v: one entry from SetElectricalInfo and no Size text.
+        /// Same pass-through as DataDeviceIterator: one entry from SetElectricalInfo and no Size text.
         /// </summary>
-        private sealed class w : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+        private sealed class CommunicationDeviceIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
@@ -499,18 +500,18 @@ namespace RMEOutput.MaterialTable
 
             private int initialThreadId;
 
-            public MaterialTableManager fz;
+            public MaterialTableManager manager;
 
             private Autodesk.Revit.DB.Element element;
 
-            public Autodesk.Revit.DB.Element ga;
+            public Autodesk.Revit.DB.Element elementArgument;
 
             private MaterialInfo stat;
 
-            public MaterialInfo gb;
+            public MaterialInfo statArgument;
 
             [System.Diagnostics.DebuggerHidden]
-            public w(int i)
+            public CommunicationDeviceIterator(int i)
             {
                 v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
                 state = i;
@@ -525,7 +526,7 @@ namespace RMEOutput.MaterialTable
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                MaterialTableManager owner = fz;
+                MaterialTableManager owner = manager;
                 switch (i)
                 {
                     case 0:
@@ -567,7 +568,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
-                w i;
+                CommunicationDeviceIterator i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
                 {
                     state = 0;
@@ -575,12 +576,12 @@ namespace RMEOutput.MaterialTable
                 }
                 else
                 {
-                    i = new w(0);
-                    i.fz = fz;
+                    i = new CommunicationDeviceIterator(0);
+                    i.manager = manager;
                 }
 
-                i.element = ga;
-                i.stat = gb;
+                i.element = elementArgument;
+                i.stat = statArgument;
                 return i;
             }
 
@@ -592,9 +593,9 @@ namespace RMEOutput.MaterialTable
         }
 
         /// <summary>
-        /// Same pass-through as v and w: one entry from SetElectricalInfo and no Size text.
+        /// Same pass-through as DataDeviceIterator and CommunicationDeviceIterator: one entry from SetElectricalInfo and no Size text.
         /// </summary>
-        private sealed class x : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+        private sealed class TelephoneDeviceIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             private int state;
 
@@ -602,18 +603,18 @@ namespace RMEOutput.MaterialTable
 
             private int initialThreadId;
 
-            public MaterialTableManager gf;
+            public MaterialTableManager manager;
 
             private Autodesk.Revit.DB.Element element;
 
-            public Autodesk.Revit.DB.Element gg;
+            public Autodesk.Revit.DB.Element elementArgument;
 
             private MaterialInfo stat;
 
-            public MaterialInfo gh;
+            public MaterialInfo statArgument;
 
             [System.Diagnostics.DebuggerHidden]
-            public x(int i)
+            public TelephoneDeviceIterator(int i)
             {
                 v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
                 state = i;
@@ -628,7 +629,7 @@ namespace RMEOutput.MaterialTable
             bool IEnumerator.MoveNext()
             {
                 int i = state;
-                MaterialTableManager owner = gf;
+                MaterialTableManager owner = manager;
                 switch (i)
                 {
                     case 0:
@@ -670,7 +671,7 @@ namespace RMEOutput.MaterialTable
             [System.Diagnostics.DebuggerHidden]
             IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
-                x i;
+                TelephoneDeviceIterator i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
                 {
                     state = 0;
@@ -678,12 +679,12 @@ namespace RMEOutput.MaterialTable
                 }
                 else
                 {
-                    i = new x(0);
-                    i.gf = gf;
+                    i = new TelephoneDeviceIterator(0);
+                    i.manager = manager;
                 }
 
-                i.element = gg;
-                i.stat = gh;
+                i.element = elementArgument;
+                i.stat = statArgument;
                 return i;
             }
 
@@ -694,38 +695,33 @@ namespace RMEOutput.MaterialTable
             }
         }
 
-        private sealed partial class y : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+        private sealed partial class SecurityDeviceIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
         {
             /// <summary>
-            /// gi plays the role of state in the other classes: 0 before the first step, 1 after
-            /// the single entry, -1 when finished.
+            /// 0 before the first step, 1 after the single entry, -1 when finished.
             /// </summary>
-            private int gi;
+            private int state;
 
-            private MaterialInfo gj;
+            private MaterialInfo current;
 
-            /// <summary>
-            /// gk stores the thread that created the instance, in the same way as initialThreadId
-            /// in the other classes.
-            /// </summary>
-            private int gk;
+            private int initialThreadId;
 
-            public MaterialTableManager gl;
+            public MaterialTableManager manager;
 
             private Autodesk.Revit.DB.Element element;
 
-            public Autodesk.Revit.DB.Element gm;
+            public Autodesk.Revit.DB.Element elementArgument;
 
             private MaterialInfo stat;
 
-            public MaterialInfo gn;
+            public MaterialInfo statArgument;
 
             [System.Diagnostics.DebuggerHidden]
-            public y(int i)
+            public SecurityDeviceIterator(int i)
             {
                 v7yKV2PUL4eNll4Pv5g.FM8O6pPngsegG0eSkvQ.wPr0OXyzkRDsR();
-                gi = i;
-                gk = Environment.CurrentManagedThreadId;
+                state = i;
+                initialThreadId = Environment.CurrentManagedThreadId;
             }
 
             [System.Diagnostics.DebuggerHidden]
@@ -735,19 +731,19 @@ namespace RMEOutput.MaterialTable
 
             bool IEnumerator.MoveNext()
             {
-                int i = gi;
-                MaterialTableManager owner = gl;
+                int i = state;
+                MaterialTableManager owner = manager;
                 switch (i)
                 {
                     case 0:
-                        gi = -1;
+                        state = -1;
                         // Yields the entry returned by SetElectricalInfo, with no Size text, in the same
-                        // way as v.
-                        gj = owner.SetElectricalInfo(element, stat);
-                        gi = 1;
+                        // way as DataDeviceIterator.
+                        current = owner.SetElectricalInfo(element, stat);
+                        state = 1;
                         return true;
                     case 1:
-                        gi = -1;
+                        state = -1;
                         return false;
                 }
                 return false;
@@ -758,7 +754,7 @@ namespace RMEOutput.MaterialTable
                 [System.Diagnostics.DebuggerHidden]
                 get
                 {
-                    return gj;
+                    return current;
                 }
             }
 
@@ -773,7 +769,7 @@ namespace RMEOutput.MaterialTable
                 [System.Diagnostics.DebuggerHidden]
                 get
                 {
-                    return gj;
+                    return current;
                 }
             }
         }

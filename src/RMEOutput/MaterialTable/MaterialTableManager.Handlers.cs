@@ -29,38 +29,38 @@ namespace RMEOutput.MaterialTable
 
         #region 各类别统计函数
         private IEnumerable<MaterialInfo> SelectPipeFittingStats(Element e, MaterialInfo s) => _materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeFitting) ? GetPipeFittingStats(e, s) : PipeFittingStats(e, s);
-        private IEnumerable<MaterialInfo> ElectricalEquipmentStats(Element e, MaterialInfo s) => new q(-2) { ey = this, ez = e, ex = s };
-        private IEnumerable<MaterialInfo> LightingFixtureStats(Element e, MaterialInfo s) => new r(-2) { fb = this, fc = e, fa = s };
-        private IEnumerable<MaterialInfo> ElectricalFixtureStats(Element e, MaterialInfo s) => new t(-2) { fh = this, fj = e, fg = s };
-        private IEnumerable<MaterialInfo> FireAlarmDeviceStats(Element e, MaterialInfo s) => new u(-2) { fo = this, fp = e, fn = s };
-        private IEnumerable<MaterialInfo> DataDeviceStats(Element e, MaterialInfo s) => new v(-2) { ft = this, fu = e, fv = s };
-        private IEnumerable<MaterialInfo> CommunicationDeviceStats(Element e, MaterialInfo s) => new w(-2) { fz = this, ga = e, gb = s };
-        private IEnumerable<MaterialInfo> TelephoneDeviceStats(Element e, MaterialInfo s) => new x(-2) { gf = this, gg = e, gh = s };
-        private IEnumerable<MaterialInfo> SecurityDeviceStats(Element e, MaterialInfo s) => new y(-2) { gl = this, gm = e, gn = s };
-        private IEnumerable<MaterialInfo> NurseCallDeviceStats(Element e, MaterialInfo s) => new z(-2) { gr = this, gs = e, gt = s };
-        private IEnumerable<MaterialInfo> GenericModelStats(Element e, MaterialInfo s) => new aa(-2) { gx = this, gy = e, gz = s };
-        private IEnumerable<MaterialInfo> CableTrayStats(Element e, MaterialInfo s) => new ab(-2) { hd = e, he = s };
-        private IEnumerable<MaterialInfo> CableTrayFittingStats(Element e, MaterialInfo s) => new ac(-2) { hj = this, hk = e, hi = s };
-        private IEnumerable<MaterialInfo> ConduitStats(Element e, MaterialInfo s) => new ad(-2) { ho = e, hp = s };
-        private IEnumerable<MaterialInfo> ConduitFittingStats(Element e, MaterialInfo s) => new ae(-2) { hu = this, hv = e, ht = s };
-        private IEnumerable<MaterialInfo> WireStats(Element e, MaterialInfo s) => new af(-2) { hz = e, ia = s };
+        private IEnumerable<MaterialInfo> ElectricalEquipmentStats(Element e, MaterialInfo s) => new ElectricalEquipmentIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> LightingFixtureStats(Element e, MaterialInfo s) => new LightingFixtureIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> ElectricalFixtureStats(Element e, MaterialInfo s) => new ElectricalFixtureIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> FireAlarmDeviceStats(Element e, MaterialInfo s) => new FireAlarmDeviceIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> DataDeviceStats(Element e, MaterialInfo s) => new DataDeviceIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> CommunicationDeviceStats(Element e, MaterialInfo s) => new CommunicationDeviceIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> TelephoneDeviceStats(Element e, MaterialInfo s) => new TelephoneDeviceIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> SecurityDeviceStats(Element e, MaterialInfo s) => new SecurityDeviceIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> NurseCallDeviceStats(Element e, MaterialInfo s) => new NurseCallDeviceIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> GenericModelStats(Element e, MaterialInfo s) => new GenericModelIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> CableTrayStats(Element e, MaterialInfo s) => new CableTrayIterator(-2) { elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> CableTrayFittingStats(Element e, MaterialInfo s) => new CableTrayFittingIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> ConduitStats(Element e, MaterialInfo s) => new ConduitIterator(-2) { elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> ConduitFittingStats(Element e, MaterialInfo s) => new ConduitFittingIterator(-2) { manager = this, elementArgument = e, statArgument = s };
+        private IEnumerable<MaterialInfo> WireStats(Element e, MaterialInfo s) => new WireIterator(-2) { elementArgument = e, statArgument = s };
         #endregion
 
         /// <summary>
         /// 电气设备（配电箱）：一件一行，内容取自DistributionBoxMaterial
         /// </summary>
-        private sealed partial class q
+        private sealed partial class ElectricalEquipmentIterator
         {
             private int state;
             private MaterialInfo current;
             private int initialThreadId;
             private MaterialInfo stat;
-            public MaterialInfo ex;
-            public MaterialTableManager ey;
+            public MaterialInfo statArgument;
+            public MaterialTableManager manager;
             private Element element;
-            public Element ez;
+            public Element elementArgument;
 
-            public q(int i)
+            public ElectricalEquipmentIterator(int i)
             {
                 state = i;
                 initialThreadId = Environment.CurrentManagedThreadId;
@@ -78,7 +78,7 @@ namespace RMEOutput.MaterialTable
                     return false;
                 }
                 state = -1;
-                current = ey.DistributionBoxMaterial(element, stat);
+                current = manager.DistributionBoxMaterial(element, stat);
                 state = 1;
                 return true;
             }
@@ -94,7 +94,7 @@ namespace RMEOutput.MaterialTable
 
             IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
             {
-                q i;
+                ElectricalEquipmentIterator i;
                 if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
                 {
                     state = 0;
@@ -102,10 +102,10 @@ namespace RMEOutput.MaterialTable
                 }
                 else
                 {
-                    i = new q(0) { ey = ey };
+                    i = new ElectricalEquipmentIterator(0) { manager = manager };
                 }
-                i.element = ez;
-                i.stat = ex;
+                i.element = elementArgument;
+                i.stat = statArgument;
                 return i;
             }
         }

@@ -9,29 +9,29 @@ namespace RMEOutput.MaterialTable;
 
 internal partial class MaterialTableManager
 {
-  private sealed partial class y : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+  private sealed partial class SecurityDeviceIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     [DebuggerHidden]
     IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
-      MaterialTableManager.y enumerator;
+      SecurityDeviceIterator enumerator;
       // A state of -2 marks an enumerable not yet enumerated; only the creating thread may reuse
       // this object as its own enumerator, any other call gets a fresh copy so two enumerations
       // never share state.
-      if (this.gi == -2 && this.gk == Environment.CurrentManagedThreadId)
+      if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
-        this.gi = 0;
+        this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new MaterialTableManager.y(0)
+        enumerator = new SecurityDeviceIterator(0)
         {
-          gl = this.gl
+          manager = this.manager
         };
       // Element and stat are copied from the public fields on each GetEnumerator call, so changes
       // to those fields before enumeration starts are picked up.
-      enumerator.element = this.gm;
-      enumerator.stat = this.gn;
+      enumerator.element = this.elementArgument;
+      enumerator.stat = this.statArgument;
       return (IEnumerator<MaterialInfo>) enumerator;
     }
 
@@ -46,19 +46,19 @@ internal partial class MaterialTableManager
   /// One-item sequence that turns a single element into a quantity item through the owner's
   /// SetElectricalInfo.
   /// </summary>
-  private sealed class z : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+  private sealed class NurseCallDeviceIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
     private MaterialInfo current;
     private int initialThreadId;
-    public MaterialTableManager gr;
+    public MaterialTableManager manager;
     private Element element;
-    public Element gs;
+    public Element elementArgument;
     private MaterialInfo stat;
-    public MaterialInfo gt;
+    public MaterialInfo statArgument;
 
     [DebuggerHidden]
-    public z(int state)
+    public NurseCallDeviceIterator(int state)
     {
       this.state = state;
       this.initialThreadId = Environment.CurrentManagedThreadId;
@@ -79,12 +79,12 @@ internal partial class MaterialTableManager
     bool IEnumerator.MoveNext()
     {
       int state = this.state;
-      MaterialTableManager owner = this.gr;
+      MaterialTableManager owner = this.manager;
       switch (state)
       {
         case 0:
           this.state = -1;
-          // The item comes entirely from SetElectricalInfo on the owner, so gr must be set before
+          // The item comes entirely from SetElectricalInfo on the owner, so manager must be set before
           // enumeration or this throws on a null owner.
           this.current = owner.SetElectricalInfo(this.element, this.stat);
           this.state = 1;
@@ -121,19 +121,19 @@ internal partial class MaterialTableManager
     [DebuggerHidden]
     IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
-      MaterialTableManager.z enumerator;
+      NurseCallDeviceIterator enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new MaterialTableManager.z(0)
+        enumerator = new NurseCallDeviceIterator(0)
         {
-          gr = this.gr
+          manager = this.manager
         };
-      enumerator.element = this.gs;
-      enumerator.stat = this.gt;
+      enumerator.element = this.elementArgument;
+      enumerator.stat = this.statArgument;
       return (IEnumerator<MaterialInfo>) enumerator;
     }
 
@@ -144,19 +144,19 @@ internal partial class MaterialTableManager
     }
   }
 
-  private sealed class aa : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+  private sealed class GenericModelIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
     private MaterialInfo current;
     private int initialThreadId;
-    public MaterialTableManager gx;
+    public MaterialTableManager manager;
     private Element element;
-    public Element gy;
+    public Element elementArgument;
     private MaterialInfo stat;
-    public MaterialInfo gz;
+    public MaterialInfo statArgument;
 
     [DebuggerHidden]
-    public aa(int state)
+    public GenericModelIterator(int state)
     {
       this.state = state;
       this.initialThreadId = Environment.CurrentManagedThreadId;
@@ -170,12 +170,13 @@ internal partial class MaterialTableManager
     bool IEnumerator.MoveNext()
     {
       int state = this.state;
-      MaterialTableManager owner = this.gx;
+      MaterialTableManager owner = this.manager;
       switch (state)
       {
         case 0:
           this.state = -1;
-          // Same single-item pattern as class z; gx must be set before enumeration.
+          // Same single-item pattern as class NurseCallDeviceIterator; manager must be set before
+          // enumeration.
           this.current = owner.SetElectricalInfo(this.element, this.stat);
           this.state = 1;
           return true;
@@ -208,19 +209,19 @@ internal partial class MaterialTableManager
     [DebuggerHidden]
     IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
-      MaterialTableManager.aa enumerator;
+      GenericModelIterator enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new MaterialTableManager.aa(0)
+        enumerator = new GenericModelIterator(0)
         {
-          gx = this.gx
+          manager = this.manager
         };
-      enumerator.element = this.gy;
-      enumerator.stat = this.gz;
+      enumerator.element = this.elementArgument;
+      enumerator.stat = this.statArgument;
       return (IEnumerator<MaterialInfo>) enumerator;
     }
 
@@ -235,18 +236,18 @@ internal partial class MaterialTableManager
   /// One-item sequence for runs: builds the name from size and type and a length in metres, writing
   /// into the given stat item.
   /// </summary>
-  private sealed class ab : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+  private sealed class CableTrayIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
     private MaterialInfo current;
     private int initialThreadId;
     private Element element;
-    public Element hd;
+    public Element elementArgument;
     private MaterialInfo stat;
-    public MaterialInfo he;
+    public MaterialInfo statArgument;
 
     [DebuggerHidden]
-    public ab(int state)
+    public CableTrayIterator(int state)
     {
       this.state = state;
       this.initialThreadId = Environment.CurrentManagedThreadId;
@@ -314,16 +315,16 @@ internal partial class MaterialTableManager
     [DebuggerHidden]
     IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
-      MaterialTableManager.ab enumerator;
+      CableTrayIterator enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new MaterialTableManager.ab(0);
-      enumerator.element = this.hd;
-      enumerator.stat = this.he;
+        enumerator = new CableTrayIterator(0);
+      enumerator.element = this.elementArgument;
+      enumerator.stat = this.statArgument;
       return (IEnumerator<MaterialInfo>) enumerator;
     }
 
@@ -338,19 +339,19 @@ internal partial class MaterialTableManager
   /// One-item sequence for fixtures: builds the item through the owner, then clears its instance
   /// and its Installation value.
   /// </summary>
-  private sealed class ac : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+  private sealed class CableTrayFittingIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
     private MaterialInfo current;
     private int initialThreadId;
     private MaterialInfo stat;
-    public MaterialInfo hi;
-    public MaterialTableManager hj;
+    public MaterialInfo statArgument;
+    public MaterialTableManager manager;
     private Element element;
-    public Element hk;
+    public Element elementArgument;
 
     [DebuggerHidden]
-    public ac(int state)
+    public CableTrayFittingIterator(int state)
     {
       this.state = state;
       this.initialThreadId = Environment.CurrentManagedThreadId;
@@ -364,7 +365,7 @@ internal partial class MaterialTableManager
     bool IEnumerator.MoveNext()
     {
       int state = this.state;
-      MaterialTableManager owner = this.hj;
+      MaterialTableManager owner = this.manager;
       switch (state)
       {
         case 0:
@@ -408,19 +409,19 @@ internal partial class MaterialTableManager
     [DebuggerHidden]
     IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
-      MaterialTableManager.ac enumerator;
+      CableTrayFittingIterator enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new MaterialTableManager.ac(0)
+        enumerator = new CableTrayFittingIterator(0)
         {
-          hj = this.hj
+          manager = this.manager
         };
-      enumerator.element = this.hk;
-      enumerator.stat = this.hi;
+      enumerator.element = this.elementArgument;
+      enumerator.stat = this.statArgument;
       return (IEnumerator<MaterialInfo>) enumerator;
     }
 
@@ -431,18 +432,18 @@ internal partial class MaterialTableManager
     }
   }
 
-  private sealed class ad : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+  private sealed class ConduitIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
     private MaterialInfo current;
     private int initialThreadId;
     private Element element;
-    public Element ho;
+    public Element elementArgument;
     private MaterialInfo stat;
-    public MaterialInfo hp;
+    public MaterialInfo statArgument;
 
     [DebuggerHidden]
-    public ad(int state)
+    public ConduitIterator(int state)
     {
       this.state = state;
       this.initialThreadId = Environment.CurrentManagedThreadId;
@@ -466,8 +467,8 @@ internal partial class MaterialTableManager
           Parameter parameter1 = this.element.GetParameter(BuiltInParameter.RBS_CALCULATED_SIZE);
           Parameter parameter2 = this.element.GetParameter(BuiltInParameter.ELEM_TYPE_PARAM);
           double curveLength = this.element.GetCurveLength(BuiltInParameter.CURVE_ELEM_LENGTH);
-          // Same naming rule as class ab: size, "_@_", then type, with either part empty when its
-          // value string is null.
+          // Same naming rule as class CableTrayIterator: size, "_@_", then type, with either part
+          // empty when its value string is null.
           this.stat.Name = (parameter1.AsValueString() ?? string.Empty) + "_@_" + (parameter2?.AsValueString() ?? string.Empty);
           this.stat.Quantity = curveLength;
           this.stat.Unit = "m";
@@ -503,16 +504,16 @@ internal partial class MaterialTableManager
     [DebuggerHidden]
     IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
-      MaterialTableManager.ad enumerator;
+      ConduitIterator enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new MaterialTableManager.ad(0);
-      enumerator.element = this.ho;
-      enumerator.stat = this.hp;
+        enumerator = new ConduitIterator(0);
+      enumerator.element = this.elementArgument;
+      enumerator.stat = this.statArgument;
       return (IEnumerator<MaterialInfo>) enumerator;
     }
 
@@ -523,19 +524,19 @@ internal partial class MaterialTableManager
     }
   }
 
-  private sealed class ae : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+  private sealed class ConduitFittingIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
     private int state;
     private MaterialInfo current;
     private int initialThreadId;
     private MaterialInfo stat;
-    public MaterialInfo ht;
-    public MaterialTableManager hu;
+    public MaterialInfo statArgument;
+    public MaterialTableManager manager;
     private Element element;
-    public Element hv;
+    public Element elementArgument;
 
     [DebuggerHidden]
-    public ae(int state)
+    public ConduitFittingIterator(int state)
     {
       this.state = state;
       this.initialThreadId = Environment.CurrentManagedThreadId;
@@ -549,13 +550,13 @@ internal partial class MaterialTableManager
     bool IEnumerator.MoveNext()
     {
       int state = this.state;
-      MaterialTableManager owner = this.hu;
+      MaterialTableManager owner = this.manager;
       switch (state)
       {
         case 0:
           this.state = -1;
-          // Same steps as class ac with the two clearing calls swapped; both run before the item
-          // is yielded, so the order is not visible to the consumer.
+          // Same steps as class CableTrayFittingIterator with the two clearing calls swapped; both
+          // run before the item is yielded, so the order is not visible to the consumer.
           this.stat = owner.SetElectricalInfo(this.element, this.stat);
           this.stat.Installation = string.Empty;
           this.stat.Instance = (FamilyInstance) null;
@@ -591,19 +592,19 @@ internal partial class MaterialTableManager
     [DebuggerHidden]
     IEnumerator<MaterialInfo> IEnumerable<MaterialInfo>.GetEnumerator()
     {
-      MaterialTableManager.ae enumerator;
+      ConduitFittingIterator enumerator;
       if (this.state == -2 && this.initialThreadId == Environment.CurrentManagedThreadId)
       {
         this.state = 0;
         enumerator = this;
       }
       else
-        enumerator = new MaterialTableManager.ae(0)
+        enumerator = new ConduitFittingIterator(0)
         {
-          hu = this.hu
+          manager = this.manager
         };
-      enumerator.element = this.hv;
-      enumerator.stat = this.ht;
+      enumerator.element = this.elementArgument;
+      enumerator.stat = this.statArgument;
       return (IEnumerator<MaterialInfo>) enumerator;
     }
 
@@ -614,25 +615,21 @@ internal partial class MaterialTableManager
     }
   }
 
-  private sealed partial class af : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
+  private sealed partial class WireIterator : IEnumerable<MaterialInfo>, IEnumerable, IEnumerator<MaterialInfo>, IDisposable, IEnumerator
   {
-    /// <summary>
-    /// hw holds the iterator state and hy the creating thread, matching state and initialThreadId
-    /// in the sibling classes.
-    /// </summary>
-    private int hw;
-    private MaterialInfo hx;
-    private int hy;
+    private int state;
+    private MaterialInfo current;
+    private int initialThreadId;
     private Element element;
-    public Element hz;
+    public Element elementArgument;
     private MaterialInfo stat;
-    public MaterialInfo ia;
+    public MaterialInfo statArgument;
 
     [DebuggerHidden]
-    public af(int state)
+    public WireIterator(int state)
     {
-      this.hw = state;
-      this.hy = Environment.CurrentManagedThreadId;
+      this.state = state;
+      this.initialThreadId = Environment.CurrentManagedThreadId;
     }
 
     [DebuggerHidden]

@@ -23,7 +23,7 @@ namespace RMEOutput.MaterialTable
             public Autodesk.Revit.DB.Electrical.Wire Wire;
         }
 
-        private sealed partial class af : System.Collections.Generic.IEnumerable<MaterialInfo>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<MaterialInfo>, System.IDisposable, System.Collections.IEnumerator
+        private sealed partial class WireIterator : System.Collections.Generic.IEnumerable<MaterialInfo>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<MaterialInfo>, System.IDisposable, System.Collections.IEnumerator
         {
             /// <summary>
             /// Hand-written iterator state machine: state 0 runs the body once, 1 means one entry
@@ -31,12 +31,12 @@ namespace RMEOutput.MaterialTable
             /// </summary>
             bool System.Collections.IEnumerator.MoveNext()
             {
-                switch (hw)
+                switch (state)
                 {
                     case 0:
                         // State is set to finished first, so an early exit below leaves the
                         // enumerator done.
-                        hw = -1;
+                        state = -1;
                         WireScope scope;
                         scope.Wire = element as Autodesk.Revit.DB.Electrical.Wire;
                         // Elements that are not wires yield nothing, so the caller's list gets no
@@ -59,11 +59,11 @@ namespace RMEOutput.MaterialTable
                         // The same stat instance passed in is filled and yielded, not a new copy,
                         // so callers that keep it share it.
                         stat.Status = 1;
-                        hx = stat;
-                        hw = 1;
+                        current = stat;
+                        state = 1;
                         return true;
                     case 1:
-                        hw = -1;
+                        state = -1;
                         return false;
                 }
                 return false;
@@ -71,7 +71,7 @@ namespace RMEOutput.MaterialTable
 
             MaterialInfo System.Collections.Generic.IEnumerator<MaterialInfo>.Current
             {
-                get { return hx; }
+                get { return current; }
             }
 
             void System.Collections.IEnumerator.Reset()
@@ -81,27 +81,27 @@ namespace RMEOutput.MaterialTable
 
             object System.Collections.IEnumerator.Current
             {
-                get { return hx; }
+                get { return current; }
             }
 
             System.Collections.Generic.IEnumerator<MaterialInfo> System.Collections.Generic.IEnumerable<MaterialInfo>.GetEnumerator()
             {
-                MaterialTableManager.af enumerator;
+                WireIterator enumerator;
                 // The instance is reused only on first enumeration by its creating thread (state
                 // -2); any other call gets a fresh enumerator so two loops do not share state.
-                if (hw == -2 && hy == System.Environment.CurrentManagedThreadId)
+                if (state == -2 && initialThreadId == System.Environment.CurrentManagedThreadId)
                 {
-                    hw = 0;
+                    state = 0;
                     enumerator = this;
                 }
                 else
                 {
-                    enumerator = new MaterialTableManager.af(0);
+                    enumerator = new WireIterator(0);
                 }
                 // Arguments are copied from their captured fields on each GetEnumerator, so every
                 // enumeration starts from the original element and stat.
-                enumerator.element = hz;
-                enumerator.stat = ia;
+                enumerator.element = elementArgument;
+                enumerator.stat = statArgument;
                 return enumerator;
             }
 
