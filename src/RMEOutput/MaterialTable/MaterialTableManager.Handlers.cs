@@ -138,7 +138,10 @@ namespace RMEOutput.MaterialTable
 
         private partial struct MaterialGroupKey
         {
-            private int dIiocW4Nap; private BuiltInCategory oOAoJrNGis; private string Q4ZoQlsI9Z, fGOoet395y, I4QoNL8H8d, sM5o1h4pE3, YhHoPSJSkI; private double uAGoxj5L7O;
+            private int order;
+            private BuiltInCategory category;
+            private string name, systemType, size, unit, installation;
+            private double thickness;
         }
     }
 

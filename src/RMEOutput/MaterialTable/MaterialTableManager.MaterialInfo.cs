@@ -62,50 +62,50 @@ namespace RMEOutput.MaterialTable
         {
             public int CategoryOrder
             {
-                get { return dIiocW4Nap; }
-                set { dIiocW4Nap = value; }
+                get { return order; }
+                set { order = value; }
             }
 
             public BuiltInCategory Category
             {
-                get { return oOAoJrNGis; }
-                set { oOAoJrNGis = value; }
+                get { return category; }
+                set { category = value; }
             }
 
             public string Name
             {
-                get { return Q4ZoQlsI9Z; }
-                set { Q4ZoQlsI9Z = value; }
+                get { return name; }
+                set { name = value; }
             }
 
             public string SystemType
             {
-                get { return fGOoet395y; }
-                set { fGOoet395y = value; }
+                get { return systemType; }
+                set { systemType = value; }
             }
 
             public string Size
             {
-                get { return I4QoNL8H8d; }
-                set { I4QoNL8H8d = value; }
+                get { return size; }
+                set { size = value; }
             }
 
             public double Thickness
             {
-                get { return uAGoxj5L7O; }
-                set { uAGoxj5L7O = value; }
+                get { return thickness; }
+                set { thickness = value; }
             }
 
             public string Unit
             {
-                get { return sM5o1h4pE3; }
-                set { sM5o1h4pE3 = value; }
+                get { return unit; }
+                set { unit = value; }
             }
 
             public string Installation
             {
-                get { return YhHoPSJSkI; }
-                set { YhHoPSJSkI = value; }
+                get { return installation; }
+                set { installation = value; }
             }
 
             /// <summary>
