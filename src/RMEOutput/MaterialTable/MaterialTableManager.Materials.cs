@@ -31,18 +31,12 @@ namespace RMEOutput.MaterialTable
       a.Name = $"线槽q-{paramValue1}";
       a.Thickness = 0.0;
       a.SetExtraValue(0.0);
-      string str2;
       // Size is "type×thickness" only when a thickness exists; otherwise it stays empty and the
       // type appears only in Name.
-      if (!string.IsNullOrEmpty(str1))
-        str2 = paramValue1 + "×" + str1;
-      else
-        str2 = string.Empty;
-      a.Size = str2;
+      a.Size = !string.IsNullOrEmpty(str1) ? paramValue1 + "×" + str1 : string.Empty;
       // Quantity is the surface area in display units, or 0 when the parameter is missing, while
       // Unit is set to "m".
-      double num = this.GetDisplayValue(parameter);
-      a.Quantity = num;
+      a.Quantity = this.GetDisplayValue(parameter);
       a.Unit = "m";
       return a;
     }
@@ -65,14 +59,8 @@ namespace RMEOutput.MaterialTable
       a.Name = $"明套q-{paramValue1}";
       a.Thickness = 0.0;
       a.SetExtraValue(0.0);
-      string str2;
-      if (!string.IsNullOrEmpty(str1))
-        str2 = paramValue1 + "×" + str1;
-      else
-        str2 = string.Empty;
-      a.Size = str2;
-      double num = this.GetDisplayValue(parameter);
-      a.Quantity = num;
+      a.Size = !string.IsNullOrEmpty(str1) ? paramValue1 + "×" + str1 : string.Empty;
+      a.Quantity = this.GetDisplayValue(parameter);
       a.Unit = "m";
       return a;
     }
@@ -116,14 +104,8 @@ namespace RMEOutput.MaterialTable
       a.Name = $"风管q-{paramValue1}";
       a.Thickness = 0.0;
       a.SetExtraValue(0.0);
-      string str2;
-      if (!string.IsNullOrEmpty(str1))
-        str2 = paramValue1 + "×" + str1;
-      else
-        str2 = string.Empty;
-      a.Size = str2;
-      double num = this.GetDisplayValue(parameter);
-      a.Quantity = num;
+      a.Size = !string.IsNullOrEmpty(str1) ? paramValue1 + "×" + str1 : string.Empty;
+      a.Quantity = this.GetDisplayValue(parameter);
       a.Unit = "m";
       return a;
     }
@@ -140,7 +122,7 @@ namespace RMEOutput.MaterialTable
       // when it is missing, and 0 is used when both are missing.
       Autodesk.Revit.DB.Parameter parameter2 = item.GetParameter("功率") ?? item.GetParameter(BuiltInParameter.RBS_ELEC_APPARENT_LOAD);
       string str1 = "名称：" + (parameter1?.AsString() ?? string.Empty);
-      string str2 = string.Format("功率：{0}", (object) this.GetDisplayValue(parameter2));
+      string str2 = string.Format("功率：{0}", this.GetDisplayValue(parameter2));
       a.Instance = item as FamilyInstance;
       // JoinLines drops empty parts, but both parts here always carry a prefix, so both lines are
       // always present.
@@ -174,7 +156,7 @@ namespace RMEOutput.MaterialTable
       double num2 = num1 * 0.3048;
       // Revit internal lengths are in feet; 304.8 / 1000 turns feet into metres, so 10 ft gives
       // 3.048 m.
-      double num3 = (connector.Origin.DistanceTo(location) * 304.8 / 1000.0);
+      double num3 = connector.Origin.DistanceTo(location) * 304.8 / 1000.0;
       return num2 * num3;
     }
 
@@ -187,8 +169,7 @@ namespace RMEOutput.MaterialTable
       if (arrString == null || arrString.Length == 0)
         return string.Empty;
       // Null and empty entries are skipped, so no blank lines appear in the joined label.
-      IEnumerable<string> o = ((IEnumerable<string>) arrString).Where<string>((Func<string, bool>) (i => !string.IsNullOrEmpty(i)));
-      return string.Join(Environment.NewLine, o);
+      return string.Join(Environment.NewLine, arrString.Where(i => !string.IsNullOrEmpty(i)));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -225,7 +206,7 @@ namespace RMEOutput.MaterialTable
           num += GetPlanDistance(wireVertexs[index], wireVertexs[index + 1]);
       }
       else
-        num = GetPlanDistance(wireVertexs.First<XYZ>(), wireVertexs.Last<XYZ>());
+        num = GetPlanDistance(wireVertexs.First(), wireVertexs.Last());
       return num * 304.8 / 1000.0;
     }
 

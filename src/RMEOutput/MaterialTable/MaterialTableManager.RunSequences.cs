@@ -32,7 +32,7 @@ internal partial class MaterialTableManager
       // to those fields before enumeration starts are picked up.
       enumerator.element = this.elementArgument;
       enumerator.stat = this.statArgument;
-      return (IEnumerator<MaterialInfo>) enumerator;
+      return enumerator;
     }
 
     [DebuggerHidden]
@@ -114,7 +114,7 @@ internal partial class MaterialTableManager
     {
       [DebuggerHidden] get
       {
-        return (object) this.current;
+        return this.current;
       }
     }
 
@@ -134,7 +134,7 @@ internal partial class MaterialTableManager
         };
       enumerator.element = this.elementArgument;
       enumerator.stat = this.statArgument;
-      return (IEnumerator<MaterialInfo>) enumerator;
+      return enumerator;
     }
 
     [DebuggerHidden]
@@ -202,7 +202,7 @@ internal partial class MaterialTableManager
     {
       [DebuggerHidden] get
       {
-        return (object) this.current;
+        return this.current;
       }
     }
 
@@ -222,7 +222,7 @@ internal partial class MaterialTableManager
         };
       enumerator.element = this.elementArgument;
       enumerator.stat = this.statArgument;
-      return (IEnumerator<MaterialInfo>) enumerator;
+      return enumerator;
     }
 
     [DebuggerHidden]
@@ -308,7 +308,7 @@ internal partial class MaterialTableManager
     {
       [DebuggerHidden] get
       {
-        return (object) this.current;
+        return this.current;
       }
     }
 
@@ -325,7 +325,7 @@ internal partial class MaterialTableManager
         enumerator = new CableTrayIterator(0);
       enumerator.element = this.elementArgument;
       enumerator.stat = this.statArgument;
-      return (IEnumerator<MaterialInfo>) enumerator;
+      return enumerator;
     }
 
     [DebuggerHidden]
@@ -375,7 +375,7 @@ internal partial class MaterialTableManager
           this.stat = owner.SetElectricalInfo(this.element, this.stat);
           // Instance and the Installation value are cleared after SetElectricalInfo runs, so anything it
           // set for them never reaches the yielded item.
-          this.stat.Instance = (FamilyInstance) null;
+          this.stat.Instance = null;
           this.stat.Installation = string.Empty;
           this.current = this.stat;
           this.state = 1;
@@ -402,7 +402,7 @@ internal partial class MaterialTableManager
     {
       [DebuggerHidden] get
       {
-        return (object) this.current;
+        return this.current;
       }
     }
 
@@ -422,7 +422,7 @@ internal partial class MaterialTableManager
         };
       enumerator.element = this.elementArgument;
       enumerator.stat = this.statArgument;
-      return (IEnumerator<MaterialInfo>) enumerator;
+      return enumerator;
     }
 
     [DebuggerHidden]
@@ -497,7 +497,7 @@ internal partial class MaterialTableManager
     {
       [DebuggerHidden] get
       {
-        return (object) this.current;
+        return this.current;
       }
     }
 
@@ -514,7 +514,7 @@ internal partial class MaterialTableManager
         enumerator = new ConduitIterator(0);
       enumerator.element = this.elementArgument;
       enumerator.stat = this.statArgument;
-      return (IEnumerator<MaterialInfo>) enumerator;
+      return enumerator;
     }
 
     [DebuggerHidden]
@@ -559,7 +559,7 @@ internal partial class MaterialTableManager
           // run before the item is yielded, so the order is not visible to the consumer.
           this.stat = owner.SetElectricalInfo(this.element, this.stat);
           this.stat.Installation = string.Empty;
-          this.stat.Instance = (FamilyInstance) null;
+          this.stat.Instance = null;
           this.current = this.stat;
           this.state = 1;
           return true;
@@ -585,7 +585,7 @@ internal partial class MaterialTableManager
     {
       [DebuggerHidden] get
       {
-        return (object) this.current;
+        return this.current;
       }
     }
 
@@ -605,7 +605,7 @@ internal partial class MaterialTableManager
         };
       enumerator.element = this.elementArgument;
       enumerator.stat = this.statArgument;
-      return (IEnumerator<MaterialInfo>) enumerator;
+      return enumerator;
     }
 
     [DebuggerHidden]
