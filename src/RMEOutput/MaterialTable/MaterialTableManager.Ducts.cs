@@ -50,10 +50,10 @@ namespace RMEOutput.MaterialTable
             // Thickness comes from the same parameter as a pipe row's; the quantity is the surface
             // area in m², like the fitting rows merged into duct rows, and the extra value is the
             // length in metres.
-            var len = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
+            var thicknessParameter = element.GetParameter(KGh1BaPHExljaKZDpNQ.Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
             var areaParameter = element.GetParameter(BuiltInParameter.RBS_CURVE_SURFACE_AREA);
             var length = element.GetCurveLength(BuiltInParameter.CURVE_ELEM_LENGTH);
-            stat.Thickness = this.GetDisplayValue(len);
+            stat.Thickness = this.GetDisplayValue(thicknessParameter);
             stat.Quantity = this.GetDisplayValue(areaParameter);
             stat.Unit = "m²";
             stat.Length = length;
@@ -61,18 +61,18 @@ namespace RMEOutput.MaterialTable
             // stat must be filled above before these rows are built.
             if (this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctInsulations))
             {
-                var mechanicalConnection = this.CreateStatisticsItem(element);
-                mechanicalConnection = this.DuctInsulationMaterial(element, mechanicalConnection);
-                mechanicalConnection.Quantity = stat.Length;
-                yield return mechanicalConnection;
+                var insulation = this.CreateStatisticsItem(element);
+                insulation = this.DuctInsulationMaterial(element, insulation);
+                insulation.Quantity = stat.Length;
+                yield return insulation;
             }
 
             if (this._materialSetting.SelectCategory.Contains(BuiltInCategory.OST_DuctLinings))
             {
-                var mechanicalConnection = this.CreateStatisticsItem(element);
-                mechanicalConnection = this.DuctLiningMaterial(element, mechanicalConnection);
-                mechanicalConnection.Quantity = stat.Length;
-                yield return mechanicalConnection;
+                var lining = this.CreateStatisticsItem(element);
+                lining = this.DuctLiningMaterial(element, lining);
+                lining.Quantity = stat.Length;
+                yield return lining;
             }
 
             // The duct row itself is yielded last and only when duct curves are selected;
@@ -130,8 +130,8 @@ namespace RMEOutput.MaterialTable
             // The cast assumes a point-based location; a fitting without a LocationPoint throws
             // here.
             var locationPoint = (element.Location as LocationPoint).Point;
-            var the = element.GetParameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM);
-            var familyNames = the?.AsValueString() ?? string.Empty;
+            var familyAndType = element.GetParameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM);
+            var familyNames = familyAndType?.AsValueString() ?? string.Empty;
             for (var index = 0; index < connectors.Count; index++)
             {
                 var connector = connectors[index];
@@ -143,8 +143,8 @@ namespace RMEOutput.MaterialTable
                     locationPoint = (connectors.First().Origin + connectors.Last().Origin) / 2.0;
                 }
 
-                var capacity = this.GetLength(connector, locationPoint);
-                var sum = this.GetSurfaceArea(connector, locationPoint);
+                var length = this.GetLength(connector, locationPoint);
+                var area = this.GetSurfaceArea(connector, locationPoint);
                 var material = this.CreateStatisticsItem(element);
                 switch (connector.Shape)
                 {
@@ -163,9 +163,9 @@ namespace RMEOutput.MaterialTable
                         break;
                     case ConnectorProfileType.Oval:
                         var firstDiameter = connector.Width * 304.8;
-                        var vsDiameter = connector.Height * 304.8;
+                        var secondDiameter = connector.Height * 304.8;
                         material.Name = "椭圆风管生产费用:" + familyNames;
-                        material.Size = string.Format("第一条直径={0:0},第二条直径={1:0}", firstDiameter, vsDiameter);
+                        material.Size = string.Format("第一条直径={0:0},第二条直径={1:0}", firstDiameter, secondDiameter);
                         break;
                     default:
                         // Unknown profiles yield an extra row from Invalid and then fall
@@ -176,8 +176,8 @@ namespace RMEOutput.MaterialTable
 
                 material.SystemType = systemMate;
                 material.Unit = "m²";
-                material.Quantity = sum;
-                material.Length = capacity;
+                material.Quantity = area;
+                material.Length = length;
                 yield return material;
             }
         }

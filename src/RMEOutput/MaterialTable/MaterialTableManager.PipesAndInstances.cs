@@ -64,31 +64,31 @@ namespace RMEOutput.MaterialTable
             stat = SetPipeSystemInfo(element, stat);
             if (stat.IsInvalid())
                 yield break;
-            Parameter IsHangerNesess = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
+            Parameter thicknessParameter = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
             double value = RevitElementExtension.GetCurveLength(element, BuiltInParameter.CURVE_ELEM_LENGTH); //管长
 
-            Parameter IsPipeSupportExist = RevitElementExtension.GetParameter(element, (BuiltInParameter)(-1114120));
-            double b = GetDisplayValue(IsPipeSupportExist);
+            Parameter areaParameter = RevitElementExtension.GetParameter(element, BuiltInParameter.RBS_CURVE_SURFACE_AREA);
+            double area = GetDisplayValue(areaParameter);
             // An insulation row is yielded first, built separately from stat, and its quantity is
-            // the value read from the built-in parameter in b.
+            // the surface area read above.
             if (_materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeInsulations))
             {
                 MaterialInfo stat_add = CreateStatisticsItem(element);
                 stat_add = PipeInsulationMaterial(element, stat_add);
-                stat_add.Quantity = b;
+                stat_add.Quantity = area;
                 yield return stat_add;
             }
             // With pipe insulation selected but pipes not selected, only the insulation row comes
             // out.
             if (!_materialSetting.SelectCategory.Contains(BuiltInCategory.OST_PipeCurves))
                 yield break;
-            stat.Thickness = GetDisplayValue(IsHangerNesess);
+            stat.Thickness = GetDisplayValue(thicknessParameter);
             stat.Quantity = value;
             stat.Unit = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(13812);
 
-            // The pipe row receives the same b value as the insulation row, so both rows rest on
+            // The pipe row receives the same area value as the insulation row, so both rows rest on
             // one reading.
-            stat.Length = b;
+            stat.Length = area;
             yield return stat;
         }
 

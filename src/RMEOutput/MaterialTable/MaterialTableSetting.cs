@@ -664,7 +664,7 @@ namespace RMEOutput.MaterialTable
                 }
 
                 //机械设备
-                if ( item.Category.Id.IntegerValue == -2001140 )
+                if ( item.Category.Id.IntegerValue == (int)BuiltInCategory.OST_MechanicalEquipment )
                 {
                     SelectElements.Add(item);
                     continue;
