@@ -7,14 +7,10 @@ using Autodesk.Revit.DB;
 namespace RMEOutput.MaterialTable
 {
     /// <summary>
-    /// 材料统计类：同义的辅助函数、各类别统计函数与统计行的附加成员
+    /// 材料统计类：各类别统计函数与统计行的附加成员
     /// </summary>
     internal partial class MaterialTableManager
     {
-        private MaterialInfo SetBasicInfo(Element element, MaterialInfo stat) => ApplySystemType(element, stat);
-        private MaterialInfo FillBaseInfo(Element element, MaterialInfo stat) => SetPipeSystemInfo(element, stat);
-        private double GetParameterValue(Parameter parameter) => GetDisplayValue(parameter);
-        private string CreateKeyValue(string[] lines) => JoinLines(lines);
         private bool IsEqual(double a, double b, double tolerance) => Math.Abs(a - b) < tolerance;
 
         /// <summary>
@@ -126,14 +122,6 @@ namespace RMEOutput.MaterialTable
 
             public int Source => Status;
 
-            public bool IsInvalid() => IsMarked();
-            public MaterialInfo Invalid() => Mark();
-            public void SetExtraValue(double value) => Length = value;
-            public void SetCategory(BuiltInCategory category) => Category = category;
-            public void SetLabel(string label) => Installation = label;
-            public void Update(string label) => Installation = label;
-            public void SetSystemAbbr(string abbr) => SystemAbbr = abbr;
-            public string GetName() => Name;
         }
 
         private partial struct MaterialGroupKey

@@ -41,9 +41,9 @@ namespace RMEOutput.MaterialTable
             public int Status { get; set; }
 
             /// <summary>
-            /// An item counts as marked once Mark has run; nothing shown clears the flag again.
+            /// An item counts as invalid once Invalid has run; nothing shown clears the flag again.
             /// </summary>
-            public bool IsMarked()
+            public bool IsInvalid()
             {
                 return MarkFlag != 0;
             }
@@ -51,7 +51,7 @@ namespace RMEOutput.MaterialTable
             /// <summary>
             /// Returns the same item so marking can be chained inside an expression.
             /// </summary>
-            public MaterialInfo Mark()
+            public MaterialInfo Invalid()
             {
                 MarkFlag = 1;
                 return this;

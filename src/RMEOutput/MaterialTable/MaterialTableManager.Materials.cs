@@ -17,7 +17,7 @@ namespace RMEOutput.MaterialTable
       Autodesk.Revit.DB.Element item,
       MaterialInfo a)
     {
-      a = this.SetBasicInfo(item, a);
+      a = this.ApplySystemType(item, a);
       if (a.IsInvalid())
         return a.Invalid();
       string paramValue1 = item.GetParameter(BuiltInParameter.RBS_REFERENCE_INSULATION_TYPE)?.AsString() ?? string.Empty;
@@ -26,11 +26,11 @@ namespace RMEOutput.MaterialTable
       // Elements without an insulation type are dropped, even when they have thickness or area.
       if (string.IsNullOrEmpty(paramValue1))
         return a.Invalid();
-      a.SetCategory(BuiltInCategory.OST_DuctInsulations);
-      a.SetSystemAbbr("CT");
+      a.Category = BuiltInCategory.OST_DuctInsulations;
+      a.SystemAbbr = "CT";
       a.Name = $"线槽q-{paramValue1}";
       a.Thickness = 0.0;
-      a.SetExtraValue(0.0);
+      a.Length = 0.0;
       // Size is "type×thickness" only when a thickness exists; otherwise it stays empty and the
       // type appears only in Name.
       a.Size = !string.IsNullOrEmpty(str1) ? paramValue1 + "×" + str1 : string.Empty;
@@ -46,7 +46,7 @@ namespace RMEOutput.MaterialTable
       Autodesk.Revit.DB.Element item,
       MaterialInfo a)
     {
-      a = this.SetBasicInfo(item, a);
+      a = this.ApplySystemType(item, a);
       if (a.IsInvalid())
         return a.Invalid();
       string paramValue1 = item.GetParameter(BuiltInParameter.RBS_REFERENCE_LINING_TYPE)?.AsString() ?? string.Empty;
@@ -54,11 +54,11 @@ namespace RMEOutput.MaterialTable
       Autodesk.Revit.DB.Parameter parameter = item.GetParameter(BuiltInParameter.RBS_CURVE_SURFACE_AREA);
       if (string.IsNullOrEmpty(paramValue1))
         return a.Invalid();
-      a.SetCategory(BuiltInCategory.OST_DuctLinings);
-      a.SetSystemAbbr("MCT");
+      a.Category = BuiltInCategory.OST_DuctLinings;
+      a.SystemAbbr = "MCT";
       a.Name = $"明套q-{paramValue1}";
       a.Thickness = 0.0;
-      a.SetExtraValue(0.0);
+      a.Length = 0.0;
       a.Size = !string.IsNullOrEmpty(str1) ? paramValue1 + "×" + str1 : string.Empty;
       a.Quantity = this.GetDisplayValue(parameter);
       a.Unit = "m";
@@ -90,7 +90,7 @@ namespace RMEOutput.MaterialTable
       MaterialInfo a)
     {
       // Pipe insulation passes through the pipe system filter; duct insulation and lining use
-      // SetBasicInfo instead.
+      // ApplySystemType instead.
       a = this.SetPipeSystemInfo(item, a);
       if (a.IsInvalid())
         return a.Invalid();
@@ -99,11 +99,11 @@ namespace RMEOutput.MaterialTable
       Autodesk.Revit.DB.Parameter parameter = item.GetParameter(BuiltInParameter.RBS_CURVE_SURFACE_AREA);
       if (string.IsNullOrEmpty(paramValue1))
         return a.Invalid();
-      a.SetCategory(BuiltInCategory.OST_PipeInsulations);
-      a.SetSystemAbbr("DF");
+      a.Category = BuiltInCategory.OST_PipeInsulations;
+      a.SystemAbbr = "DF";
       a.Name = $"风管q-{paramValue1}";
       a.Thickness = 0.0;
-      a.SetExtraValue(0.0);
+      a.Length = 0.0;
       a.Size = !string.IsNullOrEmpty(str1) ? paramValue1 + "×" + str1 : string.Empty;
       a.Quantity = this.GetDisplayValue(parameter);
       a.Unit = "m";
@@ -126,7 +126,7 @@ namespace RMEOutput.MaterialTable
       a.Instance = item as FamilyInstance;
       // JoinLines drops empty parts, but both parts here always carry a prefix, so both lines are
       // always present.
-      a.SetLabel(this.JoinLines(new string[2]{ str1, str2 }));
+      a.Installation = this.JoinLines(new string[2]{ str1, str2 });
       a.Quantity = 1.0;
       a.Unit = "套";
       return a;

@@ -22,7 +22,7 @@ namespace RMEOutput.MaterialTable
         /// </summary>
         public IEnumerable<StatModel> GetPipeStats(Element element, StatModel stat)
         {
-            stat = this.FillBaseInfo(element, stat);
+            stat = this.SetPipeSystemInfo(element, stat);
 
             //获取长度
             var length = element.GetCurveLength(BuiltInParameter.CURVE_ELEM_LENGTH);
@@ -39,9 +39,9 @@ namespace RMEOutput.MaterialTable
         /// </summary>
         public IEnumerable<StatModel> GetPipeFittingStats(Element element, StatModel stat)
         {
-            stat = this.FillBaseInfo(element, stat);
+            stat = this.SetPipeSystemInfo(element, stat);
 
-            if (stat.GetName().Contains(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14010)))
+            if (stat.Name.Contains(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(14010)))
             {
                 // A fitting already claimed by an earlier chain gives no row, so the same chain is
                 // not counted twice.
@@ -163,7 +163,7 @@ namespace RMEOutput.MaterialTable
             // When the first value parameter is missing, the sill height is used in its place.
             var valueParameter = element.GetParameter(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6514))
                                  ?? element.GetParameter(BuiltInParameter.INSTANCE_SILL_HEIGHT_PARAM);
-            var value = Math.Round(this.GetParameterValue(valueParameter), 1);
+            var value = Math.Round(this.GetDisplayValue(valueParameter), 1);
             // A missing text parameter gives an empty string, so the label still appears.
             var parameterText = string.Concat(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6526), parameter?.AsString() ?? string.Empty);
             var valueText = string.Format(Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6540), value);
@@ -172,7 +172,7 @@ namespace RMEOutput.MaterialTable
             stat.Size = string.Concat(element.GetFamilyName(), Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6672), element.Name);
             stat.Quantity = 1;
             stat.Unit = Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(6396);
-            stat.Update(this.CreateKeyValue(new string[] { parameterText, valueText }));
+            stat.Installation = this.JoinLines(new string[] { parameterText, valueText });
             yield return stat;
         }
 
