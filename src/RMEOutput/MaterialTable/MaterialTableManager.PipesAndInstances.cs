@@ -67,7 +67,7 @@ namespace RMEOutput.MaterialTable
             Parameter thicknessParameter = RevitElementExtension.GetParameter(element, Q13VX4Pi1oNAucY0Aep.qLBQtWxjmJ(7734));
             double value = RevitElementExtension.GetCurveLength(element, BuiltInParameter.CURVE_ELEM_LENGTH); //管长
 
-            Parameter areaParameter = RevitElementExtension.GetParameter(element, BuiltInParameter.RBS_CURVE_SURFACE_AREA);
+            Parameter areaParameter = RevitElementExtension.GetParameter(element, (BuiltInParameter)(-1114120));
             double area = GetDisplayValue(areaParameter);
             // An insulation row is yielded first, built separately from stat, and its quantity is
             // the surface area read above.

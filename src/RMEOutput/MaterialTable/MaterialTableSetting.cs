@@ -664,7 +664,7 @@ namespace RMEOutput.MaterialTable
                 }
 
                 //机械设备
-                if ( item.Category.Id.IntegerValue == (int)BuiltInCategory.OST_MechanicalEquipment )
+                if ( item.Category.Id.IntegerValue == -2001140 )
                 {
                     SelectElements.Add(item);
                     continue;
