@@ -5,14 +5,12 @@ using WelviVio.Revit;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 #nullable disable
 namespace RMEOutput.MaterialTable
 {
   internal partial class MaterialTableManager
   {
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private MaterialInfo DuctInsulationMaterial(
       Autodesk.Revit.DB.Element item,
       MaterialInfo a)
@@ -41,7 +39,6 @@ namespace RMEOutput.MaterialTable
       return a;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private MaterialInfo DuctLiningMaterial(
       Autodesk.Revit.DB.Element item,
       MaterialInfo a)
@@ -65,7 +62,6 @@ namespace RMEOutput.MaterialTable
       return a;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private MaterialInfo SetPipeSystemInfo(Autodesk.Revit.DB.Element item, MaterialInfo a)
     {
       if (item == null)
@@ -84,7 +80,6 @@ namespace RMEOutput.MaterialTable
       return a;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private MaterialInfo PipeInsulationMaterial(
       Autodesk.Revit.DB.Element item,
       MaterialInfo a)
@@ -110,7 +105,6 @@ namespace RMEOutput.MaterialTable
       return a;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private MaterialInfo DistributionBoxMaterial(
       Autodesk.Revit.DB.Element item,
       MaterialInfo a)
@@ -132,7 +126,6 @@ namespace RMEOutput.MaterialTable
       return a;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private double GetSurfaceArea(Connector connector, XYZ location)
     {
       double num1 = 0.0;
@@ -160,10 +153,8 @@ namespace RMEOutput.MaterialTable
       return num2 * num3;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private double GetLength(Connector connector, XYZ location) => connector.Origin.DistanceTo(location) * 304.8 / 1000.0;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private string JoinLines(params string[] arrString)
     {
       if (arrString == null || arrString.Length == 0)
@@ -172,13 +163,11 @@ namespace RMEOutput.MaterialTable
       return string.Join(Environment.NewLine, arrString.Where(i => !string.IsNullOrEmpty(i)));
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private double GetDisplayValue(Autodesk.Revit.DB.Parameter parameter)
     {
       return parameter == null ? 0.0 : UnitConvert.CovertFromAPI(UnitConvert.GetHYDisplayUnit(parameter), parameter.AsDouble());
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private bool IsLessThan(double projectValue, double num, double limit)
     {
       // True when the difference from num is below limit; a negative difference always counts as
@@ -186,13 +175,11 @@ namespace RMEOutput.MaterialTable
       return projectValue - num < limit;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private MaterialGroupKey CreateRow(MaterialInfo i)
     {
       return new MaterialGroupKey(i, this._categoryIndexes, this._tableSetting.Cols);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static double GetWireLength(ref WireScope i)
     {
       double num = 0.0;
@@ -210,7 +197,6 @@ namespace RMEOutput.MaterialTable
       return num * 304.8 / 1000.0;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     internal static double GetPlanDistance(XYZ a, XYZ b)
     {
       // Dropping Z from both points measures the distance in plan only, so rises between levels

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using WelviVio.Revit;
@@ -48,7 +47,6 @@ namespace RMEOutput.MaterialTable
         /// <param name="commandData">外部命令数据，包含Revit应用程序信息</param>
         /// <param name="materialSetting">材料表设置，包含导出配置</param>
         /// <param name="tableSetting">表格设置，包含表格样式配置</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public MaterialTableManager(ExternalCommandData commandData, MaterialTableSetting materialSetting, TableSetting tableSetting)
         {
             _materialSetting = materialSetting;
@@ -102,7 +100,6 @@ namespace RMEOutput.MaterialTable
         /// <typeparam name="TRow">统计行数据类型</typeparam>
         /// <param name="rows">统计行数据列表</param>
         /// <returns>材料统计表数据对象</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public MateStatisticsTableData GetStatisticsTableData<TRow>(List<TRow> rows)
         {
             List<TableRowInfo> tableRows = new List<TableRowInfo>();
@@ -151,7 +148,6 @@ namespace RMEOutput.MaterialTable
         /// </summary>
         /// <param name="elements">Revit元素列表</param>
         /// <returns>材料导出行数据列表</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ExportRowData> GetExportRows(List<Element> elements)
         {
             return BuildExportRows(GetStatistics(elements)).ToList();
@@ -162,7 +158,6 @@ namespace RMEOutput.MaterialTable
         /// </summary>
         /// <param name="items">统计数据枚举</param>
         /// <returns>导出行数据枚举</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private IEnumerable<ExportRowData> BuildExportRows(IEnumerable<MaterialInfo> items)
         {
             items = items.ToList();
@@ -225,7 +220,6 @@ namespace RMEOutput.MaterialTable
         /// </summary>
         /// <param name="element">Revit元素对象</param>
         /// <returns>初始化的统计数据实例</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MaterialInfo CreateStatisticsItem(Element element)
         {
             // The category's hash code is taken as its built-in category number; if parsing fails,
@@ -257,7 +251,6 @@ namespace RMEOutput.MaterialTable
         /// <param name="system">系统元素对象</param>
         /// <param name="item">待设置的统计数据实例</param>
         /// <returns>设置完成的统计数据实例，如果不满足条件则返回初始化状态的实例</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MaterialInfo ApplySystemType(Element system, MaterialInfo item)
         {
             if (system == null)
