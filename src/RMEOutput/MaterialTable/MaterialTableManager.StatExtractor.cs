@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Line = Autodesk.Revit.DB.Line;
-using StatModel = RMEOutput.MaterialTable.MaterialTableManager.MaterialInfo;
 
 namespace RMEOutput.MaterialTable
 {
@@ -20,7 +19,7 @@ namespace RMEOutput.MaterialTable
         /// <summary>
         /// Pipes are counted by length, one row per element.
         /// </summary>
-        public IEnumerable<StatModel> GetPipeStats(Element element, StatModel stat)
+        public IEnumerable<MaterialInfo> GetPipeStats(Element element, MaterialInfo stat)
         {
             stat = this.SetPipeSystemInfo(element, stat);
 
@@ -37,7 +36,7 @@ namespace RMEOutput.MaterialTable
         /// counted only once per chain: the first one that reaches a matching sprinkler is renamed
         /// and claims the ids.
         /// </summary>
-        public IEnumerable<StatModel> GetPipeFittingStats(Element element, StatModel stat)
+        public IEnumerable<MaterialInfo> GetPipeFittingStats(Element element, MaterialInfo stat)
         {
             stat = this.SetPipeSystemInfo(element, stat);
 
@@ -152,7 +151,7 @@ namespace RMEOutput.MaterialTable
         /// Builds a one-piece row whose description pairs a text parameter with a value parameter,
         /// rounded to one decimal place; for example, 12.345 gives 12.3.
         /// </summary>
-        public IEnumerable<StatModel> GetStats(Element element, StatModel stat)
+        public IEnumerable<MaterialInfo> GetStats(Element element, MaterialInfo stat)
         {
             if (element == null)
             {
@@ -176,7 +175,7 @@ namespace RMEOutput.MaterialTable
             yield return stat;
         }
 
-        public IEnumerable<StatModel> GetOtherStats(Element element, StatModel stat)
+        public IEnumerable<MaterialInfo> GetOtherStats(Element element, MaterialInfo stat)
         {
             stat.SystemType = string.Empty;
             stat.Name = element.GetFamilyName();
@@ -185,7 +184,7 @@ namespace RMEOutput.MaterialTable
             yield return stat;
         }
 
-        public IEnumerable<StatModel> GetCountStats(Element element, StatModel stat)
+        public IEnumerable<MaterialInfo> GetCountStats(Element element, MaterialInfo stat)
         {
             if (element == null)
             {
@@ -197,7 +196,7 @@ namespace RMEOutput.MaterialTable
             yield return stat;
         }
 
-        public IEnumerable<StatModel> GetInstanceStats(Element element, StatModel stat)
+        public IEnumerable<MaterialInfo> GetInstanceStats(Element element, MaterialInfo stat)
         {
             if (element == null)
             {
